@@ -1,0 +1,37 @@
+using Boo.Lang.Runtime;
+using System;
+using UnityEngine;
+
+[Serializable]
+public class DestruccionBlackHole : MonoBehaviour
+{
+    /// <summary>
+    /// Player contact goes to Player.ColisionBlackHole. Meteors and solar showers are destroyed.
+    /// Anything else is left as is.
+    /// </summary>
+    public virtual void OnCollisionEnter(Collision c)
+    {
+        if (((bool) c.gameObject.CompareTag("Player")))
+        {
+            ((Player) c.gameObject.GetComponent(typeof(Player))).ColisionBlackHole();
+        }
+        else
+        {
+            if (((bool) c.gameObject.CompareTag("Meteorito")))
+            {
+                UnityEngine.Object.Destroy(c.gameObject);
+            }
+            else
+            {
+                if (((bool) c.gameObject.CompareTag("LluviaSolar")))
+                {
+                    UnityEngine.Object.Destroy(c.gameObject);
+                }
+            }
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}

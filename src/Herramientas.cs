@@ -1,0 +1,285 @@
+using System;
+
+[System.Serializable]
+public class Herramientas : UnityEngine.MonoBehaviour {
+	[System.NonSerialized]
+	public static int longitudUtilizadaArray;
+	[System.NonSerialized]
+	public static string idioma = string.Empty;
+	
+	public Herramientas (  ) {
+	}
+	
+	/// <summary>
+	/// Splits numero into decimal digits, least significant first. Example: 1234 with tamMax 6
+	/// gives {4,3,2,1,0,0} and length 4. If numero has more digits than tamMax, every slot becomes
+	/// 9 and the length is tamMax: 1234 with tamMax 3 gives 999. A negative numero is stored whole
+	/// in slot 0.
+	/// </summary>
+	public static int[] ConvertIntToArray ( int numero, int tamMax ) {
+		bool tamMaxSuperado = false;
+		int[] array = new int[tamMax];
+		int aux = numero;
+		int posAux = 0;
+		while (aux >= 10) {
+			array[posAux] = aux % 10;
+			aux /= 10;
+			posAux++;
+			if (posAux == tamMax) {
+				tamMaxSuperado = true;
+				break;
+			}
+		}
+		longitudUtilizadaArray = posAux + 1;
+		if (tamMaxSuperado) {
+			for (posAux = 0; posAux < tamMax; posAux++)
+				array[posAux] = 9;
+			longitudUtilizadaArray = tamMax;
+		}
+		else
+			array[posAux] = aux;
+		return array;
+	}
+	
+	public static UISprite[] PrintNumsCenterized ( int numero, int tamMax, int posCenterX, System.Object posCenterY, int sizeNum, int sizePunto, int espa, string tag, UIToolkit ui ) {
+		UISprite[] sprites = null;
+		Pantalla pantallaActual = DetectarPantalla();
+		int aux = espa;
+		int[] array = ConvertIntToArray(numero, tamMax);
+		// Centers the run by starting half the gaps and half the digit widths left of posCenterX.
+		// Example: 3 digits, espa 4, sizeNum 20 give posCenterX - 4 - 30.
+		int posIni = ((int)(posCenterX - (((longitudUtilizadaArray - 1) * aux) / 2) - ((((float)(longitudUtilizadaArray)) / 2f) * sizeNum)));
+		// One extra slot for the dot sprite, which always goes at the last index.
+		sprites = new UISprite[longitudUtilizadaArray + 1];
+		// Four or more digits get a dot, so the start moves left by half a gap plus half a dot.
+		if (longitudUtilizadaArray >= 4)
+			posIni -= aux / 2 + sizePunto / 2;
+		for (int i = 0; i < longitudUtilizadaArray; i++) {
+			if (i == 0) {
+				// Reads from the end because ConvertIntToArray stores the least significant digit
+				// first.
+				sprites[i] = UI.firstToolkit.addSprite(array[longitudUtilizadaArray - 1 - i].ToString() + tag + ".png", 0, 0, -2);
+				// On 480x320 every sprite is drawn at half size.
+				if (pantallaActual == Pantalla.iPhone3g)
+					sprites[i].setSize(sprites[i].width / 2, sprites[i].height / 2);
+				// posCenterY is passed through Convert.ToSingle, so it must hold a value
+				// convertible to float.
+				System.Object old_9 = posCenterY;
+				UnityEngine.Vector3 tmp_9 = sprites[i].position;
+				tmp_9.y = System.Convert.ToSingle(old_9);
+				sprites[i].position = tmp_9;
+				int old_10 = posIni;
+				UnityEngine.Vector3 tmp_10 = sprites[i].position;
+				tmp_10.x = old_10;
+				sprites[i].position = tmp_10;
+				posIni += aux + sizeNum;
+			}
+			else {
+				// A single dot is drawn before the last three digits, so 1234 shows as 1.234. With
+				// three digits or fewer no dot is drawn and the last array slot stays null.
+				if ((longitudUtilizadaArray - i) == 3) {
+					sprites[longitudUtilizadaArray] = UI.firstToolkit.addSprite("punto" + tag + ".png", 0, 0, -2);
+					if (pantallaActual == Pantalla.iPhone3g)
+						sprites[longitudUtilizadaArray].setSize(sprites[longitudUtilizadaArray].width / 2, sprites[longitudUtilizadaArray].height / 2);
+					int old_11 = posIni;
+					UnityEngine.Vector3 tmp_11 = sprites[longitudUtilizadaArray].position;
+					tmp_11.x = old_11;
+					sprites[longitudUtilizadaArray].position = tmp_11;
+					System.Object old_12 = posCenterY;
+					UnityEngine.Vector3 tmp_12 = sprites[longitudUtilizadaArray].position;
+					tmp_12.y = System.Convert.ToSingle(old_12);
+					sprites[longitudUtilizadaArray].position = tmp_12;
+					// Advances by the dot's real width, not sizePunto.
+					posIni = (int)(posIni + (sprites[longitudUtilizadaArray].width + aux));
+				}
+				sprites[i] = UI.firstToolkit.addSprite(array[longitudUtilizadaArray - 1 - i].ToString() + tag + ".png", 0, 0, -2);
+				if (pantallaActual == Pantalla.iPhone3g)
+					sprites[i].setSize(sprites[i].width / 2, sprites[i].height / 2);
+				System.Object old_13 = posCenterY;
+				UnityEngine.Vector3 tmp_13 = sprites[i].position;
+				tmp_13.y = System.Convert.ToSingle(old_13);
+				sprites[i].position = tmp_13;
+				int old_14 = posIni;
+				UnityEngine.Vector3 tmp_14 = sprites[i].position;
+				tmp_14.x = old_14;
+				sprites[i].position = tmp_14;
+				posIni += aux + sizeNum;
+			}
+		}
+		return sprites;
+	}
+	
+	/// <summary>
+	/// Draws each character of numero as its own sprite at depth posZ. Centering assumes each
+	/// sprite is sizeNum wide, but the advance uses the real sprite width, so the row is centered
+	/// only when those match. The last array slot stays null.
+	/// </summary>
+	public static UISprite[] PrintNumerosFacilConZ ( string numero, int posCenterX, int posCenterY, int posZ, int sizeNum, int sizePunto, int espa, string tag, UIToolkit ui ) {
+		UISprite[] sprites = null;
+		Pantalla pantallaActual = DetectarPantalla();
+		int aux = espa;
+		longitudUtilizadaArray = numero.Length;
+		int posIni = ((int)(posCenterX - (((longitudUtilizadaArray - 1) * aux) / 2) - ((((float)(longitudUtilizadaArray)) / 2f) * sizeNum)));
+		sprites = new UISprite[longitudUtilizadaArray + 1];
+		for (int i = 0; i < longitudUtilizadaArray; i++) {
+			sprites[i] = UI.firstToolkit.addSprite(numero.Substring(i, 1) + tag + ".png", 0, 0, posZ);
+			if (pantallaActual == Pantalla.iPhone3g)
+				sprites[i].setSize(sprites[i].width / 2, sprites[i].height / 2);
+			int old_15 = posCenterY;
+			UnityEngine.Vector3 tmp_15 = sprites[i].position;
+			tmp_15.y = old_15;
+			sprites[i].position = tmp_15;
+			int old_16 = posIni;
+			UnityEngine.Vector3 tmp_16 = sprites[i].position;
+			tmp_16.x = old_16;
+			sprites[i].position = tmp_16;
+			posIni = (int)(posIni + (aux + sprites[i].width));
+		}
+		return sprites;
+	}
+	
+	/// <summary>
+	/// Same as PrintNumerosFacilConZ with the depth fixed at -2.
+	/// </summary>
+	public static UISprite[] PrintNumerosFacil ( string numero, int posCenterX, int posCenterY, int sizeNum, int sizePunto, int espa, string tag, UIToolkit ui ) {
+		UISprite[] sprites = null;
+		Pantalla pantallaActual = DetectarPantalla();
+		int aux = espa;
+		longitudUtilizadaArray = numero.Length;
+		int posIni = ((int)(posCenterX - (((longitudUtilizadaArray - 1) * aux) / 2) - ((((float)(longitudUtilizadaArray)) / 2f) * sizeNum)));
+		sprites = new UISprite[longitudUtilizadaArray + 1];
+		for (int i = 0; i < longitudUtilizadaArray; i++) {
+			sprites[i] = UI.firstToolkit.addSprite(numero.Substring(i, 1) + tag + ".png", 0, 0, -2);
+			if (pantallaActual == Pantalla.iPhone3g)
+				sprites[i].setSize(sprites[i].width / 2, sprites[i].height / 2);
+			int old_17 = posCenterY;
+			UnityEngine.Vector3 tmp_17 = sprites[i].position;
+			tmp_17.y = old_17;
+			sprites[i].position = tmp_17;
+			int old_18 = posIni;
+			UnityEngine.Vector3 tmp_18 = sprites[i].position;
+			tmp_18.x = old_18;
+			sprites[i].position = tmp_18;
+			posIni = (int)(posIni + (aux + sprites[i].width));
+		}
+		return sprites;
+	}
+	
+	public static void PrintArrayInt ( int[] array ) {
+		string aux = null;
+		for (int i = 0; i < array.Length; i++)
+			aux += array[i] + ",";
+		UnityEngine.Debug.Log("Array :" + aux);
+	}
+	
+	/// <summary>
+	/// Any other system language leaves idioma as it was, which is empty until first set.
+	/// </summary>
+	public static void DetectarIdioma (  ) {
+		if (UnityEngine.Application.systemLanguage == UnityEngine.SystemLanguage.English)
+			idioma = "en";
+		else if (UnityEngine.Application.systemLanguage == UnityEngine.SystemLanguage.Spanish)
+			idioma = "es";
+		else if (UnityEngine.Application.systemLanguage == UnityEngine.SystemLanguage.French)
+			idioma = "fr";
+		else if (UnityEngine.Application.systemLanguage == UnityEngine.SystemLanguage.German)
+			idioma = "de";
+		else if (UnityEngine.Application.systemLanguage == UnityEngine.SystemLanguage.Portuguese)
+			idioma = "pt";
+		else if (UnityEngine.Application.systemLanguage == UnityEngine.SystemLanguage.Russian)
+			idioma = "ru";
+		else if (UnityEngine.Application.systemLanguage == UnityEngine.SystemLanguage.Chinese)
+			idioma = "ch";
+		else if (UnityEngine.Application.systemLanguage == UnityEngine.SystemLanguage.Korean)
+			idioma = "kr";
+		else if (UnityEngine.Application.systemLanguage == UnityEngine.SystemLanguage.Italian)
+			idioma = "it";
+		else if (UnityEngine.Application.systemLanguage == UnityEngine.SystemLanguage.Japanese)
+			idioma = "jp";
+	}
+	
+	/// <summary>
+	/// How far the screen exceeds 960x640, negative when smaller; exactly 480x320 returns zero.
+	/// Example: 1024x768 gives (64,128).
+	/// </summary>
+	public static UnityEngine.Vector2 DetectarMargenes (  ) {
+		UnityEngine.Vector2 base_ = new UnityEngine.Vector2(960, 640);
+		UnityEngine.Vector2 aux = new UnityEngine.Vector2(0, 0);
+		aux.x = UnityEngine.Screen.width - base_.x;
+		aux.y = UnityEngine.Screen.height - base_.y;
+		return UnityEngine.Screen.width == 480 && UnityEngine.Screen.height == 320 ? UnityEngine.Vector2.zero : aux;
+	}
+	
+	/// <summary>
+	/// Only exact resolutions match. 1140x640 gives iPhoem5; 1136x640 and any other unlisted size
+	/// give iPhone4.
+	/// </summary>
+	public static Pantalla DetectarPantalla (  ) {
+		return (Pantalla)((UnityEngine.Screen.width == 960 && UnityEngine.Screen.height == 640) ? (Pantalla.iPhone4) : ((UnityEngine.Screen.width == 480 && UnityEngine.Screen.height == 320) ? (Pantalla.iPhone3g) : ((UnityEngine.Screen.width == 1024 && UnityEngine.Screen.height == 768) ? (Pantalla.iPad) : (UnityEngine.Screen.width == 1140 && UnityEngine.Screen.height == 640 ? Pantalla.iPhoem5 : Pantalla.iPhone4))));
+	}
+	
+	/// <summary>
+	/// Coroutine: must be run with StartCoroutine. Acts after retardo seconds.
+	/// </summary>
+	public static System.Collections.IEnumerator RetardoHidden ( UISprite sprite, float retardo ) {
+		yield return new UnityEngine.WaitForSeconds(retardo);
+		sprite.hidden = true;
+	}
+	
+	public static System.Collections.IEnumerator RetardoDestroy ( UISprite sprite, float retardo ) {
+		yield return new UnityEngine.WaitForSeconds(retardo);
+		sprite.destroy();
+	}
+	
+	public static System.Collections.IEnumerator RetardoHidden ( UIButton sprite, float retardo ) {
+		yield return new UnityEngine.WaitForSeconds(retardo);
+		sprite.hidden = true;
+	}
+	
+	public static System.Collections.IEnumerator RetardoDestroy ( UIButton sprite, float retardo ) {
+		yield return new UnityEngine.WaitForSeconds(retardo);
+		sprite.destroy();
+	}
+	
+	/// <summary>
+	/// Inserts a dot before the last three characters: "12345" becomes "12.345". Three characters
+	/// or fewer come back unchanged, and more than six give "999.999".
+	/// </summary>
+	public static string FormatConPunto ( string numero ) {
+		string centena = null;
+		string dosFinales = null;
+		string aux = string.Empty;
+		if (numero.Length > 3) {
+			if (numero.Length > 6) {
+				aux = "999.999";
+			}
+			else {
+				centena = numero.Substring(0, numero.Length - 3);
+				dosFinales = numero.Substring(numero.Length - 3, numero.Length - (numero.Length - 3));
+				aux = centena + "." + dosFinales;
+			}
+		}
+		else {
+			aux = numero;
+		}
+		return aux;
+	}
+	
+	/// <summary>
+	/// On Android, keeps the four listed resolutions and forces any other to 1136x640 full screen.
+	/// Other platforms are left alone.
+	/// </summary>
+	public static void ForzarResolucionAndroid (  ) {
+		if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.Android) {
+			if (UnityEngine.Screen.width == 1136 && UnityEngine.Screen.height == 640)
+				return ;
+			if (UnityEngine.Screen.width == 1024 && UnityEngine.Screen.height == 768)
+				return ;
+			if (UnityEngine.Screen.width == 480 && UnityEngine.Screen.height == 320)
+				return ;
+			if (UnityEngine.Screen.width == 960 && UnityEngine.Screen.height == 640)
+				return ;
+			UnityEngine.Screen.SetResolution(1136, 640, true);
+		}
+	}
+}
