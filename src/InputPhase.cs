@@ -1,0 +1,10 @@
+using System;
+
+[System.Serializable]
+public enum InputPhase {
+	Began,
+	Moved,
+	Stationary,
+	Ended,
+	Used
+}
