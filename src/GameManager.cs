@@ -298,7 +298,7 @@ public class GameManager : MonoBehaviour {
 	
 	public void AumentarBonusItem(int tipo){ 
 		TiendaConfig.GetInstance().itemsComprados[tipo]=TiendaConfig.GetInstance().itemsComprados[tipo]+1;
-		xmlManager.EscribirDatosTiendaItem(1,TiendaConfig.GetInstance().itemsComprados[tipo]);
+		xmlManager.EscribirDatosTiendaItem(tipo+1,TiendaConfig.GetInstance().itemsComprados[tipo]);
 		guiManager.MostrarTextoItem(tipo,Camera.main.WorldToScreenPoint(player.transform.position));
 	}	
 	

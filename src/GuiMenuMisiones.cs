@@ -105,6 +105,8 @@ public virtual void  Start (){
 	PintarMisionPlaneta();
 	PintarMisionDistancia();
 	PintarMisionDiamantes();
+	CrearBotonCobrar();
+	CrearTotalCobrar();
 	
 	// Cleared after the first paint, so only later repaints (after collecting) fade the bars in.
 	primeraCarga=false;
@@ -621,6 +623,7 @@ public virtual IEnumerator  AnimacionCobrar (){
 		if(num>=0){PintarMisionDistancia();}else{num+=3;}
 		num-=1;
 		if(num>=0){PintarMisionDiamantes();}
+		CrearTotalCobrar();
 		
 		
 		yield return new WaitForSeconds(0.3f);

@@ -324,7 +324,7 @@ public class Player : MonoBehaviour
 
 	public virtual int GetDiamantes()
 	{
-		return 999999999;
+		return diamantes;
 	}
 
 	/// <summary>
