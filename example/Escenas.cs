@@ -250,9 +250,10 @@ public static class Escenas
 	static void Universo(GameManager game)
 	{
 		// planetas[0] the earth just below the start, [1] the sun, [2] the first mission's target
-		// 900 units straight up, the rest further out.
+		// straight to the right: under three seconds of joystick, time enough to meet the diamonds
+		// spawned ahead of the ship on the way. The rest further out.
 		float[,] sitio = {
-			{ 0, -500, 400 }, { -4000, 3000, 800 }, { 0, 900, 150 }, { 2500, 1500, 200 },
+			{ 0, -500, 400 }, { -4000, 3000, 800 }, { 4600, 0, 150 }, { 2500, 1500, 200 },
 			{ -3000, -2500, 500 }, { 3500, -1500, 120 }, { -5000, 500, 300 }, { 5000, 4000, 350 },
 			{ -2000, 6000, 300 }, { 7000, -4000, 100 }, { -7500, -6000, 250 }, { 1000, -8000, 200 } };
 		game.planetas = new GameObject[12];
@@ -374,7 +375,8 @@ public static class Escenas
 	{
 		GameObject m = Asset(nombre, escala);
 		m.tag = "Meteorito";
-		m.AddComponent<Rigidbody>();
+		// Heavy enough that the spawner's push sends it across the screen in about a second.
+		m.AddComponent<Rigidbody>().mass = 2;
 		Esfera(m, 0.5f, false);
 		m.AddComponent<Meteorito>().audioExplo = new AudioClip();
 		// Shown only once it explodes.

@@ -14,6 +14,7 @@ public class Juego
 	public Juego(string dataDir, int? seed)
 	{
 		Application.persistentDataPath = dataDir;
+		Host.SetMouse(Vector3.zero, false);
 		if (seed.HasValue) UnityEngine.Random.seed = seed.Value;
 		Host.SceneLoader = Escenas.Cargar;
 		Escenas.Reiniciar();

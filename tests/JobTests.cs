@@ -1,0 +1,200 @@
+// The jobs a player does, through the example's command loop as a user would, plus short tests of
+// the components no scene holds (FollowTransform, ObliqueNear, RollABall, SimulateParticles).
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class JobTests
+{
+	const string Tutorial = "wait 0.5\ntap flecha_verde.png\nwait 0.5\ntap flecha_verde.png\nwait 0.5\ntap flecha_verde.png\nwait 0.3\n";
+	// From home to the play scene (the tap also skips the launch animation).
+	const string AJugar = "wait 2\ntap en_play.png\nwait 1\n";
+
+	// Plays the commands on a fresh save folder (after 'guardar' writes into it) and returns what
+	// was printed and the folder. Script exceptions (the engine prints them on stderr) fail the test.
+	static (string salida, string dir) Jugar(string comandos, Action<string> guardar = null)
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "juego-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		if (guardar != null) guardar(dir);
+		// A fresh start, as a new process: the game's in-memory singletons go.
+		foreach (Type t in typeof(PlayerConfig).Assembly.GetTypes())
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
+				if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
+		TextWriter salida = new StringWriter(), errores = new StringWriter(), antes = Console.Out, antesError = Console.Error;
+		Console.SetOut(salida);
+		Console.SetError(errores);
+		try { Juego.Run(new StringReader(comandos), dir, 1); }
+		finally { Console.SetOut(antes); Console.SetError(antesError); }
+		Assert.Equal("", errores.ToString());
+		Assert.DoesNotContain("\nerror: ", "\n" + salida);
+		return (salida.ToString(), dir);
+	}
+
+	// A save whose tutorial is done, written as XMLManager writes it.
+	static void TutorialHecho(string dir)
+	{
+		File.WriteAllText(Path.Combine(dir, "s_game.xml"), "<datos><comprado>0</comprado><record>0</record><diamantes>0</diamantes><tutorial>1</tutorial><recordDiamantes>0</recordDiamantes><distanciaTotal>0</distanciaTotal><sonido>1</sonido><version>2</version></datos>");
+	}
+
+	static string Dato(string dir, string fichero, string etiqueta)
+	{
+		string xml = File.ReadAllText(Path.Combine(dir, fichero));
+		int i = xml.IndexOf("<" + etiqueta + ">") + etiqueta.Length + 2;
+		return xml.Substring(i, xml.IndexOf('<', i) - i);
+	}
+
+	static void EnOrden(string salida, params string[] lineas)
+	{
+		int desde = 0;
+		foreach (string l in lineas)
+		{
+			int i = salida.IndexOf(l, desde);
+			Assert.True(i >= 0, "missing, in order: " + l + "\n" + salida);
+			desde = i + l.Length;
+		}
+	}
+
+	[Fact]
+	public void HomePlayFlyCollectCrashScoreHome()
+	{
+		// A new player: the tutorial, then flying right through diamonds to the first mission's
+		// planet, which the ship hits.
+		var (salida, dir) = Jugar(AJugar + Tutorial + "press base_jostick.png\nmove 60 0\nwait 4\nrelease\nwait 15\nscreen\ntap score_boton_home.png\nwait 1\n");
+		EnOrden(salida, "scene 1", "scene 5", "scene 4", "billing: init", "game_over.png", "score_boton_home.png", "scene 5", "scene 1");
+		Assert.Equal("1", Dato(dir, "s_game.xml", "tutorial"));
+		Assert.Equal("1", Dato(dir, "s_misiones.xml", "misionP1"));
+		Assert.True(int.Parse(Dato(dir, "s_game.xml", "recordDiamantes")) > 0);
+		Assert.True(int.Parse(Dato(dir, "s_game.xml", "record")) > 0);
+	}
+
+	[Fact]
+	public void MissionsScreenCollectsAnAchievedMission()
+	{
+		// Planet mission 1 achieved in the save, not yet collected.
+		var (salida, dir) = Jugar("wait 2\ntap en_missions.png\nwait 2\ntap boton_cobrar.png\nwait 1\n", d =>
+		{
+			string xml = "<datos>";
+			foreach (string g in new[] { "misionesPlanetas P", "misionesDistancia D", "misionesDiamantes X", "misionesCobradasPlanetas CP", "misionesCobradasDistancia CD", "misionesCobradasDiamantes CX" })
+			{
+				string[] n = g.Split(' ');
+				xml += "<" + n[0] + ">";
+				for (int i = 1; i <= 10; i++) xml += "<mision" + n[1] + i + ">" + (g == "misionesPlanetas P" && i == 1 ? 1 : 0) + "</mision" + n[1] + i + ">";
+				xml += "</" + n[0] + ">";
+			}
+			File.WriteAllText(Path.Combine(d, "s_misiones.xml"), xml + "</datos>");
+		});
+		EnOrden(salida, "scene 5", "scene 3");
+		Assert.Equal("1", Dato(dir, "s_misiones.xml", "misionCP1"));
+		Assert.Equal("100", Dato(dir, "s_game.xml", "diamantes"));
+	}
+
+	[Fact]
+	public void PauseAndResume()
+	{
+		var (salida, _) = Jugar(AJugar + "wait 0.5\ntap radar.png\nwait 1\nscreen\ntap boton_resume.png\nwait 0.5\nscreen\n", TutorialHecho);
+		string[] pantallas = salida.Split("screen:");
+		Assert.Contains("boton_resume.png", pantallas[1]);
+		Assert.DoesNotContain("pause.png", pantallas[2]);
+		Assert.Contains("base_jostick.png", pantallas[2]);
+		Assert.False(GameManager.pause);
+	}
+
+	[Fact]
+	public void ReviveWithoutOneAsksTheStoreThenScoreFollows()
+	{
+		// A meteor ends the run within the first second of flight.
+		var (salida, _) = Jugar(AJugar + "press base_jostick.png\nmove 60 0\nwait 1.5\nrelease\ntap item_revivir.png\nwait 3\nscreen\n", TutorialHecho);
+		EnOrden(salida, "billing: queryInventory pack_vidas_1", "billing: purchaseProduct pack_vidas_1: unpaid", "purchase failed with error: unpaid", "game_over.png");
+	}
+
+	[Fact]
+	public void HomeInterstitialFallsBackToBanner()
+	{
+		var (salida, _) = Jugar("wait 2\n", TutorialHecho);
+		EnOrden(salida, "ads: Chartboost showInterstitial: none loaded", "didFailToLoadInterstitialEvent", "ads: AdMob banner smartBanner at BottomCenter");
+	}
+
+	// ---- components no scene holds: each runs in a scene of its own ----
+
+	static void Escena(Action construir)
+	{
+		Host.SceneLoader = n => construir();
+		Host.LoadScene(0);
+		Host.Frame();
+		Host.Frame();
+	}
+
+	[Fact]
+	public void FollowTransformCopiesItsTargetsPosition()
+	{
+		GameObject objetivo = null, seguidor = null;
+		Escena(() =>
+		{
+			objetivo = new GameObject("objetivo");
+			objetivo.transform.position = new Vector3(1, 2, 3);
+			seguidor = new GameObject("seguidor");
+			seguidor.AddComponent<FollowTransform>().targetTransform = objetivo.transform;
+		});
+		Assert.Equal(new Vector3(1, 2, 3), seguidor.transform.position);
+	}
+
+	[Fact]
+	public void ObliqueNearMakesThePlaneTheNearClipPlane()
+	{
+		Camera cam = null;
+		GameObject plano = null;
+		Escena(() =>
+		{
+			plano = new GameObject("plano");
+			plano.transform.position = new Vector3(0, -2, 10);
+			cam = new GameObject("camara").AddComponent<Camera>();
+			// A perspective projection (near 1, far 100), as the script is written for.
+			Matrix4x4 m = Matrix4x4.identity;
+			m[2, 2] = -101f / 99; m[2, 3] = -200f / 99; m[3, 2] = -1; m[3, 3] = 0;
+			cam.projectionMatrix = m;
+			cam.gameObject.AddComponent<ObliqueNear>().plane = plano.transform;
+		});
+		// A point of the plane lands on the near clip plane (z/w = -1).
+		Vector3 p = cam.worldToCameraMatrix.MultiplyPoint(new Vector3(3, -2, 20));
+		Vector4 clip = cam.projectionMatrix * new Vector4(p.x, p.y, p.z, 1);
+		Assert.Equal(-1f, clip.z / clip.w, 3);
+	}
+
+	[Fact]
+	public void RollABallRollsDownTheTilt()
+	{
+		GameObject bola = null;
+		Input.acceleration = new Vector3(0, 1, 0);
+		try
+		{
+			Escena(() =>
+			{
+				bola = new GameObject("bola");
+				bola.AddComponent<SphereCollider>();
+				bola.AddComponent<RollABall>().speed = 600;
+			});
+		}
+		finally { Input.acceleration = Vector3.zero; }
+		// Phone y drives world -x; rolling that way turns the ball about +z.
+		Assert.True(bola.transform.position.x < 0);
+		Assert.True(bola.transform.rotation.eulerAngles.z > 0);
+	}
+
+	[Fact]
+	public void SimulateParticlesWarmsUpInWholeSeconds()
+	{
+		SimulateParticles s = null;
+		Escena(() =>
+		{
+			GameObject go = new GameObject("particulas");
+			s = go.AddComponent<SimulateParticles>();
+			s.warmupTime = 2.5f;
+			s.emitters = new[] { go.AddComponent<ParticleEmitter>(), go.AddComponent<ParticleEmitter>() };
+		});
+		// Three one-second steps, each over both emitters.
+		Assert.Equal(3, typeof(SimulateParticles).GetField("i", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(s));
+	}
+}
