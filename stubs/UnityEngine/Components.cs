@@ -13,7 +13,18 @@ namespace UnityEngine
 	}
 
 	public class YieldInstruction { }
-	public class Coroutine : YieldInstruction { internal IEnumerator routine; internal bool done; }
+	// A running coroutine; the host resumes it as its last yield asks (mode).
+	public class Coroutine : YieldInstruction
+	{
+		internal const int NextFrame = 0, Seconds = 1, EndOfFrame = 2, Waiting = 3, Load = 4;
+		internal MonoBehaviour owner;
+		internal IEnumerator routine;
+		internal bool done;
+		internal int mode, frame;
+		internal double until;
+		internal AsyncOperation op;
+		internal Coroutine waiter;
+	}
 	public class WaitForSeconds : YieldInstruction { public float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
 	public class WaitForEndOfFrame : YieldInstruction { }
 	public class AsyncOperation : YieldInstruction { public bool isDone; public float progress; }
@@ -98,13 +109,14 @@ namespace UnityEngine
 		public float volume { get { return vol; } set { vol = Mathf.Clamp01(value); } }
 		public bool loop;
 		public bool playOnAwake;
+		// Game time the clip started at (-1: stopped); while paused or stopped, position keeps the time.
 		internal float startedAt = -1f;
 		internal bool paused;
-		internal float pausedAt;
+		float position;
 		public float time
 		{
-			get { return startedAt < 0 ? 0f : (paused ? pausedAt : Time.time - startedAt); }
-			set { if (startedAt >= 0) startedAt = Time.time - value; }
+			get { return startedAt >= 0 && !paused ? Time.time - startedAt : position; }
+			set { if (startedAt >= 0 && !paused) startedAt = Time.time - value; else position = value; }
 		}
 		public bool isPlaying
 		{
@@ -114,13 +126,16 @@ namespace UnityEngine
 				return loop || Time.time - startedAt < clip.length;
 			}
 		}
+		// Resumes a paused clip, restarts a started one, else starts at the time set.
 		public void Play()
 		{
-			if (paused) { paused = false; startedAt = Time.time - pausedAt; return; }
-			startedAt = Time.time;
+			if (startedAt >= 0 && !paused) position = 0f;
+			startedAt = Time.time - position;
+			position = 0f;
+			paused = false;
 		}
-		public void Stop() { startedAt = -1f; paused = false; }
-		public void Pause() { if (startedAt >= 0 && !paused) { pausedAt = Time.time - startedAt; paused = true; } }
+		public void Stop() { startedAt = -1f; paused = false; position = 0f; }
+		public void Pause() { if (startedAt >= 0 && !paused) { position = Time.time - startedAt; paused = true; } }
 		public void PlayOneShot(AudioClip clip) { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
@@ -145,9 +160,15 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material mat;
+		// material gives this renderer its own copy of the shared material the first time, as the engine.
+		[NonSerialized] bool ownMaterial;
 		public bool enabled = true;
-		public Material material { get { if (mat == null) mat = new Material(); return mat; } set { mat = value; } }
-		public Material sharedMaterial { get { return material; } set { mat = value; } }
+		public Material material
+		{
+			get { if (!ownMaterial) { mat = mat == null ? new Material() : new Material(mat); ownMaterial = true; } return mat; }
+			set { mat = value; ownMaterial = true; }
+		}
+		public Material sharedMaterial { get { if (mat == null) mat = new Material(); return mat; } set { mat = value; ownMaterial = false; } }
 		public bool isVisible { get { return Host.IsVisible(this); } }
 	}
 	public class MeshRenderer : Renderer { }

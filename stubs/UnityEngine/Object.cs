@@ -8,8 +8,11 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name = "";
+		string objectName = "";
+		public virtual string name { get { return objectName; } set { objectName = value; } }
 		internal bool destroyed;
+		static int lastId;
+		internal readonly int id = ++lastId;
 
 		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
 		public static bool operator ==(Object a, Object b)
@@ -30,7 +33,11 @@ namespace UnityEngine
 
 	public class Component : Object
 	{
+		// Life cycle as the host has run it: Awake sent, Start sent, OnEnable sent (no OnDisable since).
+		internal bool awoken, started, enabledSent;
 		public GameObject gameObject { get; internal set; }
+		// A component's name is its object's, as in the engine.
+		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
@@ -51,6 +58,8 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelf = true;
+		// A prefab (see Host.Prefab): not in the scene.
+		internal bool asset;
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
 
@@ -122,13 +131,20 @@ namespace UnityEngine
 			get { return parentT; }
 			set
 			{
-				// Keeps the world position and rotation, as the engine does.
-				Vector3 p = position; Quaternion r = rotation;
-				if (parentT != null) parentT.children.Remove(this);
-				parentT = value;
-				if (value != null) value.children.Add(this);
+				// Keeps the world position, rotation and scale, as the engine does.
+				Vector3 p = position, s = lossyScale; Quaternion r = rotation;
+				SetParentRaw(value);
 				position = p; rotation = r;
+				Vector3 ps = value == null ? Vector3.one : value.lossyScale;
+				scale = new Vector3(ps.x == 0 ? s.x : s.x / ps.x, ps.y == 0 ? s.y : s.y / ps.y, ps.z == 0 ? s.z : s.z / ps.z);
+				Host.Reparented(gameObject);
 			}
+		}
+		internal void SetParentRaw(Transform value)
+		{
+			if (parentT != null) parentT.children.Remove(this);
+			parentT = value;
+			if (value != null) value.children.Add(this);
 		}
 		public int childCount { get { return children.Count; } }
 		public int GetChildCount() { return children.Count; }

@@ -11,7 +11,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time { get; internal set; }
-		public static float deltaTime { get; internal set; }
+		public static float deltaTime { get; internal set; } = 1f / 60f;
 		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount { get; internal set; }
 	}
