@@ -260,6 +260,7 @@ public class EngineTests
 		h.values = new[] { 1, 2 };
 		h.SetSecret(7);
 		prefab.AddComponent<SphereCollider>().radius = 3f;
+		prefab.AddComponent<MeshRenderer>().material.color = Color.black;
 		Assert.False(h.awoken);
 		Assert.DoesNotContain(prefab, Host.Objects);
 
@@ -275,6 +276,9 @@ public class EngineTests
 		Assert.Equal(h.values, ch.values);
 		Assert.Equal(3f, ((SphereCollider)clone.collider).radius);
 		Assert.Equal(new Vector3(11, 5, 0), ch.child.position);
+		// Each renderer's material is its own copy of the shared one.
+		Assert.Equal(Color.black, clone.renderer.material.color);
+		Assert.NotSame(prefab.renderer.material, clone.renderer.material);
 		Assert.Contains(clone, Host.Objects);
 		// On a component: clones its object and returns the matching component.
 		Holder again = (Holder)Object.Instantiate(ch);

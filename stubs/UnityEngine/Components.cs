@@ -45,7 +45,7 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public bool orthographic = true;
 		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
-		Matrix4x4? customProjection;
+		[NonSerialized] Matrix4x4? customProjection;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		// Orthographic projection, as the engine builds it (OpenGL convention).
@@ -110,9 +110,10 @@ namespace UnityEngine
 		public bool loop;
 		public bool playOnAwake;
 		// Game time the clip started at (-1: stopped); while paused or stopped, position keeps the time.
-		internal float startedAt = -1f;
-		internal bool paused;
-		float position;
+		// Play state is not copied by Instantiate (NonSerialized).
+		[NonSerialized] internal float startedAt = -1f;
+		[NonSerialized] internal bool paused;
+		[NonSerialized] float position;
 		public float time
 		{
 			get { return startedAt >= 0 && !paused ? Time.time - startedAt : position; }
@@ -182,7 +183,7 @@ namespace UnityEngine
 		public bool isKinematic;
 		public bool useGravity;
 		public float mass = 1f;
-		internal Vector3 pendingForce;
+		[NonSerialized] internal Vector3 pendingForce;
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
