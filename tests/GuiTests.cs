@@ -1,6 +1,6 @@
 // Rules of the GUI library stand-in that the game's screens rest on.
 using System.Collections.Generic;
-using System.Reflection;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -10,32 +10,22 @@ public class GuiTests
 
 	public GuiTests()
 	{
+		Host.NewScene();
 		Screen.width = 960; Screen.height = 640;
-		UI.firstToolkit = null;
 		toolkit = new GameObject("UI").AddComponent<UIToolkit>();
-		Call(toolkit, "Awake");
 		Host.SetMouse(Vector3.zero, false);
-		Frame();
+		Host.Frame();
 	}
 
-	// Scratch frame driver until the engine's life cycle lands.
-	static void Call(object o, string m) { o.GetType().GetMethod(m, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, null); }
-	void Frame()
+	static void Frames(float seconds) { for (int i = 0; i < seconds * 60; i++) Host.Frame(); }
+
+	static void Tap(Vector3 down, Vector3 up)
 	{
-		typeof(Time).GetProperty("deltaTime").SetValue(null, Host.FrameTime);
-		Call(toolkit, "Update");
-		FieldInfo was = typeof(Input).GetField("mouseWasHeld", BindingFlags.Static | BindingFlags.NonPublic);
-		was.SetValue(null, typeof(Input).GetField("mouseHeld", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
-	}
-	void Frames(float seconds) { for (int i = 0; i < seconds * 60; i++) Frame(); }
-
-	void Tap(Vector3 down, Vector3 up)
-	{
-		Host.SetMouse(down, true); Frame();
-		Host.SetMouse(up, false); Frame();
+		Host.SetMouse(down, true); Host.Frame();
+		Host.SetMouse(up, false); Host.Frame();
 	}
 
-	List<string> Record(UIButton b, string name)
+	static List<string> Record(UIButton b, string name)
 	{
 		List<string> log = new List<string>();
 		b.onTouchDown += s => log.Add(name + " down");
@@ -97,7 +87,7 @@ public class GuiTests
 		UISprite s = toolkit.addSprite("a.png", 0, 0, 0);
 		bool done = false;
 		s.scaleFromTo(0.5f, new Vector3(2, 2, 2), Vector3.one, Easing.Linear.easeIn).onComplete = () => done = true;
-		Frame();
+		Host.Frame();
 		s.destroy();
 		Frames(1);
 		Assert.False(done);
@@ -164,5 +154,23 @@ public class GuiTests
 		s.centerize();
 		Assert.Equal(new Vector3(480, -320, 3), s.position);
 		Assert.Equal(new Vector3(480, 320, 0), s.screenCenter);
+	}
+
+	[Fact]
+	public void FirstToolkitToWakeIsTheDefaultOneAndEachSceneStartsAfresh()
+	{
+		GameObject prefab = Host.Prefab("UIToolkitTutorial");
+		prefab.AddComponent<UIToolkit>();
+		UIToolkit tutorial = ((GameObject)Object.Instantiate(prefab)).GetComponent<UIToolkit>();
+		UIButton monitor = UIButton.create(tutorial, "monitor.png", "monitor.png", 0, 0);
+		List<string> log = Record(monitor, "monitor");
+		UIButton.create("b.png", "b.png", 200, 0);
+		Tap(monitor.screenCenter, monitor.screenCenter);
+		Assert.Same(toolkit, UI.firstToolkit);
+		Assert.Equal(new[] { "b.png" }, toolkit.VisibleSprites.Select(s => s.image));
+		Assert.Equal(new[] { "monitor down", "monitor up" }, log);
+		Host.NewScene();
+		UIToolkit next = new GameObject("UI").AddComponent<UIToolkit>();
+		Assert.Same(next, UI.firstToolkit);
 	}
 }
