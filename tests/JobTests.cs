@@ -6,17 +6,20 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class JobTests
+public class JobTests : IDisposable
 {
+	// A fresh save folder per test.
+	readonly string dir = Path.Combine(Path.GetTempPath(), "juego-" + Guid.NewGuid().ToString("N"));
+	public void Dispose() { if (Directory.Exists(dir)) Directory.Delete(dir, true); }
+
 	const string Tutorial = "wait 0.5\ntap flecha_verde.png\nwait 0.5\ntap flecha_verde.png\nwait 0.5\ntap flecha_verde.png\nwait 0.3\n";
 	// From home to the play scene (the tap also skips the launch animation).
 	const string AJugar = "wait 2\ntap en_play.png\nwait 1\n";
 
-	// Plays the commands on a fresh save folder (after 'guardar' writes into it) and returns what
-	// was printed and the folder. Script exceptions (the engine prints them on stderr) fail the test.
-	static (string salida, string dir) Jugar(string comandos, Action<string> guardar = null)
+	// Plays the commands on the save folder (after 'guardar' writes into it) and returns what was
+	// printed. Script exceptions (the engine prints them on stderr) and command errors fail the test.
+	string Jugar(string comandos, Action<string> guardar = null)
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "juego-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
 		if (guardar != null) guardar(dir);
 		// A fresh start, as a new process: the game's in-memory singletons go.
@@ -30,7 +33,7 @@ public class JobTests
 		finally { Console.SetOut(antes); Console.SetError(antesError); }
 		Assert.Equal("", errores.ToString());
 		Assert.DoesNotContain("\nerror: ", "\n" + salida);
-		return (salida.ToString(), dir);
+		return salida.ToString();
 	}
 
 	// A save whose tutorial is done, written as XMLManager writes it.
@@ -39,7 +42,7 @@ public class JobTests
 		File.WriteAllText(Path.Combine(dir, "s_game.xml"), "<datos><comprado>0</comprado><record>0</record><diamantes>0</diamantes><tutorial>1</tutorial><recordDiamantes>0</recordDiamantes><distanciaTotal>0</distanciaTotal><sonido>1</sonido><version>2</version></datos>");
 	}
 
-	static string Dato(string dir, string fichero, string etiqueta)
+	string Dato(string fichero, string etiqueta)
 	{
 		string xml = File.ReadAllText(Path.Combine(dir, fichero));
 		int i = xml.IndexOf("<" + etiqueta + ">") + etiqueta.Length + 2;
@@ -62,19 +65,19 @@ public class JobTests
 	{
 		// A new player: the tutorial, then flying right through diamonds to the first mission's
 		// planet, which the ship hits.
-		var (salida, dir) = Jugar(AJugar + Tutorial + "press base_jostick.png\nmove 60 0\nwait 4\nrelease\nwait 15\nscreen\ntap score_boton_home.png\nwait 1\n");
+		string salida = Jugar(AJugar + Tutorial + "press base_jostick.png\nmove 60 0\nwait 4\nrelease\nwait 15\nscreen\ntap score_boton_home.png\nwait 1\n");
 		EnOrden(salida, "scene 1", "scene 5", "scene 4", "billing: init", "game_over.png", "score_boton_home.png", "scene 5", "scene 1");
-		Assert.Equal("1", Dato(dir, "s_game.xml", "tutorial"));
-		Assert.Equal("1", Dato(dir, "s_misiones.xml", "misionP1"));
-		Assert.True(int.Parse(Dato(dir, "s_game.xml", "recordDiamantes")) > 0);
-		Assert.True(int.Parse(Dato(dir, "s_game.xml", "record")) > 0);
+		Assert.Equal("1", Dato("s_game.xml", "tutorial"));
+		Assert.Equal("1", Dato("s_misiones.xml", "misionP1"));
+		Assert.True(int.Parse(Dato("s_game.xml", "recordDiamantes")) > 0);
+		Assert.True(int.Parse(Dato("s_game.xml", "record")) > 0);
 	}
 
 	[Fact]
 	public void MissionsScreenCollectsAnAchievedMission()
 	{
 		// Planet mission 1 achieved in the save, not yet collected.
-		var (salida, dir) = Jugar("wait 2\ntap en_missions.png\nwait 2\ntap boton_cobrar.png\nwait 1\n", d =>
+		string salida = Jugar("wait 2\ntap en_missions.png\nwait 2\ntap boton_cobrar.png\nwait 1\n", d =>
 		{
 			string xml = "<datos>";
 			foreach (string g in new[] { "misionesPlanetas P", "misionesDistancia D", "misionesDiamantes X", "misionesCobradasPlanetas CP", "misionesCobradasDistancia CD", "misionesCobradasDiamantes CX" })
@@ -87,14 +90,14 @@ public class JobTests
 			File.WriteAllText(Path.Combine(d, "s_misiones.xml"), xml + "</datos>");
 		});
 		EnOrden(salida, "scene 5", "scene 3");
-		Assert.Equal("1", Dato(dir, "s_misiones.xml", "misionCP1"));
-		Assert.Equal("100", Dato(dir, "s_game.xml", "diamantes"));
+		Assert.Equal("1", Dato("s_misiones.xml", "misionCP1"));
+		Assert.Equal("100", Dato("s_game.xml", "diamantes"));
 	}
 
 	[Fact]
 	public void PauseAndResume()
 	{
-		var (salida, _) = Jugar(AJugar + "wait 0.5\ntap radar.png\nwait 1\nscreen\ntap boton_resume.png\nwait 0.5\nscreen\n", TutorialHecho);
+		string salida = Jugar(AJugar + "wait 0.5\ntap radar.png\nwait 1\nscreen\ntap boton_resume.png\nwait 0.5\nscreen\n", TutorialHecho);
 		string[] pantallas = salida.Split("screen:");
 		Assert.Contains("boton_resume.png", pantallas[1]);
 		Assert.DoesNotContain("pause.png", pantallas[2]);
@@ -106,14 +109,14 @@ public class JobTests
 	public void ReviveWithoutOneAsksTheStoreThenScoreFollows()
 	{
 		// A meteor ends the run within the first second of flight.
-		var (salida, _) = Jugar(AJugar + "press base_jostick.png\nmove 60 0\nwait 1.5\nrelease\ntap item_revivir.png\nwait 3\nscreen\n", TutorialHecho);
+		string salida = Jugar(AJugar + "press base_jostick.png\nmove 60 0\nwait 1.5\nrelease\ntap item_revivir.png\nwait 3\nscreen\n", TutorialHecho);
 		EnOrden(salida, "billing: queryInventory pack_vidas_1", "billing: purchaseProduct pack_vidas_1: unpaid", "purchase failed with error: unpaid", "game_over.png");
 	}
 
 	[Fact]
 	public void HomeInterstitialFallsBackToBanner()
 	{
-		var (salida, _) = Jugar("wait 2\n", TutorialHecho);
+		string salida = Jugar("wait 2\n", TutorialHecho);
 		EnOrden(salida, "ads: Chartboost showInterstitial: none loaded", "didFailToLoadInterstitialEvent", "ads: AdMob banner smartBanner at BottomCenter");
 	}
 
