@@ -49,11 +49,11 @@ public static class Escenas
 		return go;
 	}
 
-	// A visible object: a renderer with a blank material.
+	// A visible object (its renderer's material is blank).
 	static GameObject Sprite(string nombre, Transform padre, float x, float y, float escala)
 	{
 		GameObject go = Obj(nombre, padre, x, y, escala);
-		go.AddComponent<MeshRenderer>().material = new Material();
+		go.AddComponent<MeshRenderer>();
 		return go;
 	}
 
@@ -96,9 +96,8 @@ public static class Escenas
 	{
 		GameObject go = new GameObject(nombre);
 		if (padre != null) go.transform.parent = padre;
-		UIToolkit ui = go.AddComponent<UIToolkit>();
-		if (padre == null) UI.firstToolkit = ui;
-		return ui;
+		// The first toolkit of the scene becomes UI.firstToolkit as it wakes.
+		return go.AddComponent<UIToolkit>();
 	}
 
 	// ---- 1 home ----
@@ -161,13 +160,7 @@ public static class Escenas
 
 	// ---- 4 play ----
 
-	// Prefabs are assets: made once, they outlive scene loads and get no messages.
 	static Prefabs prefabs;
-	class Prefabs
-	{
-		public GameObject tutorial, explosion, meteorito, boss, lluvia, diamantes, itemDiamante, itemIman, itemInmaterial, itemEstrella, itemItem;
-		public Material materialDiamante = new Material();
-	}
 
 	static void Play()
 	{
@@ -177,16 +170,7 @@ public static class Escenas
 
 		GameObject ui = new GameObject("UI");
 		UIToolkit toolkitMisiones = Toolkit("UIToolkitMisiones", ui.transform);
-		if (prefabs == null)
-		{
-			prefabs = new Prefabs();
-			prefabs.tutorial = Host.Prefab("UIToolkitTutorial");
-			prefabs.tutorial.AddComponent<UIToolkit>();
-			Resources.Register("UIToolkitTutorial", prefabs.tutorial);
-			for (int i = 1; i <= 5; i++) Resources.Register("Skin/skin_" + i, new Texture());
-			prefabs.explosion = Host.Prefab("RegenerarExplosion");
-			prefabs.explosion.AddComponent<MeshRenderer>();
-		}
+		if (prefabs == null) prefabs = new Prefabs();
 
 		GameObject juego = new GameObject("GameManager");
 		GameManager game = juego.AddComponent<GameManager>();
@@ -289,7 +273,8 @@ public static class Escenas
 		distorsion.AddComponent<CampoDistorsion>();
 	}
 
-	// 24 zones around the view, moving with the camera: 0-7 above, 8-15 below, 16-19 left, 20-23 right.
+	// 24 zones just outside the view, children of the camera: 0-7 above, 8-15 below, 16-19 left,
+	// 20-23 right, on the meteors' plane (z -2).
 	static void Zonas(AlgoritmosGeneracion ag, Transform cam)
 	{
 		ag.zonasSpawn = new GameObject[24];
@@ -298,58 +283,70 @@ public static class Escenas
 			float x, y;
 			if (i < 16) { x = -420 + (i % 8) * 120; y = i < 8 ? 420 : -420; }
 			else { x = i < 20 ? -560 : 560; y = -240 + (i % 4) * 160; }
-			GameObject z = Obj("ZonaSpawn" + i, cam, x, y, 1);
-			z.transform.localPosition = new Vector3(x, y, 98);
-			ag.zonasSpawn[i] = z;
+			ag.zonasSpawn[i] = Obj("ZonaSpawn" + i, cam, x, y, 1);
+			ag.zonasSpawn[i].transform.localPosition = new Vector3(x, y, 98);
 		}
 	}
 
-	// The templates the spawner clones, made once as prefabs.
-	static void Plantillas(AlgoritmosGeneracion ag)
+	// The prefabs of the play scene, with the game's Resources: assets, made once, they outlive
+	// scene loads and get no messages.
+	class Prefabs
 	{
-		if (prefabs.meteorito == null)
-		{
-			prefabs.meteorito = Meteoro("Meteorito", 100);
-			prefabs.meteorito.AddComponent<ObjetoBasico>();
-			// A boss: a big meteor waiting in the ship's way.
-			prefabs.boss = Meteoro("Boss", 300);
+		public GameObject explosion, meteorito, boss, lluvia, diamantes, itemDiamante, itemIman, itemInmaterial, itemEstrella, itemItem;
+		public Material materialDiamante = new Material();
 
-			GameObject lluvia = Asset("LluviaSolar", 60);
+		public Prefabs()
+		{
+			GameObject tutorial = Host.Prefab("UIToolkitTutorial");
+			tutorial.AddComponent<UIToolkit>();
+			Resources.Register("UIToolkitTutorial", tutorial);
+			for (int i = 1; i <= 5; i++) Resources.Register("Skin/skin_" + i, new Texture());
+			explosion = Asset("RegenerarExplosion", 1.5f);
+
+			meteorito = Meteoro("Meteorito", 100);
+			meteorito.AddComponent<ObjetoBasico>();
+			// A boss: a big meteor waiting in the ship's way.
+			boss = Meteoro("Boss", 300);
+
+			lluvia = Asset("LluviaSolar", 60);
 			lluvia.tag = "LluviaSolar";
 			Esfera(lluvia, 0.5f, true);
 			LluviaSolar ls = lluvia.AddComponent<LluviaSolar>();
 			ls.audioExplo = new AudioClip();
 			ls.spriteSecuencia = Secuencia(lluvia);
 			lluvia.AddComponent<ObjetoBasico>();
-			prefabs.lluvia = lluvia;
 
 			// A group of diamonds: a 5x5 grid, 100 units apart.
-			GameObject grupo = Host.Prefab("Diamantes");
+			diamantes = Host.Prefab("Diamantes");
 			for (int i = 0; i < 25; i++)
 			{
-				GameObject d = Sprite("Diamante", grupo.transform, (i % 5 - 2) * 100, (i / 5 - 2) * 100, 40);
+				GameObject d = Sprite("Diamante", diamantes.transform, (i % 5 - 2) * 100, (i / 5 - 2) * 100, 40);
 				d.tag = "Diamante";
 				Esfera(d, 0.5f, true);
 				d.AddComponent<Diamante>().audios = new AudioClip();
 				Secuencia(d);
 			}
-			grupo.AddComponent<DiamantePadre>();
-			prefabs.diamantes = grupo;
+			diamantes.AddComponent<DiamantePadre>();
 
 			BonusDiamantes bd = Item("ItemDiamantes").AddComponent<BonusDiamantes>();
 			bd.audios = new AudioClip();
-			bd.materialDiamante = prefabs.materialDiamante;
+			bd.materialDiamante = materialDiamante;
 			bd.colores = new Color[] { new Color(0, 1, 0, 1), new Color(0, 0, 1, 1), new Color(1, 0, 0, 1) };
-			prefabs.itemDiamante = bd.gameObject;
-			prefabs.itemIman = Item("ItemIman");
-			prefabs.itemIman.AddComponent<BonusIman>().audios = new AudioClip();
-			prefabs.itemInmaterial = Item("ItemInmaterial");
-			prefabs.itemInmaterial.AddComponent<BonusInmaterial>().audios = new AudioClip();
-			prefabs.itemEstrella = Item("ItemEstrella");
-			prefabs.itemEstrella.AddComponent<BonusEstrella>().audios = new AudioClip();
-			prefabs.itemItem = Item("ItemItem");
-			prefabs.itemItem.AddComponent<BonusItem>().audios = new AudioClip();
+			itemDiamante = bd.gameObject;
+			itemIman = Item("ItemIman");
+			itemIman.AddComponent<BonusIman>().audios = new AudioClip();
+			itemInmaterial = Item("ItemInmaterial");
+			itemInmaterial.AddComponent<BonusInmaterial>().audios = new AudioClip();
+			itemEstrella = Item("ItemEstrella");
+			itemEstrella.AddComponent<BonusEstrella>().audios = new AudioClip();
+			itemItem = Item("ItemItem");
+			itemItem.AddComponent<BonusItem>().audios = new AudioClip();
 		}
+	}
+
+	// What the spawner clones.
+	static void Plantillas(AlgoritmosGeneracion ag)
+	{
 		ag.prefabsMeteoritos = new GameObject[] { prefabs.meteorito };
 		ag.prefabsBosses = new GameObject[] { prefabs.boss, prefabs.boss, prefabs.boss, prefabs.boss };
 		ag.prefabsLluviaSolar = new GameObject[7];
@@ -367,7 +364,7 @@ public static class Escenas
 	{
 		GameObject go = Host.Prefab(nombre);
 		go.transform.localScale = new Vector3(escala, escala, 1);
-		go.AddComponent<MeshRenderer>().material = new Material();
+		go.AddComponent<MeshRenderer>();
 		return go;
 	}
 

@@ -18,6 +18,10 @@ public class Juego
 		if (seed.HasValue) UnityEngine.Random.seed = seed.Value;
 		Host.SceneLoader = Escenas.Cargar;
 		Escenas.Reiniciar();
+		// Starts on the same step of the engine's cycle of frames and physics steps as a fresh
+		// process does (frame 0), so the same commands and seed replay the same game.
+		Host.NewScene();
+		while (Time.frameCount % 6 != 0) Host.Frame();
 		Host.LoadScene(PlayerConfig.GetInstance().escenaHome);
 	}
 

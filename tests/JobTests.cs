@@ -22,10 +22,13 @@ public class JobTests : IDisposable
 	{
 		Directory.CreateDirectory(dir);
 		if (guardar != null) guardar(dir);
-		// A fresh start, as a new process: the game's in-memory singletons go.
+		// A fresh start, as a new process: the game's in-memory singletons go, and the statics a run
+		// leaves behind start over.
 		foreach (Type t in typeof(PlayerConfig).Assembly.GetTypes())
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
 				if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
+		Player.distanciaTierra = 0;
+		Flurry.mostradoUnaVez = false;
 		TextWriter salida = new StringWriter(), errores = new StringWriter(), antes = Console.Out, antesError = Console.Error;
 		Console.SetOut(salida);
 		Console.SetError(errores);
@@ -126,8 +129,7 @@ public class JobTests : IDisposable
 	{
 		Host.SceneLoader = n => construir();
 		Host.LoadScene(0);
-		Host.Frame();
-		Host.Frame();
+		for (int i = 0; i < 4; i++) Host.Frame();
 	}
 
 	[Fact]
