@@ -28,7 +28,6 @@ public static class Escenas
 			anuncios.AddComponent<Revmob>();
 		}
 		Camara();
-		Toolkit("UIToolkit", null);
 		switch (nivel)
 		{
 			case 1: Home(); break;
@@ -36,6 +35,9 @@ public static class Escenas
 			case 4: Play(); break;
 			case 5: new GameObject("Puente").AddComponent<LoadEscenaVacia>(); break;
 		}
+		// Made last, so the GUI takes the frame's touch after the scene's scripts have looked at it
+		// (the first toolkit to wake becomes UI.firstToolkit; play makes its own first).
+		if (nivel != 4) Toolkit("UIToolkit", null);
 	}
 
 	// ---- helpers ----
@@ -96,7 +98,6 @@ public static class Escenas
 	{
 		GameObject go = new GameObject(nombre);
 		if (padre != null) go.transform.parent = padre;
-		// The first toolkit of the scene becomes UI.firstToolkit as it wakes.
 		return go.AddComponent<UIToolkit>();
 	}
 
@@ -169,6 +170,7 @@ public static class Escenas
 		Sprite("Fondo", cam.transform, 0, 0, 1000).transform.localPosition = new Vector3(0, 0, 900);
 
 		GameObject ui = new GameObject("UI");
+		Toolkit("UIToolkit", ui.transform);
 		UIToolkit toolkitMisiones = Toolkit("UIToolkitMisiones", ui.transform);
 		if (prefabs == null) prefabs = new Prefabs();
 

@@ -13,8 +13,8 @@ public class JobTests : IDisposable
 	public void Dispose() { if (Directory.Exists(dir)) Directory.Delete(dir, true); }
 
 	const string Tutorial = "wait 0.5\ntap flecha_verde.png\nwait 0.5\ntap flecha_verde.png\nwait 0.5\ntap flecha_verde.png\nwait 0.3\n";
-	// From home to the play scene (the tap also skips the launch animation).
-	const string AJugar = "wait 2\ntap en_play.png\nwait 1\n";
+	// From home to the play scene: a second tap skips the launch animation.
+	const string AJugar = "wait 2\ntap en_play.png\ntap en_play.png\nwait 1\n";
 
 	// Plays the commands on the save folder (after 'guardar' writes into it) and returns what was
 	// printed. Script exceptions (the engine prints them on stderr) and command errors fail the test.
