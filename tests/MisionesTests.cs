@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +14,23 @@ public class MisionesTests
 		int[] fila = new int[10];
 		primeras.CopyTo(fila, 0);
 		return fila;
+	}
+
+	// A fresh scene with a main camera (two audio sources), a toolkit and an empty save folder.
+	static UIToolkit Escena()
+	{
+		Host.NewScene();
+		Screen.width = 960; Screen.height = 640;
+		Host.SetMouse(Vector3.zero, false);
+		string carpeta = Path.Combine(Path.GetTempPath(), "misiones-tests");
+		if (Directory.Exists(carpeta)) Directory.Delete(carpeta, true);
+		Application.persistentDataPath = carpeta;
+		GameObject camara = new GameObject("camara");
+		camara.tag = "MainCamera";
+		camara.AddComponent<Camera>();
+		camara.AddComponent<AudioSource>();
+		camara.AddComponent<AudioSource>();
+		return new GameObject("UI").AddComponent<UIToolkit>();
 	}
 
 	// The singleton outlives each test: load the same rows into the three tracks.
@@ -115,11 +133,10 @@ public class MisionesTests
 	[Fact]
 	public void FreshSaveStartsAtMissionOneAndACollectedMissionIsPastOnTheNextLoad()
 	{
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "misiones-" + Guid.NewGuid().ToString("N"));
+		Escena();
 		GameObject go = new GameObject();
 		go.AddComponent<XMLManager>();
 		XMLStart inicio = go.AddComponent<XMLStart>();
-		inicio.Awake();
 		inicio.Start();
 		MisionesConfig m = MisionesConfig.GetInstance();
 		Assert.Equal(1, m.GetNumMisionPlanetasActual());
@@ -131,12 +148,12 @@ public class MisionesTests
 		inicio.Start();
 		Assert.Equal(2, m.GetNumMisionDistanciaActual());
 		Assert.Equal(1, m.GetNumMisionPlanetasActual());
-		Directory.Delete(Application.persistentDataPath, true);
 	}
 
 	[Fact]
 	public void ObjetoBasicoPauseKeepsVelocityOnceAndResumeRestoresIt()
 	{
+		Host.NewScene();
 		GameObject go = new GameObject();
 		Rigidbody cuerpo = go.AddComponent<Rigidbody>();
 		ObjetoBasico objeto = go.AddComponent<ObjetoBasico>();
@@ -153,11 +170,80 @@ public class MisionesTests
 	}
 
 	[Fact]
+	public void RainWithoutRigidbodyMovesEachFrameButNotWhilePaused()
+	{
+		Host.NewScene();
+		ObjetoBasico lluvia = new GameObject("lluvia").AddComponent<ObjetoBasico>();
+		lluvia.LanzarLluvia(new Vector3(60, 0, 0));
+		Host.Frame();
+		Assert.Equal(1f, lluvia.transform.position.x, 3);
+		GameManager.pause = true;
+		Host.Frame();
+		GameManager.pause = false;
+		Assert.Equal(1f, lluvia.transform.position.x, 3);
+	}
+
+	[Fact]
 	public void PlayerGetDiamantesReturnsTheRunsDiamonds()
 	{
+		Host.NewScene();
 		Player player = new GameObject().AddComponent<Player>();
 		player.ResetearDiamantes();
 		player.DisminuirDiamantes(-7);
 		Assert.Equal(7, player.GetDiamantes());
+	}
+
+	[Fact]
+	public void PickedUpItemIsSavedInSlotTipoPlusOne()
+	{
+		Escena();
+		GameObject inactivo = new GameObject("inactivo");
+		inactivo.active = false;
+		GameObject go = new GameObject("game");
+		go.active = false;
+		XMLManager xml = go.AddComponent<XMLManager>();
+		GameManager game = go.AddComponent<GameManager>();
+		game.materialDiamante = new Material();
+		game.audios = new AudioClip[11];
+		go.active = true;
+		game.guiManager = inactivo.AddComponent<GuiManager>();
+		game.player = inactivo.AddComponent<Player>();
+		xml.CrearXML();
+		TiendaConfig.GetInstance().itemsComprados = new int[3];
+		game.AumentarBonusItem(2);
+		int[] tienda = xml.LeerTienda();
+		Assert.Equal(0, tienda[5]);
+		Assert.Equal(1, tienda[7]);
+		Assert.Empty(Host.Errors);
+	}
+
+	// The pending total on the missions screen, read from its digit sprites ("<digit>b.png").
+	static string Total(UIToolkit toolkit)
+	{
+		return string.Concat(toolkit.VisibleSprites.Where(s => s.image.Length == 6 && char.IsDigit(s.image[0]) && s.image.EndsWith("b.png")).OrderBy(s => s.position.x).Select(s => s.image[0]));
+	}
+
+	[Fact]
+	public void MissionsScreenShowsThePendingTotalAndCollectsIt()
+	{
+		UIToolkit toolkit = Escena();
+		new GameObject("xml").AddComponent<XMLManager>().CrearXML();
+		MisionesConfig m = Cargar(Fila(), Fila());
+		m.CargarDatosPlanetas(Fila(1), Fila());
+		int recompensa = m.GetMisionPlanetasRecompensa();
+		PlayerConfig.GetInstance().SetSaldo(0);
+		GuiMenuMisiones menu = new GameObject("menu").AddComponent<GuiMenuMisiones>();
+		menu.audios = new AudioClip[3];
+		Host.Frame();
+		Assert.Equal(recompensa.ToString(), Total(toolkit));
+		Vector3 boton = toolkit.FindButton("boton_cobrar.png").screenCenter;
+		Host.SetMouse(boton, true);
+		Host.Frame();
+		Host.SetMouse(boton, false);
+		for (int i = 0; i < 60; i++) Host.Frame();
+		Assert.Equal(recompensa, PlayerConfig.GetInstance().GetSaldo());
+		Assert.Equal(2, m.GetNumMisionPlanetasActual());
+		Assert.Equal("0", Total(toolkit));
+		Assert.Empty(Host.Errors);
 	}
 }
