@@ -199,7 +199,8 @@ public class JobTests : IDisposable
 			s.warmupTime = 2.5f;
 			s.emitters = new[] { go.AddComponent<ParticleEmitter>(), go.AddComponent<ParticleEmitter>() };
 		});
-		// Three one-second steps, each over both emitters.
+		// Three one-second steps, each over both emitters (the emitter stand-in keeps no record, so
+		// the script's own step count is read).
 		Assert.Equal(3, typeof(SimulateParticles).GetField("i", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(s));
 	}
 }
