@@ -42,6 +42,7 @@ namespace UnityEngine
 			loads.Clear();
 			pendingLevel = null;
 			Errors.Clear();
+			quitRequested = false;
 		}
 
 		// NewScene, then SceneLoader(level) builds the scene; the scripts get Awake/OnEnable once it is
