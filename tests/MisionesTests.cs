@@ -173,6 +173,7 @@ public class MisionesTests
 	public void RainWithoutRigidbodyMovesEachFrameButNotWhilePaused()
 	{
 		Host.NewScene();
+		GameManager.pause = false;
 		ObjetoBasico lluvia = new GameObject("lluvia").AddComponent<ObjetoBasico>();
 		lluvia.LanzarLluvia(new Vector3(60, 0, 0));
 		Host.Frame();
