@@ -68,12 +68,16 @@ public class JobTests : IDisposable
 	{
 		// A new player: the tutorial, then flying right through diamonds to the first mission's
 		// planet, which the ship hits.
-		string salida = Jugar(AJugar + Tutorial + "press base_jostick.png\nmove 60 0\nwait 4\nrelease\nwait 15\nscreen\ntap score_boton_home.png\nwait 1\n");
-		EnOrden(salida, "scene 1", "scene 5", "scene 4", "billing: init", "game_over.png", "score_boton_home.png", "scene 5", "scene 1");
+		string salida = Jugar(AJugar + Tutorial + "press base_jostick.png\nmove 60 0\nwait 4\nrelease\nwait 15\nscreen\ntap twitter.png\ntap score_boton_home.png\nwait 1\n");
+		EnOrden(salida, "scene 1", "scene 5", "scene 4", "billing: init", "game_over.png", "score_boton_home.png", "OpenURL http://twitter.com/intent/tweet?text=Playing", "Distance+", "Diamonds+", "&hashtags=", "scene 5", "scene 1");
 		Assert.Equal("1", Dato("s_game.xml", "tutorial"));
 		Assert.Equal("1", Dato("s_misiones.xml", "misionP1"));
 		Assert.True(int.Parse(Dato("s_game.xml", "recordDiamantes")) > 0);
 		Assert.True(int.Parse(Dato("s_game.xml", "record")) > 0);
+		// The balance gets the run's diamonds and the rewards of the missions reached: planet 1 (100)
+		// and distance 1 (50).
+		Assert.Equal("1", Dato("s_misiones.xml", "misionD1"));
+		Assert.Equal(int.Parse(Dato("s_game.xml", "recordDiamantes")) + 150, int.Parse(Dato("s_game.xml", "diamantes")));
 	}
 
 	[Fact]
