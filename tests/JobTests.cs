@@ -127,6 +127,22 @@ public class JobTests : IDisposable
 		EnOrden(salida, "ads: Chartboost showInterstitial: none loaded", "didFailToLoadInterstitialEvent", "ads: AdMob banner smartBanner at BottomCenter");
 	}
 
+	[Fact]
+	public void LosingFocusInARunPausesIt()
+	{
+		string salida = Jugar(AJugar + "wait 0.5\nfocus off\nwait 1\nfocus on\nscreen\n", TutorialHecho);
+		Assert.Contains("boton_resume.png", salida.Split("screen:")[1]);
+		Assert.True(GameManager.pause);
+	}
+
+	[Fact]
+	public void BackKeyAtHomeQuits()
+	{
+		string salida = Jugar("wait 2\nkey escape\nwait 1\nscreen\n");
+		EnOrden(salida, "Application.Quit", "analytics: Flurry session end");
+		Assert.DoesNotContain("screen:", salida);
+	}
+
 	// ---- components no scene holds: each runs in a scene of its own ----
 
 	static void Escena(Action construir)
