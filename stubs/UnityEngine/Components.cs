@@ -209,7 +209,7 @@ namespace UnityEngine
 		public bool isTrigger;
 		public virtual float WorldRadius
 		{
-			get { Vector3 s = transform.lossyScale; return 0.5f * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); }
+			get { return 0.5f * Host.MaxAxis(transform.lossyScale); }
 		}
 		public Bounds bounds { get { float r = WorldRadius; return new Bounds(transform.position, new Vector3(2 * r, 2 * r, 2 * r)); } }
 	}
@@ -218,7 +218,7 @@ namespace UnityEngine
 		public float radius = 0.5f;
 		public override float WorldRadius
 		{
-			get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); }
+			get { return radius * Host.MaxAxis(transform.lossyScale); }
 		}
 	}
 	public class BoxCollider : Collider { }

@@ -481,7 +481,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		static float MaxAxis(Vector3 s) { return Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); }
+		internal static float MaxAxis(Vector3 s) { return Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); }
 
 		static void PhysicsStep(float dt)
 		{
