@@ -2012,8 +2012,8 @@ public class GuiManager : MonoBehaviour{
 	private void OnButtonPauseEnter(UIButton sender){
         if (game.gameOver) return;
 		// Pause is refused while the pause menu is still loading, and while a pause is already
-		// active. Despausar clears that flag again.
-		if(!botonPauseActivo && !guiMenuPausarPartida.menuCargando){
+		// active, whoever set it (this button, the back key, a lost focus).
+		if(!GameManager.pause && !guiMenuPausarPartida.menuCargando){
 			Camera.main.audio.PlayOneShot(game.audios[8],1);
 			botonPauseActivo =true;
 			game.Pausar();

@@ -545,7 +545,7 @@ public virtual void  CrearRecordTotalDistancia (){
 public virtual IEnumerator  AnimacionCobrar (){
 	// With nothing pending, no state is changed and the coroutine only releases the button.
 	if(diamantesAcumulado!=0){
-	
+	num=0;
 	
 	//quitamos sprites
 	
@@ -562,9 +562,8 @@ public virtual IEnumerator  AnimacionCobrar (){
 										XMLManager.EscribirCobradoMisiones(1,MisionesConfig.GetInstance().GetNumMisionPlanetasActual(),1);
 										MisionesConfig.GetInstance().SetMisionPlanetaCobrada(true);
 										MisionesConfig.GetInstance().AumetarIndicePlanetas();
-										// Planets is tested first and assigns rather than adds, so
-										// any value left in num from an earlier collect is dropped
-										// here. Distance and diamonds then add onto it.
+										// num starts from 0 on each collect; distance and diamonds
+										// add onto it.
 										num=5;
 										
 									   }

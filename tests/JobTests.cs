@@ -81,35 +81,45 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void MissionsScreenCollectsAnAchievedMission()
+	public void MissionsScreenCollectsTwiceAndRedrawsTheCollectedRows()
 	{
-		// Planet mission 1 achieved in the save, not yet collected.
-		string salida = Jugar("wait 2\ntap en_missions.png\nwait 2\ntap boton_cobrar.png\nwait 1\n", d =>
+		// Planet mission 1 and distance missions 1 and 2 achieved in the save, none collected: the
+		// first collect takes planet 1 and distance 1, the second distance 2.
+		string salida = Jugar("wait 2\ntap en_missions.png\nwait 2\ntap boton_cobrar.png\nwait 1\ntap boton_cobrar.png\nwait 1\nscreen\n", d =>
 		{
 			string xml = "<datos>";
 			foreach (string g in new[] { "misionesPlanetas P", "misionesDistancia D", "misionesDiamantes X", "misionesCobradasPlanetas CP", "misionesCobradasDistancia CD", "misionesCobradasDiamantes CX" })
 			{
 				string[] n = g.Split(' ');
 				xml += "<" + n[0] + ">";
-				for (int i = 1; i <= 10; i++) xml += "<mision" + n[1] + i + ">" + (g == "misionesPlanetas P" && i == 1 ? 1 : 0) + "</mision" + n[1] + i + ">";
+				for (int i = 1; i <= 10; i++) xml += "<mision" + n[1] + i + ">" + ((n[1] == "P" && i == 1) || (n[1] == "D" && i <= 2) ? 1 : 0) + "</mision" + n[1] + i + ">";
 				xml += "</" + n[0] + ">";
 			}
 			File.WriteAllText(Path.Combine(d, "s_misiones.xml"), xml + "</datos>");
 		});
 		EnOrden(salida, "scene 5", "scene 3");
 		Assert.Equal("1", Dato("s_misiones.xml", "misionCP1"));
-		Assert.Equal("100", Dato("s_game.xml", "diamantes"));
+		Assert.Equal("1", Dato("s_misiones.xml", "misionCD2"));
+		Assert.Equal("250", Dato("s_game.xml", "diamantes"));
+		// Both rows collected are drawn again with their next missions.
+		string pantalla = salida.Split("screen:")[1];
+		Assert.Contains("mision_planeta_1.png", pantalla);
+		Assert.Contains("mision_distancia_2.png", pantalla);
 	}
 
 	[Fact]
 	public void PauseAndResume()
 	{
-		string salida = Jugar(AJugar + "wait 0.5\ntap radar.png\nwait 1\nscreen\ntap boton_resume.png\nwait 0.5\nscreen\n", TutorialHecho);
+		// Then a pause by the back key, where the radar, still touchable, opens no second menu.
+		string salida = Jugar(AJugar + "wait 0.5\ntap radar.png\nwait 1\nscreen\ntap boton_resume.png\nwait 0.5\nscreen\nkey escape\nwait 1\ntap radar.png\nwait 1\ntap boton_resume.png\nwait 0.5\nscreen\n", TutorialHecho);
 		string[] pantallas = salida.Split("screen:");
 		Assert.Contains("boton_resume.png", pantallas[1]);
-		Assert.DoesNotContain("pause.png", pantallas[2]);
 		Assert.Contains("base_jostick.png", pantallas[2]);
-		Assert.False(GameManager.pause);
+		foreach (string imagen in new[] { "pause.png", "pause_text_1.png", "boton_home.png", "boton_resume.png", "score_fondo.png" })
+		{
+			Assert.DoesNotContain(imagen, pantallas[2]);
+			Assert.DoesNotContain(imagen, pantallas[3]);
+		}
 	}
 
 	[Fact]
