@@ -188,6 +188,10 @@ public static class Escenas
 		gui.toolkitMisiones = toolkitMisiones;
 
 		game.player = Nave(game);
+		// The camera follows the ship in x and y, keeping its z: it hangs from an object that follows.
+		GameObject seguidor = new GameObject("SeguirNave");
+		seguidor.AddComponent<FollowTransform>().targetTransform = game.player.transform;
+		cam.transform.parent = seguidor.transform;
 		Universo(game);
 		Zonas(ag, cam.transform);
 		Plantillas(ag);
@@ -223,6 +227,7 @@ public static class Escenas
 		iman.enabled = false;
 		p.extraImagenes = new Texture[] { new Texture(), new Texture() };
 		p.explosion = Sprite("Explosion", nave.transform, 0, 0, 1.5f);
+		Explota(p.explosion);
 		p.explosion.active = false;
 		p.regenerarExplosion = prefabs.explosion;
 
@@ -239,7 +244,7 @@ public static class Escenas
 		// straight to the right: under three seconds of joystick, time enough to meet the diamonds
 		// spawned ahead of the ship on the way. The rest further out.
 		float[,] sitio = {
-			{ 0, -500, 400 }, { -4000, 3000, 800 }, { 4600, 0, 150 }, { 2500, 1500, 200 },
+			{ 0, -500, 400 }, { -4000, 3000, 800 }, { 3800, 0, 150 }, { 2500, 1500, 200 },
 			{ -3000, -2500, 500 }, { 3500, -1500, 120 }, { -5000, 500, 300 }, { 5000, 4000, 350 },
 			{ -2000, 6000, 300 }, { 7000, -4000, 100 }, { -7500, -6000, 250 }, { 1000, -8000, 200 } };
 		game.planetas = new GameObject[12];
@@ -251,7 +256,9 @@ public static class Escenas
 			p.AddComponent<PlanetasColision>();
 			if (i != 1) p.AddComponent<ObjetoBasico>();
 			GameObject campo = Obj("CampoGravitatorio", p.transform, 0, 0, 1);
-			Esfera(campo, 1.5f, true);
+			// 1.5 x the planet, or more: the field reaches where the game checks a discovery
+			// (400 + scale/3 from the centre, within 500).
+			Esfera(campo, Math.Max(1.5f, Math.Min(400 + sitio[i, 2] / 3, 500) / sitio[i, 2]), true);
 			campo.AddComponent<AtraccionGravitatoria>();
 			game.planetas[i] = p;
 		}
@@ -304,6 +311,7 @@ public static class Escenas
 			Resources.Register("UIToolkitTutorial", tutorial);
 			for (int i = 1; i <= 5; i++) Resources.Register("Skin/skin_" + i, new Texture());
 			explosion = Asset("RegenerarExplosion", 1.5f);
+			Explota(explosion);
 
 			meteorito = Meteoro("Meteorito", 100);
 			meteorito.AddComponent<ObjetoBasico>();
@@ -389,6 +397,14 @@ public static class Escenas
 		s.frames = Frames(2);
 		s.framesFinales = Frames(3);
 		return s;
+	}
+
+	// An explosion plays its frames once and switches itself off.
+	static void Explota(GameObject go)
+	{
+		SpriteMaterial s = go.AddComponent<SpriteMaterial>();
+		s.frames = Frames(8);
+		s.desactivarTrasCiclo = true;
 	}
 
 	static GameObject Item(string nombre)

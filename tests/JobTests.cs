@@ -2,6 +2,7 @@
 // the components no scene holds (FollowTransform, ObliqueNear, RollABall, SimulateParticles).
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -67,13 +68,14 @@ public class JobTests : IDisposable
 	public void HomePlayFlyCollectCrashScoreHome()
 	{
 		// A new player: the tutorial, then flying right through diamonds to the first mission's
-		// planet, which the ship hits.
-		string salida = Jugar(AJugar + Tutorial + "press base_jostick.png\nmove 60 0\nwait 4\nrelease\nwait 15\nscreen\ntap twitter.png\ntap score_boton_home.png\nwait 1\n");
-		EnOrden(salida, "scene 1", "scene 5", "scene 4", "billing: init", "game_over.png", "score_boton_home.png", "OpenURL http://twitter.com/intent/tweet?text=Playing", "Distance+", "Diamonds+", "&hashtags=", "scene 5", "scene 1");
+		// planet, which the ship hits after its discovery banner.
+		string salida = Jugar(AJugar + Tutorial + "wait 0.2\npress base_jostick.png\nmove 60 0\nwait 2.5\nscreen\nwait 1.5\nrelease\nwait 15\nscreen\ntap twitter.png\ntap score_boton_home.png\nwait 1\n");
+		EnOrden(salida, "scene 1", "scene 5", "scene 4", "billing: init", "mision_cabezera.png", "game_over.png", "score_boton_home.png", "OpenURL http://twitter.com/intent/tweet?text=Playing", "Distance+", "Diamonds+", "&hashtags=", "scene 5", "scene 1");
 		Assert.Equal("1", Dato("s_game.xml", "tutorial"));
 		Assert.Equal("1", Dato("s_misiones.xml", "misionP1"));
 		Assert.True(int.Parse(Dato("s_game.xml", "recordDiamantes")) > 0);
-		Assert.True(int.Parse(Dato("s_game.xml", "record")) > 0);
+		// The record is where the ship hit: planet 2's surface is 355 from the earth's (HUD units).
+		Assert.InRange(int.Parse(Dato("s_game.xml", "record")), 340, 355);
 		// The balance gets the run's diamonds and the rewards of the missions reached: planet 1 (100)
 		// and distance 1 (50).
 		Assert.Equal("1", Dato("s_misiones.xml", "misionD1"));
@@ -126,8 +128,23 @@ public class JobTests : IDisposable
 	public void ReviveWithoutOneAsksTheStoreThenScoreFollows()
 	{
 		// A meteor ends the run within the first second of flight.
-		string salida = Jugar(AJugar + "press base_jostick.png\nmove 60 0\nwait 1.5\nrelease\ntap item_revivir.png\nwait 3\nscreen\n", TutorialHecho);
+		string salida = Jugar(AJugar + "press base_jostick.png\nmove 60 0\nwait 1.5\nrelease\ntap item_revivir.png\nwait 4\nscreen\n", TutorialHecho);
 		EnOrden(salida, "billing: queryInventory pack_vidas_1", "billing: purchaseProduct pack_vidas_1: unpaid", "purchase failed with error: unpaid", "game_over.png");
+		// The camera followed the ship, and the crash's explosion played once and went.
+		Transform nave = Objeto("Nave").transform;
+		Assert.Equal(new Vector3(nave.position.x, nave.position.y, -100), Camera.main.transform.position);
+		Assert.True(nave.position.x > 300);
+		Assert.False(Objeto("Explosion").active);
+	}
+
+	static GameObject Objeto(string nombre) { return Host.Objects.First(o => o.name == nombre); }
+
+	[Fact]
+	public void MissionArrowPointsAtTheTargetPlanet()
+	{
+		// The first mission's planet is straight to the right of the ship at the start.
+		Jugar(AJugar, TutorialHecho);
+		Assert.Equal(90f, Objeto("FlechaMisiones").transform.eulerAngles.z, 1);
 	}
 
 	[Fact]

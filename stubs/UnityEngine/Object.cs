@@ -165,7 +165,13 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get { return parentT == null ? localRot : parentT.rotation * localRot; }
-			set { localRot = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+			set
+			{
+				// The engine normalises a rotation set here.
+				float n = (float)Math.Sqrt(value.x * value.x + value.y * value.y + value.z * value.z + value.w * value.w);
+				if (n > 0) value = new Quaternion(value.x / n, value.y / n, value.z / n, value.w / n);
+				localRot = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
+			}
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value, Vector3.up); } }
