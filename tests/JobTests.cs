@@ -215,7 +215,8 @@ public class JobTests : IDisposable
 		finally { Input.acceleration = Vector3.zero; }
 		// Phone y drives world -x; rolling that way turns the ball about +z.
 		Assert.True(bola.transform.position.x < 0);
-		Assert.True(bola.transform.rotation.eulerAngles.z > 0);
+		float z = bola.transform.rotation.eulerAngles.z;
+		Assert.True(z > 0 && z < 180, "z " + z);
 	}
 
 	[Fact]
@@ -229,8 +230,7 @@ public class JobTests : IDisposable
 			s.warmupTime = 2.5f;
 			s.emitters = new[] { go.AddComponent<ParticleEmitter>(), go.AddComponent<ParticleEmitter>() };
 		});
-		// Three one-second steps, each over both emitters (the emitter stand-in keeps no record, so
-		// the script's own step count is read).
-		Assert.Equal(3, typeof(SimulateParticles).GetField("i", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(s));
+		// Three one-second steps, each over both emitters.
+		foreach (ParticleEmitter e in s.emitters) Assert.Equal(3f, e.simulado);
 	}
 }

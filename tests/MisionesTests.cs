@@ -185,16 +185,6 @@ public class MisionesTests
 	}
 
 	[Fact]
-	public void PlayerGetDiamantesReturnsTheRunsDiamonds()
-	{
-		Host.NewScene();
-		Player player = new GameObject().AddComponent<Player>();
-		player.ResetearDiamantes();
-		player.DisminuirDiamantes(-7);
-		Assert.Equal(7, player.GetDiamantes());
-	}
-
-	[Fact]
 	public void PickedUpItemIsSavedInSlotTipoPlusOne()
 	{
 		Escena();

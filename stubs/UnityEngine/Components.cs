@@ -256,6 +256,8 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
-		public void Simulate(float deltaTime) { }
+		// Seconds simulated so far.
+		public float simulado;
+		public void Simulate(float deltaTime) { simulado += deltaTime; }
 	}
 }
