@@ -1,5 +1,6 @@
 // The jobs a player does, through the example's command loop as a user would, plus short tests of
-// the components no scene holds (FollowTransform, ObliqueNear, RollABall, SimulateParticles).
+// the components no scene holds (FollowTransform, ObliqueNear, RollABall, SimulateParticles,
+// ContadorRenderDelete).
 using System;
 using System.IO;
 using System.Reflection;
@@ -153,6 +154,67 @@ public class JobTests : IDisposable
 		Assert.DoesNotContain("screen:", salida);
 	}
 
+	// A save whose tutorial is done, with turbo and shield bought and fitted at this level and this
+	// many fast starts, in the shop's and ship's files as XMLManager writes them.
+	static Action<string> Tienda(int nivel, int rapidos)
+	{
+		return d =>
+		{
+			TutorialHecho(d);
+			File.WriteAllText(Path.Combine(d, "s_tienda.xml"), "<tienda><velocidad>0</velocidad><rotacion>0</rotacion><turbo>" + nivel + "</turbo><escudo>" + nivel + "</escudo><radar>0</radar><item1>0</item1><item2>" + rapidos + "</item2><item3>0</item3><skin1>1</skin1><skin2>0</skin2><skin3>0</skin3><skin4>0</skin4><skin5>0</skin5></tienda>");
+			File.WriteAllText(Path.Combine(d, "s_nave.xml"), "<nave><velocidad>0</velocidad><rotacion>0</rotacion><turbo>" + nivel + "</turbo><escudo>" + nivel + "</escudo><radar>0</radar><skin>1</skin></nave>");
+		};
+	}
+
+	[Fact]
+	public void HangarFromHome()
+	{
+		EnOrden(Jugar("wait 2\ntap en_hangar.png\nwait 13\n"), "scene 1", "scene 5", "scene 2");
+	}
+
+	[Fact]
+	public void FollowOfferPaysOnce()
+	{
+		// Back from the browser, a second tap opens the page again but pays nothing more.
+		string salida = Jugar("wait 2\ntap facebook.png\nfocus off\nfocus on\ntap facebook.png\nwait 0.5\n");
+		EnOrden(salida, "OpenURL http://www.facebook.com/ZaltaNix", "OpenURL http://www.facebook.com/ZaltaNix");
+		Assert.Equal("300", Dato("s_game.xml", "diamantes"));
+		Assert.Equal("1", Dato("s_ofertas.xml", "oferta1"));
+	}
+
+	[Fact]
+	public void TurboAndShieldActThenWaitTheirCooldown()
+	{
+		// Not bought: a tap asks to buy them.
+		Assert.Contains("mensaje_skill.png", Jugar(AJugar + "tap boton_turbo.png\nscreen\n", TutorialHecho).Split("screen:")[1]);
+		// Bought (level 1, 10 s cooldowns): a tap starts each one's countdown, drawn under its button,
+		// and the turbo flies the still ship past distance 100 (its hundreds digit is no longer blank);
+		// taps a second later restart neither.
+		string[] p = Jugar(AJugar + "tap boton_turbo.png\ntap boton_escudo.png\nscreen\nwait 1\ntap boton_turbo.png\ntap boton_escudo.png\nscreen\n", Tienda(1, 0)).Split("screen:");
+		foreach (string boton in new[] { " 771,225", " 963,225" })
+		{
+			Assert.Contains("9.png" + boton, p[1]);
+			Assert.Contains("8.png" + boton, p[2]);
+		}
+		Assert.DoesNotContain("_0.png 242,592", p[2]);
+	}
+
+	[Fact]
+	public void FastStartItemIsUsedUp()
+	{
+		Jugar(AJugar + "tap item_turbo.png\nwait 0.5\n", Tienda(0, 2));
+		Assert.Equal("1", Dato("s_tienda.xml", "item2"));
+	}
+
+	[Fact]
+	public void OldSaveIsMigratedKeepingItsValues()
+	{
+		// A save from before the version tag.
+		string viejo = "<datos><comprado>1</comprado><record>1234</record><diamantes>567</diamantes><tutorial>1</tutorial><recordDiamantes>89</recordDiamantes><distanciaTotal>4321</distanciaTotal><sonido>0</sonido></datos>";
+		Jugar("wait 2\n", d => File.WriteAllText(Path.Combine(d, "s_game.xml"), viejo));
+		Assert.Equal(viejo.Replace("</datos>", "<version>2</version></datos>"), File.ReadAllText(Path.Combine(dir, "s_game.xml")));
+	}
+
 	// ---- components no scene holds: each runs in a scene of its own ----
 
 	static void Escena(Action construir)
@@ -232,5 +294,34 @@ public class JobTests : IDisposable
 		});
 		// Three one-second steps, each over both emitters.
 		foreach (ParticleEmitter e in s.emitters) Assert.Equal(3f, e.simulado);
+	}
+
+	[Fact]
+	public void ContadorRenderDeleteDestroysWhatStaysOutOfViewButNotWhilePaused()
+	{
+		GameObject dentro = null, fuera = null;
+		Escena(() =>
+		{
+			new GameObject("camara").AddComponent<Camera>();
+			dentro = new GameObject("dentro");
+			fuera = new GameObject("fuera");
+			fuera.transform.position = new Vector3(100, 0, 0);
+			foreach (GameObject go in new[] { dentro, fuera })
+			{
+				go.AddComponent<MeshRenderer>();
+				go.AddComponent<ContadorRenderDelete>().tiempoAutodestruccion = 1;
+			}
+		});
+		for (int i = 0; i < 30; i++) Host.Frame();
+		Assert.True(fuera != null);
+		// Past its time while paused, then one frame after the pause.
+		GameManager.pause = true;
+		try { for (int i = 0; i < 60; i++) Host.Frame(); }
+		finally { GameManager.pause = false; }
+		Assert.True(fuera != null);
+		Host.Frame();
+		Host.Frame();
+		Assert.True(fuera == null);
+		Assert.True(dentro != null);
 	}
 }
