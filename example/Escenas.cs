@@ -268,7 +268,8 @@ public static class Escenas
 		Esfera(game.luna, 0.5f, false);
 		game.luna.AddComponent<ObjetoBasico>();
 
-		GameObject agujero = Sprite("AgujeroNegro", null, 4000, -5000, 200);
+		// The black hole down-right of the start, where a run can reach it.
+		GameObject agujero = Sprite("AgujeroNegro", null, 3000, -3000, 200);
 		agujero.tag = "BlackHole";
 		Esfera(agujero, 0.25f, false);
 		agujero.AddComponent<DestruccionBlackHole>();

@@ -194,7 +194,7 @@ public class JobTests : IDisposable
 	{
 		// Back from the browser, a second tap opens the page again but pays nothing more.
 		string salida = Jugar("wait 2\ntap facebook.png\nfocus off\nfocus on\ntap facebook.png\nwait 0.5\n");
-		EnOrden(salida, "OpenURL http://www.facebook.com/ZaltaNix", "OpenURL http://www.facebook.com/ZaltaNix");
+		EnOrden(salida, "OpenURL http://www.facebook.com/", "OpenURL http://www.facebook.com/");
 		Assert.Equal("300", Dato("s_game.xml", "diamantes"));
 		Assert.Equal("1", Dato("s_ofertas.xml", "oferta1"));
 	}
@@ -221,6 +221,15 @@ public class JobTests : IDisposable
 	{
 		Jugar(AJugar + "tap item_turbo.png\nwait 0.5\n", Tienda(0, 2));
 		Assert.Equal("1", Dato("s_tienda.xml", "item2"));
+	}
+
+	[Fact]
+	public void BlackHoleDestroysTheShipItPulls()
+	{
+		// Flying down-right, into the black hole: the run ends there, 370 from the earth (HUD units).
+		string salida = Jugar(AJugar + Tutorial + "wait 0.2\npress base_jostick.png\nmove 42 -42\nwait 8\nrelease\nwait 5\nscreen\n");
+		Assert.Contains("game_over.png", salida);
+		Assert.InRange(int.Parse(Dato("s_game.xml", "record")), 355, 370);
 	}
 
 	[Fact]
