@@ -113,7 +113,8 @@ public class JobTests : IDisposable
 	[Fact]
 	public void PauseAndResume()
 	{
-		// Then a pause by the back key, where the radar, still touchable, opens no second menu.
+		// A pause from the radar, resumed; then one from the back key, where the radar, still
+		// touchable, opens no second menu.
 		string salida = Jugar(AJugar + "wait 0.5\ntap radar.png\nwait 1\nscreen\ntap boton_resume.png\nwait 0.5\nscreen\nkey escape\nwait 1\ntap radar.png\nwait 1\ntap boton_resume.png\nwait 0.5\nscreen\n", TutorialHecho);
 		string[] pantallas = salida.Split("screen:");
 		Assert.Contains("boton_resume.png", pantallas[1]);
