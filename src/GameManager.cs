@@ -107,7 +107,7 @@ public class GameManager : MonoBehaviour {
 			cancionSonando=Random.Range(0,3);
 			if(cancionSonando==2)
 				cancionSonando=3;
-		}else if(cancionSonando==3){
+		}else if(cancionSonando==10){
 			cancionSonando=Random.Range(0,3);
 		}
 		if(cancionSonando==3)

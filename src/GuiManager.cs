@@ -331,7 +331,7 @@ public class GuiManager : MonoBehaviour{
 		Bonus();
 	}
 	public virtual IEnumerator MostrarMission(bool inicio){
-		if(mainMission!=null&&!mainMission.hidden){
+		if(mainMission!=null){
 			mainMission.destroy();
 			discoverMission.destroy();
 			planetMission.destroy();

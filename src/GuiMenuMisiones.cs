@@ -211,6 +211,9 @@ public virtual void  PintarMisionPlaneta (){
 	
 	if(MisionesConfig.GetInstance().GetNumMisionPlanetasActual()==8 && MisionesConfig.GetInstance().GetMisionPlanetaCobrada()){
 	textMisionPlaneta = UI.firstToolkit.addSprite("misiones_completas.png", 0, 0, 0);
+	// The completed state draws no reward or counter, so the ones a repaint destroyed above are
+	// let go; the same holds in the other two rows.
+	textMisionPlanetaRecompensa=null;textMisionPlanetaContador=null;
 	if(tipoPantalla==Pantalla.iPhone3g)textMisionPlaneta.setSize(textMisionPlaneta.width/2,textMisionPlaneta.height/2);
 	textMisionPlaneta.position=bloquePlanetas.position;
 	// The "completed" text is centered on the bar: half the bar width minus half the text width.
@@ -301,6 +304,7 @@ public virtual void  PintarMisionDistancia (){
 	
 	if(MisionesConfig.GetInstance().GetNumMisionDistanciaActual()==8 && MisionesConfig.GetInstance().GetMisionDistanciaCobrada()){
 	textMisionDistancia = UI.firstToolkit.addSprite("misiones_completas.png", 0, 0, 0);
+	textMisionDistanciaRecompensa=null;textMisionDistanciaContador=null;
 	if(tipoPantalla==Pantalla.iPhone3g)textMisionDistancia.setSize(textMisionDistancia.width/2,textMisionDistancia.height/2);
 	textMisionDistancia.position=bloqueDistancia.position;
 	textMisionDistancia.position+=new Vector3(bloqueDistancia.width/2-textMisionDistancia.width/2,0,0);
@@ -390,6 +394,7 @@ public virtual void  PintarMisionDiamantes (){
 	
 	if(MisionesConfig.GetInstance().GetNumMisionDiamantesActual()==8 && MisionesConfig.GetInstance().GetMisionDiamantesCobrada()){
 	textMisionDiamantes = UI.firstToolkit.addSprite("misiones_completas.png", 0, 0, 0);
+	textMisionDiamantesRecompensa=null;textMisionDiamantesContador=null;
 	if(tipoPantalla==Pantalla.iPhone3g)textMisionDiamantes.setSize(textMisionDiamantes.width/2,textMisionDiamantes.height/2);
 	textMisionDiamantes.position=bloqueDiamantes.position;
 	textMisionDiamantes.position+=new Vector3(bloqueDiamantes.width/2-textMisionDiamantes.width/2,0,0);

@@ -157,6 +157,8 @@ public class GuiMenuPausarPartida : GuiMenu
 	
 	void OnButtonRestartEnter (UIButton sender)
 	{		
+		// The button stops answering, so a second tap before the teardown starts no other one.
+		botonContinue.onTouchDown -= OnButtonRestartEnter;
 		Camera.main.audio.PlayOneShot(audios[0], 1);
 		guiManager.GetGameManager().Despausar();
 
@@ -201,6 +203,10 @@ public class GuiMenuPausarPartida : GuiMenu
 		while(menuCargando){
 			yield return null;
 		}
+		// Home, tapped meanwhile, has destroyed the buttons and is covering the screen to load
+		// another scene.
+		if(botonHomePulsado)
+			yield break;
 		
 		fondoDifuminado.destroy();
 		botonHome.destroy();

@@ -211,11 +211,11 @@ public class Herramientas : UnityEngine.MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Only exact resolutions match. 1140x640 gives iPhoem5; 1136x640 and any other unlisted size
-	/// give iPhone4.
+	/// Only exact resolutions match. 1136x640 gives iPhoem5; any other unlisted size gives
+	/// iPhone4.
 	/// </summary>
 	public static Pantalla DetectarPantalla (  ) {
-		return (Pantalla)((UnityEngine.Screen.width == 960 && UnityEngine.Screen.height == 640) ? (Pantalla.iPhone4) : ((UnityEngine.Screen.width == 480 && UnityEngine.Screen.height == 320) ? (Pantalla.iPhone3g) : ((UnityEngine.Screen.width == 1024 && UnityEngine.Screen.height == 768) ? (Pantalla.iPad) : (UnityEngine.Screen.width == 1140 && UnityEngine.Screen.height == 640 ? Pantalla.iPhoem5 : Pantalla.iPhone4))));
+		return (Pantalla)((UnityEngine.Screen.width == 960 && UnityEngine.Screen.height == 640) ? (Pantalla.iPhone4) : ((UnityEngine.Screen.width == 480 && UnityEngine.Screen.height == 320) ? (Pantalla.iPhone3g) : ((UnityEngine.Screen.width == 1024 && UnityEngine.Screen.height == 768) ? (Pantalla.iPad) : (UnityEngine.Screen.width == 1136 && UnityEngine.Screen.height == 640 ? Pantalla.iPhoem5 : Pantalla.iPhone4))));
 	}
 	
 	/// <summary>

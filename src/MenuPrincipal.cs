@@ -641,18 +641,26 @@ public class MenuPrincipal : MonoBehaviour
 	public virtual IEnumerator AnimacionHangar()
 	{
 		yield return new WaitForSeconds(0.8f);
+		if(forzandoCargado)
+			yield break;
 		bajarVolumen = false;
 		Camera.main.audio.volume = 1;
 		Camera.main.audio.clip = audios[1];
 		Camera.main.audio.Play();
 
 		yield return new WaitForSeconds(1.8f);
+		if(forzandoCargado)
+			yield break;
 		puertaNasa.animation.Play();
 
 		yield return new WaitForSeconds(0.2f);
+		if(forzandoCargado)
+			yield break;
 		bigotes.active = true;
 
 		yield return new WaitForSeconds(3.5f);
+		if(forzandoCargado)
+			yield break;
 		nave.animation.Play("NaveMenuEmpujada");
 		// The object is parented to the ship so it moves with the ship's push animation. It stays
 		// active after its cycle.
@@ -661,6 +669,8 @@ public class MenuPrincipal : MonoBehaviour
 		bigotes.GetComponent<SpriteMaterialAnimaciones>().desactivarTrasCiclo = false;
 
 		yield return new WaitForSeconds(0.3f);
+		if(forzandoCargado)
+			yield break;
 		puertaHangar.animation.Play();
 
 		PlayerConfig.GetInstance().escenaDestinoPuente = 2;
@@ -674,6 +684,8 @@ public class MenuPrincipal : MonoBehaviour
 	public virtual IEnumerator Next(int level)
 	{
 		yield return new WaitForSeconds(4.5f);
+		if(forzandoCargado)
+			yield break;
 		StartCoroutine(PantallaLoading(level));
 	}
 

@@ -552,7 +552,7 @@ public class Player : MonoBehaviour
 				float a;
 				color.a = (a = num);
 				extra.renderer.material.color = color;
-				if (extra.renderer.material.color.a == 1f)
+				if (extra.renderer.material.color.a == 0f)
 				{
 					extra.renderer.enabled = false;
 				}
@@ -642,9 +642,10 @@ public class Player : MonoBehaviour
 	public virtual void DesactivarSonidoEstrella()
 	{
 		// After a finished fade-out the camera music is paused and not playing, which starts the
-		// fade back in.
-		if (!Camera.main.audio.isPlaying)
+		// fade back in; a fade-out still running is turned back into a fade-in.
+		if (!Camera.main.audio.isPlaying || decrementarAudio)
 		{
+			decrementarAudio = false;
 			incrementarAudio = true;
 		}
 		valorDecremento = 0f;

@@ -26,14 +26,13 @@ public class Ruedas : MonoBehaviour
         if (recogerRuedas)
         {
             timeAux = Time.time - time;
-            // Slerp clamps its fraction to 0..1, so the elapsed seconds act as progress: after 0.5
+            // Lerp clamps its fraction to 0..1, so the elapsed seconds act as progress: after 0.5
             // s the assembly sits 0.09 below its start.
-            transform.localPosition = Vector3.Slerp(posOri, posTo, timeAux);
+            transform.localPosition = Vector3.Lerp(posOri, posTo, timeAux);
             float zNew = posOri.z;
             Vector3 posTemp;
             posTemp = transform.localPosition;
-            // Slerp between the two points can drift along z, so z is pinned back to its starting
-            // value.
+            // z is pinned back to its starting value.
             posTemp.z = zNew;
             transform.localPosition = posTemp;
             // After one second the wheels are destroyed and Update stops running, so any spin ends

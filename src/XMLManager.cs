@@ -36,11 +36,11 @@ public class XMLManager : MonoBehaviour {
 	private string codigoOfertasXML="<ofertas><oferta1>0</oferta1><oferta2>0</oferta2><oferta3>0</oferta3><oferta4>0</oferta4><oferta5>0</oferta5><oferta6>1</oferta6></ofertas>";
 	
 	public virtual void DefinirNaveXML(int velocidad, int rotacion, int turbo, int escudo, int skin){
-		codigoNaveXML="<nave><velocidad>"+velocidad+"</velocidad><rotacion>"+rotacion+"</rotacion><turbo>"+turbo+"</turbo><escudo>"+escudo+"</escudo><skin>"+skin+"</skin></nave>";
+		codigoNaveXML="<nave><velocidad>"+velocidad+"</velocidad><rotacion>"+rotacion+"</rotacion><turbo>"+turbo+"</turbo><escudo>"+escudo+"</escudo><radar>0</radar><skin>"+skin+"</skin></nave>";
 	}
 	
 	public virtual void DefinirTiendaXML(int velocidad, int rotacion, int turbo, int escudo, int skin){
-		codigoTiendaXML="<tienda><velocidad>"+velocidad+"</velocidad><rotacion>"+rotacion+"</rotacion><turbo>"+turbo+"</turbo><escudo>"+escudo+"</escudo><skin1>"+skin+"</skin1></tienda>";
+		codigoTiendaXML="<tienda><velocidad>"+velocidad+"</velocidad><rotacion>"+rotacion+"</rotacion><turbo>"+turbo+"</turbo><escudo>"+escudo+"</escudo><radar>0</radar><item1>0</item1><item2>0</item2><item3>0</item3><skin1>"+skin+"</skin1><skin2>0</skin2><skin3>0</skin3><skin4>0</skin4><skin5>0</skin5></tienda>";
 	}
 	
 	public virtual void CrearXML(){
@@ -113,6 +113,9 @@ public class XMLManager : MonoBehaviour {
 			}
 			XmlNodeList hijos = elemlist.ChildNodes;
 			foreach (XmlNode hijo in hijos) {
+				if(nuevosdatos.Length==i){
+					break;
+				}
 				hijo.InnerXml=nuevosdatos[i]+"";
 				i++;
 			}

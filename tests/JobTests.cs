@@ -30,6 +30,11 @@ public class JobTests : IDisposable
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
 				if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
 		Player.distanciaTierra = 0;
+		// The engine's clock and frame count start at 0 too, so times round as in a new process.
+		foreach (string f in new[] { "clock", "fixedSteps" })
+			typeof(Host).GetField(f, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, f == "clock" ? (object)0.0 : 0);
+		typeof(Time).GetProperty("time").SetValue(null, 0f);
+		typeof(Time).GetProperty("frameCount").SetValue(null, 0);
 		Flurry.mostradoUnaVez = false;
 		TextWriter salida = new StringWriter(), errores = new StringWriter(), antes = Console.Out, antesError = Console.Error;
 		Console.SetOut(salida);
@@ -68,15 +73,15 @@ public class JobTests : IDisposable
 	[Fact]
 	public void HomePlayFlyCollectCrashScoreHome()
 	{
-		// A new player: the tutorial, then flying right through diamonds to the first mission's
-		// planet, which the ship hits after its discovery banner.
-		string salida = Jugar(AJugar + Tutorial + "wait 0.2\npress base_jostick.png\nmove 60 0\nwait 2.5\nscreen\nwait 1.5\nrelease\nwait 15\nscreen\ntap twitter.png\ntap score_boton_home.png\nwait 1\n");
+		// A new player: the tutorial, then flying right and a little down, past the first mission's
+		// planet (its discovery banner shows) and through diamonds, into a large meteor.
+		string salida = Jugar(AJugar + Tutorial + "wait 0.2\npress base_jostick.png\nmove 60 -3\nwait 2.5\nscreen\nwait 1.5\nrelease\nwait 15\nscreen\ntap twitter.png\ntap score_boton_home.png\nwait 1\n");
 		EnOrden(salida, "scene 1", "scene 5", "scene 4", "billing: init", "mision_cabezera.png", "game_over.png", "score_boton_home.png", "OpenURL http://twitter.com/intent/tweet?text=Playing", "Distance+", "Diamonds+", "&hashtags=", "scene 5", "scene 1");
 		Assert.Equal("1", Dato("s_game.xml", "tutorial"));
 		Assert.Equal("1", Dato("s_misiones.xml", "misionP1"));
 		Assert.True(int.Parse(Dato("s_game.xml", "recordDiamantes")) > 0);
-		// The record is where the ship hit: planet 2's surface is 355 from the earth's (HUD units).
-		Assert.InRange(int.Parse(Dato("s_game.xml", "record")), 340, 355);
+		// The record is where the ship hit the meteor, about 5470 from the earth's surface (547 on the HUD).
+		Assert.InRange(int.Parse(Dato("s_game.xml", "record")), 540, 555);
 		// The balance gets the run's diamonds and the rewards of the missions reached: planet 1 (100)
 		// and distance 1 (50).
 		Assert.Equal("1", Dato("s_misiones.xml", "misionD1"));
