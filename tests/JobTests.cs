@@ -31,8 +31,8 @@ public class JobTests : IDisposable
 				if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
 		Player.distanciaTierra = 0;
 		// The engine's clock and frame count start at 0 too, so times round as in a new process.
-		foreach (string f in new[] { "clock", "fixedSteps" })
-			typeof(Host).GetField(f, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, f == "clock" ? (object)0.0 : 0);
+		typeof(Host).GetField("clock", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0.0);
+		typeof(Host).GetField("fixedSteps", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
 		typeof(Time).GetProperty("time").SetValue(null, 0f);
 		typeof(Time).GetProperty("frameCount").SetValue(null, 0);
 		Flurry.mostradoUnaVez = false;
@@ -80,7 +80,8 @@ public class JobTests : IDisposable
 		Assert.Equal("1", Dato("s_game.xml", "tutorial"));
 		Assert.Equal("1", Dato("s_misiones.xml", "misionP1"));
 		Assert.True(int.Parse(Dato("s_game.xml", "recordDiamantes")) > 0);
-		// The record is where the ship hit the meteor, about 5470 from the earth's surface (547 on the HUD).
+		// The record is where the ship hit the meteor, about 5470 from the earth's surface (547 on
+		// the HUD).
 		Assert.InRange(int.Parse(Dato("s_game.xml", "record")), 540, 555);
 		// The balance gets the run's diamonds and the rewards of the missions reached: planet 1 (100)
 		// and distance 1 (50).
