@@ -224,7 +224,7 @@ public class GameManager : MonoBehaviour {
 			decrementarAudio=false;
 			newRecord = false;
 			newRecordDiamantes = false;
-			calc = (int)(Player.distanciaTierra/10);
+			calc = Player.distanciaTierra/10;
 			if(calc>PlayerConfig.GetInstance().GetRecord()){
 				XMLManager.EscribirDatosGame(2,calc);
 				newRecord = true;
@@ -241,7 +241,7 @@ public class GameManager : MonoBehaviour {
 			
 			
 			guiManager.EliminarTodo();
-			StartCoroutine(guiManager.GetGuiMenuTerminarPartida().Play((int)(Player.distanciaTierra/10),newRecord,player.GetDiamantes(),newRecordDiamantes,player.GetDiamantes()+PlayerConfig.GetInstance().GetSaldo()+MisionesConfig.GetInstance().GetCantidadDiamantesMisionesInGame()));
+			StartCoroutine(guiManager.GetGuiMenuTerminarPartida().Play(Player.distanciaTierra/10,newRecord,player.GetDiamantes(),newRecordDiamantes,player.GetDiamantes()+PlayerConfig.GetInstance().GetSaldo()+MisionesConfig.GetInstance().GetCantidadDiamantesMisionesInGame()));
 			XMLManager.EscribirDatosGame(3,player.GetDiamantes()+PlayerConfig.GetInstance().GetSaldo()+MisionesConfig.GetInstance().GetCantidadDiamantesMisionesInGame());
 			PlayerConfig.GetInstance().SetSaldo(player.GetDiamantes()+PlayerConfig.GetInstance().GetSaldo()+MisionesConfig.GetInstance().GetCantidadDiamantesMisionesInGame());
 			algoritmosGeneracion.enabled = false;

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -67,7 +66,7 @@ public class PlayerConfig
 	public static PlayerConfig GetInstance()
 	{
 		// Built lazily on the first call, with default values.
-		if (RuntimeServices.EqualityOperator(_playerConfig, null))
+		if (_playerConfig == null)
 		{
 			_playerConfig = new PlayerConfig();
 		}
@@ -93,12 +92,7 @@ public class PlayerConfig
 	public virtual bool MostrarOfertaSociales()
 	{
 		// True if either offer slot is 0. The array needs at least two entries.
-		bool flag = ofertas[0] == 0;
-		if (!flag)
-		{
-			flag = ofertas[1] == 0;
-		}
-		return flag;
+		return ofertas[0] == 0 || ofertas[1] == 0;
 	}
 
 	public virtual void SetPlanetasDescubiertos(bool[] planetas)
@@ -158,9 +152,9 @@ public class PlayerConfig
 		return totalDistancia;
 	}
 
-	public virtual void SetTotalDistancia(int nrecord)
+	public virtual void SetTotalDistancia(int ntotalDistancia)
 	{
-		totalDistancia = nrecord;
+		totalDistancia = ntotalDistancia;
 	}
 
 	public virtual bool GetAppComprada()
@@ -178,9 +172,9 @@ public class PlayerConfig
 		return tutorial;
 	}
 
-	public virtual void SetTutorial(bool comp)
+	public virtual void SetTutorial(bool ntutorial)
 	{
-		tutorial = comp;
+		tutorial = ntutorial;
 	}
 
 	public virtual bool GetSonido()
@@ -188,9 +182,9 @@ public class PlayerConfig
 		return sonido;
 	}
 
-	public virtual void SetSonido(bool comp)
+	public virtual void SetSonido(bool nsonido)
 	{
-		sonido = comp;
+		sonido = nsonido;
 	}
 
 	public virtual int GetAmplitudRadar()
@@ -239,28 +233,27 @@ public class PlayerConfig
 	/// </summary>
 	public virtual void SetLevelVelocidad(int level)
 	{
-		int num = level;
-		if (num == 0)
+		if (level == 0)
 		{
 			velocidadMovimiento = 1200;
 		}
-		else if (num == 1)
+		else if (level == 1)
 		{
 			velocidadMovimiento = 1300;
 		}
-		else if (num == 2)
+		else if (level == 2)
 		{
 			velocidadMovimiento = 1400;
 		}
-		else if (num == 3)
+		else if (level == 3)
 		{
 			velocidadMovimiento = 1500;
 		}
-		else if (num == 4)
+		else if (level == 4)
 		{
 			velocidadMovimiento = 1600;
 		}
-		else if (num == 5)
+		else if (level == 5)
 		{
 			velocidadMovimiento = 1750;
 		}
@@ -268,28 +261,27 @@ public class PlayerConfig
 
 	public virtual void SetLevelRotacion(int level)
 	{
-		int num = level;
-		if (num == 0)
+		if (level == 0)
 		{
 			velocidadRotacion = 4;
 		}
-		else if (num == 1)
+		else if (level == 1)
 		{
 			velocidadRotacion = 6;
 		}
-		else if (num == 2)
+		else if (level == 2)
 		{
 			velocidadRotacion = 8;
 		}
-		else if (num == 3)
+		else if (level == 3)
 		{
 			velocidadRotacion = 9;
 		}
-		else if (num == 4)
+		else if (level == 4)
 		{
 			velocidadRotacion = 10;
 		}
-		else if (num == 5)
+		else if (level == 5)
 		{
 			velocidadRotacion = 11;
 		}
@@ -301,38 +293,37 @@ public class PlayerConfig
 	/// </summary>
 	public virtual void SetLevelTurbo(int level)
 	{
-		int num = level;
-		if (num == 0)
+		if (level == 0)
 		{
 			velocidadTurbo = 900;
 			cdTurbo = 12;
 			duracionTurbo = 2;
 		}
-		else if (num == 1)
+		else if (level == 1)
 		{
 			velocidadTurbo = 1000;
 			cdTurbo = 10;
 			duracionTurbo = 2;
 		}
-		else if (num == 2)
+		else if (level == 2)
 		{
 			velocidadTurbo = 1100;
 			cdTurbo = 8;
 			duracionTurbo = 3;
 		}
-		else if (num == 3)
+		else if (level == 3)
 		{
 			velocidadTurbo = 1200;
 			cdTurbo = 7;
 			duracionTurbo = 3;
 		}
-		else if (num == 4)
+		else if (level == 4)
 		{
 			velocidadTurbo = 1300;
 			cdTurbo = 6;
 			duracionTurbo = 4;
 		}
-		else if (num == 5)
+		else if (level == 5)
 		{
 			velocidadTurbo = 1400;
 			cdTurbo = 5;
@@ -346,33 +337,32 @@ public class PlayerConfig
 	/// </summary>
 	public virtual void SetLevelEscudo(int level)
 	{
-		int num = level;
-		if (num == 0)
+		if (level == 0)
 		{
 			cdEscudo = 12;
 			duracionEscudo = 1;
 		}
-		else if (num == 1)
+		else if (level == 1)
 		{
 			cdEscudo = 10;
 			duracionEscudo = 1;
 		}
-		else if (num == 2)
+		else if (level == 2)
 		{
 			cdEscudo = 8;
 			duracionEscudo = 2;
 		}
-		else if (num == 3)
+		else if (level == 3)
 		{
 			cdEscudo = 7;
 			duracionEscudo = 2;
 		}
-		else if (num == 4)
+		else if (level == 4)
 		{
 			cdEscudo = 6;
 			duracionEscudo = 3;
 		}
-		else if (num == 5)
+		else if (level == 5)
 		{
 			cdEscudo = 5;
 			duracionEscudo = 3;
@@ -384,28 +374,27 @@ public class PlayerConfig
 	/// </summary>
 	public virtual void SetLevelRadar(int level)
 	{
-		int num = level;
-		if (num == 0)
+		if (level == 0)
 		{
 			amplitudRadar = 2000;
 		}
-		else if (num == 1)
+		else if (level == 1)
 		{
 			amplitudRadar = 4000;
 		}
-		else if (num == 2)
+		else if (level == 2)
 		{
 			amplitudRadar = 6000;
 		}
-		else if (num == 3)
+		else if (level == 3)
 		{
 			amplitudRadar = 8000;
 		}
-		else if (num == 4)
+		else if (level == 4)
 		{
 			amplitudRadar = 10000;
 		}
-		else if (num == 5)
+		else if (level == 5)
 		{
 			amplitudRadar = 12000;
 		}

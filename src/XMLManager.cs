@@ -102,7 +102,7 @@ public class XMLManager : MonoBehaviour {
 		MigrarDatosMisionesDiamantes(diamantes, diamantesCobrados);
 	}
 	
-	private void MigrarDatos(string path, int[] nuevosdatos, object version){
+	private void MigrarDatos(string path, int[] nuevosdatos, int version){
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.Load(path);
 		XmlNodeList elemList = xmlDoc.GetElementsByTagName("datos");
@@ -120,7 +120,7 @@ public class XMLManager : MonoBehaviour {
 				i++;
 			}
 		}
-		if(version!=null && !version.Equals(0)){
+		if(version!=0){
 			elemList = xmlDoc.GetElementsByTagName("version");
 			Debug.Log("ENTRA "+elemList[0].InnerXml);
 			elemList[0].InnerXml=version+"";
@@ -153,7 +153,7 @@ public class XMLManager : MonoBehaviour {
 		StreamWriter escribir = new StreamWriter(internalPath+pathMisiones); escribir.Write(datos); escribir.Close();
 	}
 	
-	private void MigrarDatosMisionesDistancia(int[] planetas, int[] planetasCobrados){
+	private void MigrarDatosMisionesDistancia(int[] distancia, int[] distanciaCobrados){
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.Load(internalPath+pathMisiones);
 		XmlNodeList elemList = xmlDoc.GetElementsByTagName("misionesDistancia");
@@ -161,7 +161,7 @@ public class XMLManager : MonoBehaviour {
 		foreach (XmlNode elemlist in elemList) {
 			XmlNodeList hijos = elemlist.ChildNodes;
 			foreach (XmlNode hijo in hijos) {
-				hijo.InnerXml=planetas[i]+"";i++;
+				hijo.InnerXml=distancia[i]+"";i++;
 			}
 		}
 		elemList = xmlDoc.GetElementsByTagName("misionesCobradasDistancia");
@@ -169,14 +169,14 @@ public class XMLManager : MonoBehaviour {
 		foreach (XmlNode elemlist in elemList) {
 			XmlNodeList hijos = elemlist.ChildNodes;
 			foreach (XmlNode hijo in hijos) {
-				hijo.InnerXml=planetasCobrados[i]+"";i++;
+				hijo.InnerXml=distanciaCobrados[i]+"";i++;
 			}
 		}
 		string datos = xmlDoc.OuterXml;
 		StreamWriter escribir = new StreamWriter(internalPath+pathMisiones); escribir.Write(datos); escribir.Close();
 	}
 	
-	private void MigrarDatosMisionesDiamantes(int[] planetas, int[] planetasCobrados){
+	private void MigrarDatosMisionesDiamantes(int[] diamantes, int[] diamantesCobrados){
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.Load(internalPath+pathMisiones);
 		XmlNodeList elemList = xmlDoc.GetElementsByTagName("misionesDiamantes");
@@ -184,7 +184,7 @@ public class XMLManager : MonoBehaviour {
 		foreach (XmlNode elemlist in elemList) {
 			XmlNodeList hijos = elemlist.ChildNodes;
 			foreach (XmlNode hijo in hijos) {
-				hijo.InnerXml=planetas[i]+"";i++;
+				hijo.InnerXml=diamantes[i]+"";i++;
 			}
 		}
 		elemList = xmlDoc.GetElementsByTagName("misionesCobradasDiamantes");
@@ -192,7 +192,7 @@ public class XMLManager : MonoBehaviour {
 		foreach (XmlNode elemlist in elemList) {
 			XmlNodeList hijos = elemlist.ChildNodes;
 			foreach (XmlNode hijo in hijos) {
-				hijo.InnerXml=planetasCobrados[i]+"";i++;
+				hijo.InnerXml=diamantesCobrados[i]+"";i++;
 			}
 		}
 		string datos = xmlDoc.OuterXml;

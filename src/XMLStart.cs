@@ -20,7 +20,7 @@ public class XMLStart : MonoBehaviour
 	public int[] misionesGameDistanciaCobrados;
 	public int[] misionesGameDiamantesCobrados;
 
-	public XMLStart() : base()
+	public XMLStart()
 	{
 		version = 2;
 	}
@@ -55,18 +55,18 @@ public class XMLStart : MonoBehaviour
 		PlayerConfig.GetInstance().SetSaldo(datosGame[2]);
 		PlayerConfig.GetInstance().SetRecord(datosGame[1]);
 		PlayerConfig.GetInstance().SetAppComprada((datosGame[0] == 1));
-		PlayerConfig.GetInstance().SetTutorial((datosGame[3] == 1));
+		PlayerConfig.GetInstance().SetTutorial(datosGame[3] == 1);
 		PlayerConfig.GetInstance().SetRecordDiamantes(datosGame[4]);
 		PlayerConfig.GetInstance().SetTotalDistancia(datosGame[5]);
-		PlayerConfig.GetInstance().SetSonido((datosGame[6] == 1));
+		PlayerConfig.GetInstance().SetSonido(datosGame[6] == 1);
 		// Settings above were already taken from the old read. Only datosGame is re-read after the
 		// rewrite.
 		if (datosGame[7] != version)
 		{
-			Debug.Log(("Version " + datosGame[7] + " " + version));
+			Debug.Log("Version " + datosGame[7] + " " + version);
 			xmlManager.ForzarCrearGame(datosGame, version);
 			datosGame = xmlManager.LeerGame();
-			Debug.Log(("Version " + datosGame[7] + " " + version));
+			Debug.Log("Version " + datosGame[7] + " " + version);
 			xmlManager.ForzarCrearMisiones(misionesGamePlanetas, misionesGamePlanetasCobrados, misionesGameDistancia, misionesGameDistanciaCobrados, misionesGameDiamantes, misionesGameDiamantesCobrados);
 		}
 		// naveGame layout: 0-4 upgrade levels, 5 skin. Both configs receive the same values.
@@ -87,16 +87,16 @@ public class XMLStart : MonoBehaviour
 		TiendaConfig.GetInstance().nivelTurbo = tiendaGame[2];
 		TiendaConfig.GetInstance().nivelEscudo = tiendaGame[3];
 		TiendaConfig.GetInstance().nivelRadar = tiendaGame[4];
-		int num = 0;
-		for (; (num < TiendaConfig.GetInstance().maxSkins); ){
+		int i;
+		for (i = 0; i < TiendaConfig.GetInstance().maxSkins; i++)
+		{
 			// Skin flags start at tiendaGame index 8, so tiendaGame needs 8 + maxSkins entries.
-			TiendaConfig.GetInstance().skinsCompradas[num] = (tiendaGame[(num + 8)] == 1);
-			num ++;
+			TiendaConfig.GetInstance().skinsCompradas[i] = (tiendaGame[i + 8] == 1);
 		}
-		for (num = 0; (num < TiendaConfig.GetInstance().maxTipoItems); num ++)
+		for (i = 0; i < TiendaConfig.GetInstance().maxTipoItems; i++)
 		{
 			// Item counts start at tiendaGame index 5.
-			TiendaConfig.GetInstance().itemsComprados[num] = tiendaGame[(num + 5)];
+			TiendaConfig.GetInstance().itemsComprados[i] = tiendaGame[i + 5];
 		}
 		// Missions count as finished once the current planet mission number reaches the maximum.
 		if (MisionesConfig.GetInstance() != null && MisionesConfig.maxMisionesPlanetas == MisionesConfig.GetInstance().GetNumMisionPlanetasActual())
