@@ -18,11 +18,11 @@ public class Herramientas : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public static int[] ConvertIntToArray ( int numero, int tamMax ) {
 		bool tamMaxSuperado = false;
-		int[] array = new int[tamMax];
+		int[] digitos = new int[tamMax];
 		int aux = numero;
 		int posAux = 0;
 		while (aux >= 10) {
-			array[posAux] = aux % 10;
+			digitos[posAux] = aux % 10;
 			aux /= 10;
 			posAux++;
 			if (posAux == tamMax) {
@@ -33,46 +33,43 @@ public class Herramientas : UnityEngine.MonoBehaviour {
 		longitudUtilizadaArray = posAux + 1;
 		if (tamMaxSuperado) {
 			for (posAux = 0; posAux < tamMax; posAux++)
-				array[posAux] = 9;
+				digitos[posAux] = 9;
 			longitudUtilizadaArray = tamMax;
 		}
 		else
-			array[posAux] = aux;
-		return array;
+			digitos[posAux] = aux;
+		return digitos;
 	}
 	
 	public static UISprite[] PrintNumsCenterized ( int numero, int tamMax, int posCenterX, System.Object posCenterY, int sizeNum, int sizePunto, int espa, string tag, UIToolkit ui ) {
 		UISprite[] sprites = null;
 		Pantalla pantallaActual = DetectarPantalla();
-		int aux = espa;
-		int[] array = ConvertIntToArray(numero, tamMax);
+		int[] digitos = ConvertIntToArray(numero, tamMax);
 		// Centers the run by starting half the gaps and half the digit widths left of posCenterX.
 		// Example: 3 digits, espa 4, sizeNum 20 give posCenterX - 4 - 30.
-		int posIni = ((int)(posCenterX - (((longitudUtilizadaArray - 1) * aux) / 2) - ((((float)(longitudUtilizadaArray)) / 2f) * sizeNum)));
+		int posIni = (int)(posCenterX - (longitudUtilizadaArray - 1) * espa / 2 - longitudUtilizadaArray / 2f * sizeNum);
 		// One extra slot for the dot sprite, which always goes at the last index.
 		sprites = new UISprite[longitudUtilizadaArray + 1];
 		// Four or more digits get a dot, so the start moves left by half a gap plus half a dot.
 		if (longitudUtilizadaArray >= 4)
-			posIni -= aux / 2 + sizePunto / 2;
+			posIni -= espa / 2 + sizePunto / 2;
 		for (int i = 0; i < longitudUtilizadaArray; i++) {
 			if (i == 0) {
 				// Reads from the end because ConvertIntToArray stores the least significant digit
 				// first.
-				sprites[i] = UI.firstToolkit.addSprite(array[longitudUtilizadaArray - 1 - i].ToString() + tag + ".png", 0, 0, -2);
+				sprites[i] = UI.firstToolkit.addSprite(digitos[longitudUtilizadaArray - 1 - i].ToString() + tag + ".png", 0, 0, -2);
 				// On 480x320 every sprite is drawn at half size.
 				if (pantallaActual == Pantalla.iPhone3g)
 					sprites[i].setSize(sprites[i].width / 2, sprites[i].height / 2);
 				// posCenterY is passed through Convert.ToSingle, so it must hold a value
 				// convertible to float.
-				System.Object old_9 = posCenterY;
-				UnityEngine.Vector3 tmp_9 = sprites[i].position;
-				tmp_9.y = System.Convert.ToSingle(old_9);
-				sprites[i].position = tmp_9;
-				int old_10 = posIni;
-				UnityEngine.Vector3 tmp_10 = sprites[i].position;
-				tmp_10.x = old_10;
-				sprites[i].position = tmp_10;
-				posIni += aux + sizeNum;
+				UnityEngine.Vector3 posicionY = sprites[i].position;
+				posicionY.y = System.Convert.ToSingle(posCenterY);
+				sprites[i].position = posicionY;
+				UnityEngine.Vector3 posicionX = sprites[i].position;
+				posicionX.x = posIni;
+				sprites[i].position = posicionX;
+				posIni += espa + sizeNum;
 			}
 			else {
 				// A single dot is drawn before the last three digits, so 1234 shows as 1.234. With
@@ -81,29 +78,25 @@ public class Herramientas : UnityEngine.MonoBehaviour {
 					sprites[longitudUtilizadaArray] = UI.firstToolkit.addSprite("punto" + tag + ".png", 0, 0, -2);
 					if (pantallaActual == Pantalla.iPhone3g)
 						sprites[longitudUtilizadaArray].setSize(sprites[longitudUtilizadaArray].width / 2, sprites[longitudUtilizadaArray].height / 2);
-					int old_11 = posIni;
-					UnityEngine.Vector3 tmp_11 = sprites[longitudUtilizadaArray].position;
-					tmp_11.x = old_11;
-					sprites[longitudUtilizadaArray].position = tmp_11;
-					System.Object old_12 = posCenterY;
-					UnityEngine.Vector3 tmp_12 = sprites[longitudUtilizadaArray].position;
-					tmp_12.y = System.Convert.ToSingle(old_12);
-					sprites[longitudUtilizadaArray].position = tmp_12;
+					UnityEngine.Vector3 posicionPuntoX = sprites[longitudUtilizadaArray].position;
+					posicionPuntoX.x = posIni;
+					sprites[longitudUtilizadaArray].position = posicionPuntoX;
+					UnityEngine.Vector3 posicionPuntoY = sprites[longitudUtilizadaArray].position;
+					posicionPuntoY.y = System.Convert.ToSingle(posCenterY);
+					sprites[longitudUtilizadaArray].position = posicionPuntoY;
 					// Advances by the dot's real width, not sizePunto.
-					posIni = (int)(posIni + (sprites[longitudUtilizadaArray].width + aux));
+					posIni = (int)(posIni + (sprites[longitudUtilizadaArray].width + espa));
 				}
-				sprites[i] = UI.firstToolkit.addSprite(array[longitudUtilizadaArray - 1 - i].ToString() + tag + ".png", 0, 0, -2);
+				sprites[i] = UI.firstToolkit.addSprite(digitos[longitudUtilizadaArray - 1 - i].ToString() + tag + ".png", 0, 0, -2);
 				if (pantallaActual == Pantalla.iPhone3g)
 					sprites[i].setSize(sprites[i].width / 2, sprites[i].height / 2);
-				System.Object old_13 = posCenterY;
-				UnityEngine.Vector3 tmp_13 = sprites[i].position;
-				tmp_13.y = System.Convert.ToSingle(old_13);
-				sprites[i].position = tmp_13;
-				int old_14 = posIni;
-				UnityEngine.Vector3 tmp_14 = sprites[i].position;
-				tmp_14.x = old_14;
-				sprites[i].position = tmp_14;
-				posIni += aux + sizeNum;
+				UnityEngine.Vector3 posicionY = sprites[i].position;
+				posicionY.y = System.Convert.ToSingle(posCenterY);
+				sprites[i].position = posicionY;
+				UnityEngine.Vector3 posicionX = sprites[i].position;
+				posicionX.x = posIni;
+				sprites[i].position = posicionX;
+				posIni += espa + sizeNum;
 			}
 		}
 		return sprites;
@@ -117,23 +110,20 @@ public class Herramientas : UnityEngine.MonoBehaviour {
 	public static UISprite[] PrintNumerosFacilConZ ( string numero, int posCenterX, int posCenterY, int posZ, int sizeNum, int sizePunto, int espa, string tag, UIToolkit ui ) {
 		UISprite[] sprites = null;
 		Pantalla pantallaActual = DetectarPantalla();
-		int aux = espa;
 		longitudUtilizadaArray = numero.Length;
-		int posIni = ((int)(posCenterX - (((longitudUtilizadaArray - 1) * aux) / 2) - ((((float)(longitudUtilizadaArray)) / 2f) * sizeNum)));
+		int posIni = (int)(posCenterX - (longitudUtilizadaArray - 1) * espa / 2 - longitudUtilizadaArray / 2f * sizeNum);
 		sprites = new UISprite[longitudUtilizadaArray + 1];
 		for (int i = 0; i < longitudUtilizadaArray; i++) {
 			sprites[i] = UI.firstToolkit.addSprite(numero.Substring(i, 1) + tag + ".png", 0, 0, posZ);
 			if (pantallaActual == Pantalla.iPhone3g)
 				sprites[i].setSize(sprites[i].width / 2, sprites[i].height / 2);
-			int old_15 = posCenterY;
-			UnityEngine.Vector3 tmp_15 = sprites[i].position;
-			tmp_15.y = old_15;
-			sprites[i].position = tmp_15;
-			int old_16 = posIni;
-			UnityEngine.Vector3 tmp_16 = sprites[i].position;
-			tmp_16.x = old_16;
-			sprites[i].position = tmp_16;
-			posIni = (int)(posIni + (aux + sprites[i].width));
+			UnityEngine.Vector3 posicionY = sprites[i].position;
+			posicionY.y = posCenterY;
+			sprites[i].position = posicionY;
+			UnityEngine.Vector3 posicionX = sprites[i].position;
+			posicionX.x = posIni;
+			sprites[i].position = posicionX;
+			posIni = (int)(posIni + (espa + sprites[i].width));
 		}
 		return sprites;
 	}
@@ -144,23 +134,20 @@ public class Herramientas : UnityEngine.MonoBehaviour {
 	public static UISprite[] PrintNumerosFacil ( string numero, int posCenterX, int posCenterY, int sizeNum, int sizePunto, int espa, string tag, UIToolkit ui ) {
 		UISprite[] sprites = null;
 		Pantalla pantallaActual = DetectarPantalla();
-		int aux = espa;
 		longitudUtilizadaArray = numero.Length;
-		int posIni = ((int)(posCenterX - (((longitudUtilizadaArray - 1) * aux) / 2) - ((((float)(longitudUtilizadaArray)) / 2f) * sizeNum)));
+		int posIni = (int)(posCenterX - (longitudUtilizadaArray - 1) * espa / 2 - longitudUtilizadaArray / 2f * sizeNum);
 		sprites = new UISprite[longitudUtilizadaArray + 1];
 		for (int i = 0; i < longitudUtilizadaArray; i++) {
 			sprites[i] = UI.firstToolkit.addSprite(numero.Substring(i, 1) + tag + ".png", 0, 0, -2);
 			if (pantallaActual == Pantalla.iPhone3g)
 				sprites[i].setSize(sprites[i].width / 2, sprites[i].height / 2);
-			int old_17 = posCenterY;
-			UnityEngine.Vector3 tmp_17 = sprites[i].position;
-			tmp_17.y = old_17;
-			sprites[i].position = tmp_17;
-			int old_18 = posIni;
-			UnityEngine.Vector3 tmp_18 = sprites[i].position;
-			tmp_18.x = old_18;
-			sprites[i].position = tmp_18;
-			posIni = (int)(posIni + (aux + sprites[i].width));
+			UnityEngine.Vector3 posicionY = sprites[i].position;
+			posicionY.y = posCenterY;
+			sprites[i].position = posicionY;
+			UnityEngine.Vector3 posicionX = sprites[i].position;
+			posicionX.x = posIni;
+			sprites[i].position = posicionX;
+			posIni = (int)(posIni + (espa + sprites[i].width));
 		}
 		return sprites;
 	}
@@ -203,10 +190,10 @@ public class Herramientas : UnityEngine.MonoBehaviour {
 	/// Example: 1024x768 gives (64,128).
 	/// </summary>
 	public static UnityEngine.Vector2 DetectarMargenes (  ) {
-		UnityEngine.Vector2 base_ = new UnityEngine.Vector2(960, 640);
+		UnityEngine.Vector2 resolucionBase = new UnityEngine.Vector2(960, 640);
 		UnityEngine.Vector2 aux = new UnityEngine.Vector2(0, 0);
-		aux.x = UnityEngine.Screen.width - base_.x;
-		aux.y = UnityEngine.Screen.height - base_.y;
+		aux.x = UnityEngine.Screen.width - resolucionBase.x;
+		aux.y = UnityEngine.Screen.height - resolucionBase.y;
 		return UnityEngine.Screen.width == 480 && UnityEngine.Screen.height == 320 ? UnityEngine.Vector2.zero : aux;
 	}
 	
@@ -215,7 +202,7 @@ public class Herramientas : UnityEngine.MonoBehaviour {
 	/// iPhone4.
 	/// </summary>
 	public static Pantalla DetectarPantalla (  ) {
-		return (Pantalla)((UnityEngine.Screen.width == 960 && UnityEngine.Screen.height == 640) ? (Pantalla.iPhone4) : ((UnityEngine.Screen.width == 480 && UnityEngine.Screen.height == 320) ? (Pantalla.iPhone3g) : ((UnityEngine.Screen.width == 1024 && UnityEngine.Screen.height == 768) ? (Pantalla.iPad) : (UnityEngine.Screen.width == 1136 && UnityEngine.Screen.height == 640 ? Pantalla.iPhoem5 : Pantalla.iPhone4))));
+		return (UnityEngine.Screen.width == 960 && UnityEngine.Screen.height == 640) ? Pantalla.iPhone4 : (UnityEngine.Screen.width == 480 && UnityEngine.Screen.height == 320) ? Pantalla.iPhone3g : (UnityEngine.Screen.width == 1024 && UnityEngine.Screen.height == 768) ? Pantalla.iPad : (UnityEngine.Screen.width == 1136 && UnityEngine.Screen.height == 640) ? Pantalla.iPhoem5 : Pantalla.iPhone4;
 	}
 	
 	/// <summary>
@@ -247,7 +234,7 @@ public class Herramientas : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public static string FormatConPunto ( string numero ) {
 		string centena = null;
-		string dosFinales = null;
+		string tresFinales = null;
 		string aux = string.Empty;
 		if (numero.Length > 3) {
 			if (numero.Length > 6) {
@@ -255,8 +242,8 @@ public class Herramientas : UnityEngine.MonoBehaviour {
 			}
 			else {
 				centena = numero.Substring(0, numero.Length - 3);
-				dosFinales = numero.Substring(numero.Length - 3, numero.Length - (numero.Length - 3));
-				aux = centena + "." + dosFinales;
+				tresFinales = numero.Substring(numero.Length - 3, 3);
+				aux = centena + "." + tresFinales;
 			}
 		}
 		else {
