@@ -92,11 +92,11 @@ public class GuiManager : MonoBehaviour{
 	public string coletillaString="";
 	private int restaAjusteNums=-2;
 	public int tim;
-	private int[] array;
+	private int[] digitosTiempo;
 	private UIAnimation animacion1;
 	private UIAnimation animacion2;
-	private int num1;
-	private int num2;
+	private int decenasCD;
+	private int unidadesCD;
 	private int aux;
 	private int constanteRestarIzquierda = 10;
 	//JOSTICK
@@ -167,9 +167,7 @@ public class GuiManager : MonoBehaviour{
 		if(plataforma == Pantalla.iPhone3g)pivoteJostick.setSize(pivoteJostick.width/2, pivoteJostick.height/2);
 		pivoteJostick.onTouchUpInside += OnButtonLeftExit;
 		pivoteJostick.onTouchDown += OnButtonLeftEnter;
-		Vector2 aux;
-		aux  = new Vector2();
-		aux = (Vector2) botonJostick.position;
+		Vector2 aux = (Vector2) botonJostick.position;
 		aux.x = aux.x+30;
 		aux.y = aux.y-30;
 		if(plataforma == Pantalla.iPhone3g){
@@ -185,9 +183,9 @@ public class GuiManager : MonoBehaviour{
 		 if(plataforma == Pantalla.iPhone3g)botonTurbo.setSize(botonTurbo.width/2, botonTurbo.height/2);
 		if(TiendaConfig.GetInstance().nivelTurbo == 0){ 
 			float alpha =0.2f;
-			Color color2 = botonTurbo.color;
-			color2.a = alpha;
-			botonTurbo.color = color2;		
+			Color color = botonTurbo.color;
+			color.a = alpha;
+			botonTurbo.color = color;		
 			botonTurbo.onTouchDown += OnButtonNoComprado;
 		}
 		
@@ -203,9 +201,9 @@ public class GuiManager : MonoBehaviour{
 		if(plataforma == Pantalla.iPhone3g)botonEscudo.setSize(botonEscudo.width/2, botonEscudo.height/2);
 		if(TiendaConfig.GetInstance().nivelEscudo == 0){ 
 			float alpha =0.2f;
-			Color color2 = botonEscudo.color;
-			color2.a = alpha;
-			botonEscudo.color = color2;		
+			Color color = botonEscudo.color;
+			color.a = alpha;
+			botonEscudo.color = color;		
 			botonEscudo.onTouchDown += OnButtonNoComprado;
 		}
 		
@@ -220,7 +218,7 @@ public class GuiManager : MonoBehaviour{
 		cdNumerosEscudo = new UISprite[2];
 		// Planets 0 and 1 are the earth and the sun, which have their own sprites. Every other
 		// planet with index ind uses slot ind-2, which is descontarTierraSol.
-		planetasRadar = new UISprite[game.planetas.Length-2];
+		planetasRadar = new UISprite[game.planetas.Length-descontarTierraSol];
 		
 		//Crear Radar
 		baseRadar = UIButton.create("radar.png","radar.png",0,0); 
@@ -230,48 +228,44 @@ public class GuiManager : MonoBehaviour{
 		tierraRadar = UI.firstToolkit.addSprite("tierra.png", 0,0,1);
 		if(plataforma == Pantalla.iPhone3g)tierraRadar.setSize(tierraRadar.width/2, tierraRadar.height/2);
 		tierraRadar.position = baseRadar.position;
-		int x;
-		Vector3 aux3;
-		x = 1;
-		aux3 = tierraRadar.position;
-		aux3.z = x;
-		tierraRadar.position = aux3;
-		aux3 = tierraRadar.position;
-		aux3.x = aux3.x + (baseRadar.width/2 - tierraRadar.width/2);
-		tierraRadar.position = aux3;
-		aux3 = tierraRadar.position;
-		aux3.y = aux3.y -(baseRadar.height/2 - tierraRadar.height/2);
-		tierraRadar.position = aux3;
+		Vector3 pos;
+		pos = tierraRadar.position;
+		pos.z = 1;
+		tierraRadar.position = pos;
+		pos = tierraRadar.position;
+		pos.x = pos.x + (baseRadar.width/2 - tierraRadar.width/2);
+		tierraRadar.position = pos;
+		pos = tierraRadar.position;
+		pos.y = pos.y -(baseRadar.height/2 - tierraRadar.height/2);
+		tierraRadar.position = pos;
 		posicionOriginalTierra = tierraRadar.position;
 		solRadar = UI.firstToolkit.addSprite ("sol.png", 0,0,2);
 		if(plataforma == Pantalla.iPhone3g)solRadar.setSize(solRadar.width/2, solRadar.height/2);
 		solRadar.position = baseRadar.position;
-		aux3 = solRadar.position;
-		aux3.x = aux3.x + (baseRadar.width/2 - solRadar.width /2);
-		solRadar.position = aux3;
-		aux3 = solRadar.position;
-		aux3.y = aux3.y - (baseRadar.height/2 - solRadar.height /2);
-		solRadar.position = aux3;
-		x = 2;
-		aux3 = solRadar.position;
-		aux3.z = x;
-		solRadar.position = aux3;
+		pos = solRadar.position;
+		pos.x = pos.x + (baseRadar.width/2 - solRadar.width /2);
+		solRadar.position = pos;
+		pos = solRadar.position;
+		pos.y = pos.y - (baseRadar.height/2 - solRadar.height /2);
+		solRadar.position = pos;
+		pos = solRadar.position;
+		pos.z = 2;
+		solRadar.position = pos;
 		
 		posicionOriginalSol = solRadar.position;
 		
 		naveRadar = UI.firstToolkit.addSprite ("flecha.png", 0,0,0);
 		if(plataforma == Pantalla.iPhone3g)naveRadar.setSize(naveRadar.width/2, naveRadar.height/2);
 		naveRadar.position = baseRadar.position; 
-		aux3 = naveRadar.position;
-		aux3.x = aux3.x + (baseRadar.width/2 - naveRadar.width /2);
-		naveRadar.position = aux3;
-		aux3 = naveRadar.position;
-		aux3.y = aux3.y - (baseRadar.height/2 - naveRadar.height /2);
-		naveRadar.position = aux3;
-		x = 0;
-		aux3 = naveRadar.position;
-		aux3.z = x;
-		naveRadar.position = aux3;
+		pos = naveRadar.position;
+		pos.x = pos.x + (baseRadar.width/2 - naveRadar.width /2);
+		naveRadar.position = pos;
+		pos = naveRadar.position;
+		pos.y = pos.y - (baseRadar.height/2 - naveRadar.height /2);
+		naveRadar.position = pos;
+		pos = naveRadar.position;
+		pos.z = 0;
+		naveRadar.position = pos;
 		naveRadar.centerize();
 		
 		
@@ -282,15 +276,15 @@ public class GuiManager : MonoBehaviour{
 		iconoDiamante = UI.firstToolkit.addSprite ("diamante.png",0,0,0);
 		if(plataforma == Pantalla.iPhone3g){
 			iconoDiamante.setSize(iconoDiamante.width/2, iconoDiamante.height/2);
-			aux3 = iconoDiamante.position;
-			aux3.x = aux3.x + 0.5f;
-			iconoDiamante.position = aux3;
+			pos = iconoDiamante.position;
+			pos.x = pos.x + 0.5f;
+			iconoDiamante.position = pos;
 		}
-		aux3 = iconoDiamante.position;
+		pos = iconoDiamante.position;
 		// An x of -1 marks the icon as not yet placed. Diamantes() checks for this value and moves
 		// the icon beside the digits only once.
-		aux3.x = -1;
-		iconoDiamante.position = aux3;
+		pos.x = -1;
+		iconoDiamante.position = pos;
 
 		//Crear sprites de los iconos de los ITEMS
 		numerosItems = new UISprite[2];
@@ -475,9 +469,10 @@ public class GuiManager : MonoBehaviour{
 				game.ResetBonusDiamantes();
 			}
 			else{
-				// array[1] is drawn in the left slot and array[0] in the right slot. Example: 17
-				// is shown as the sprite for array[1] followed by the sprite for array[0].
-				array = Herramientas.ConvertIntToArray(tim,2);
+				// digitosTiempo[1] is drawn in the left slot and digitosTiempo[0] in the right slot.
+				// Example: 17 is shown as the sprite for digitosTiempo[1] followed by the sprite for
+				// digitosTiempo[0].
+				digitosTiempo = Herramientas.ConvertIntToArray(tim,2);
 				// The sprites are recreated every frame, so the previous frame's set must be
 				// destroyed first, or a new copy would pile up each frame.
 				if(numerosItems[0]!=null){
@@ -488,8 +483,8 @@ public class GuiManager : MonoBehaviour{
 					numerosItems[1] = null;
 					iconoItem = null;
 				}
-				numerosItems[0] = UI.firstToolkit.addSprite (array[1]+".png",0,0,16);
-				numerosItems[1] = UI.firstToolkit.addSprite (array[0]+".png",0,0,16);
+				numerosItems[0] = UI.firstToolkit.addSprite (digitosTiempo[1]+".png",0,0,16);
+				numerosItems[1] = UI.firstToolkit.addSprite (digitosTiempo[0]+".png",0,0,16);
 				if(plataforma == Pantalla.iPhone3g){
 					numerosItems[0].setSize(numerosItems[0].width/2, numerosItems[0].height/2);
 					numerosItems[1].setSize(numerosItems[1].width/2, numerosItems[1].height/2);
@@ -535,7 +530,7 @@ public class GuiManager : MonoBehaviour{
 				game.ResetBonusDiamantes();
 			}
 			else{
-				array = Herramientas.ConvertIntToArray(tim,2);
+				digitosTiempo = Herramientas.ConvertIntToArray(tim,2);
 				if(numerosItems[0]!=null){
 					numerosItems[0].destroy();
 					numerosItems[1].destroy();
@@ -544,8 +539,8 @@ public class GuiManager : MonoBehaviour{
 					numerosItems[1] = null;
 					iconoItem = null;
 				}
-				numerosItems[0] = UI.firstToolkit.addSprite (array[1]+".png",0,0,16);
-				numerosItems[1] = UI.firstToolkit.addSprite (array[0]+".png",0,0,16);
+				numerosItems[0] = UI.firstToolkit.addSprite (digitosTiempo[1]+".png",0,0,16);
+				numerosItems[1] = UI.firstToolkit.addSprite (digitosTiempo[0]+".png",0,0,16);
 				if(plataforma == Pantalla.iPhone3g){
 					numerosItems[0].setSize(numerosItems[0].width/2, numerosItems[0].height/2);
 					numerosItems[1].setSize(numerosItems[1].width/2, numerosItems[1].height/2);
@@ -592,7 +587,7 @@ public class GuiManager : MonoBehaviour{
 				game.ResetBonusDiamantes();
 			}
 			else{
-				array = Herramientas.ConvertIntToArray(tim,2);
+				digitosTiempo = Herramientas.ConvertIntToArray(tim,2);
 				if(numerosItems[0]!=null){
 					numerosItems[0].destroy();
 					numerosItems[1].destroy();
@@ -601,8 +596,8 @@ public class GuiManager : MonoBehaviour{
 					numerosItems[1] = null;
 					iconoItem = null;
 				}
-				numerosItems[0] = UI.firstToolkit.addSprite (array[1]+".png",0,0,16);
-				numerosItems[1] = UI.firstToolkit.addSprite (array[0]+".png",0,0,16);
+				numerosItems[0] = UI.firstToolkit.addSprite (digitosTiempo[1]+".png",0,0,16);
+				numerosItems[1] = UI.firstToolkit.addSprite (digitosTiempo[0]+".png",0,0,16);
 				if(plataforma == Pantalla.iPhone3g){
 					numerosItems[0].setSize(numerosItems[0].width/2, numerosItems[0].height/2);
 					numerosItems[1].setSize(numerosItems[1].width/2, numerosItems[1].height/2);
@@ -648,7 +643,7 @@ public class GuiManager : MonoBehaviour{
 				game.ResetBonusDiamantes();
 			}
 			else{
-				array = Herramientas.ConvertIntToArray(tim,2);
+				digitosTiempo = Herramientas.ConvertIntToArray(tim,2);
 				if(numerosItems[0]!=null){
 					numerosItems[0].destroy();
 					numerosItems[1].destroy();
@@ -657,8 +652,8 @@ public class GuiManager : MonoBehaviour{
 					numerosItems[1] = null;
 					iconoItem = null;
 				}
-				numerosItems[0] = UI.firstToolkit.addSprite (array[1]+".png",0,0,16);
-				numerosItems[1] = UI.firstToolkit.addSprite (array[0]+".png",0,0,16);
+				numerosItems[0] = UI.firstToolkit.addSprite (digitosTiempo[1]+".png",0,0,16);
+				numerosItems[1] = UI.firstToolkit.addSprite (digitosTiempo[0]+".png",0,0,16);
 				if(plataforma == Pantalla.iPhone3g){
 					numerosItems[0].setSize(numerosItems[0].width/2, numerosItems[0].height/2);
 					numerosItems[1].setSize(numerosItems[1].width/2, numerosItems[1].height/2);
@@ -800,16 +795,16 @@ public class GuiManager : MonoBehaviour{
 		Vector3 pos;
 		//ESCUDO
 		if(!botonEscudoActivo){
-			// aux holds the whole seconds of cooldown left. num2 is its ones digit and num1 its
-			// tens digit. Example: 14.7 s left gives 14, which is drawn as 1 and 4.
+			// aux holds the whole seconds of cooldown left. unidadesCD is its ones digit and
+			// decenasCD its tens digit. Example: 14.7 s left gives 14, which is drawn as 1 and 4.
 			aux = (int)(PlayerConfig.GetInstance().GetCDEscudo() - (Time.time - escudoActivoTiempo));
 			
-			num2 = aux%10;
+			unidadesCD = aux%10;
 			aux /=10;
-			num1 = aux;
+			decenasCD = aux;
 			// The tens digit is clamped to 0 so that no negative sprite name is built near the end
 			// of the cooldown.
-			if(num1<0)num1 =0;
+			if(decenasCD<0)decenasCD =0;
 		
 			
 			if(cdNumerosEscudo[0]!=null){
@@ -817,7 +812,7 @@ public class GuiManager : MonoBehaviour{
 				cdNumerosEscudo[0] = null;
 			}
 			
-			cdNumerosEscudo[0] = UI.firstToolkit.addSprite (num1+".png",0,0,16);
+			cdNumerosEscudo[0] = UI.firstToolkit.addSprite (decenasCD+".png",0,0,16);
 			if(plataforma == Pantalla.iPhone3g)cdNumerosEscudo[0].setSize(cdNumerosEscudo[0].width/2, cdNumerosEscudo[0].height/2);
 			cdNumerosEscudo[0].position = botonEscudo.position;
 
@@ -833,7 +828,7 @@ public class GuiManager : MonoBehaviour{
 				cdNumerosEscudo[1].destroy();
 				cdNumerosEscudo[1] = null;
 			}
-			cdNumerosEscudo[1] = UI.firstToolkit.addSprite (num2+".png",0,0,16);
+			cdNumerosEscudo[1] = UI.firstToolkit.addSprite (unidadesCD+".png",0,0,16);
 			if(plataforma == Pantalla.iPhone3g)cdNumerosEscudo[1].setSize(cdNumerosEscudo[1].width/2, cdNumerosEscudo[1].height/2);
 			cdNumerosEscudo[1].position = botonEscudo.position;
 			
@@ -860,10 +855,10 @@ public class GuiManager : MonoBehaviour{
 		if(!botonTurboActivo){
 			aux = (int)(PlayerConfig.GetInstance().GetCDTurbo() - (Time.time - turboActivoTiempo));
 			
-			num2 = aux%10;
+			unidadesCD = aux%10;
 			aux /=10;
-			num1 = aux;
-			if(num1<0)num1 =0;
+			decenasCD = aux;
+			if(decenasCD<0)decenasCD =0;
 			
 	
 			
@@ -872,7 +867,7 @@ public class GuiManager : MonoBehaviour{
 				cdNumerosTurbo[0] = null;
 			}
 			
-			cdNumerosTurbo[0] = UI.firstToolkit.addSprite (num1+".png",0,0,16);
+			cdNumerosTurbo[0] = UI.firstToolkit.addSprite (decenasCD+".png",0,0,16);
 			if(plataforma == Pantalla.iPhone3g)cdNumerosTurbo[0].setSize(cdNumerosTurbo[0].width/2, cdNumerosTurbo[0].height/2);
 			cdNumerosTurbo[0].position = botonTurbo.position;
 			
@@ -889,7 +884,7 @@ public class GuiManager : MonoBehaviour{
 				cdNumerosTurbo[1] = null;
 			}
 			
-			cdNumerosTurbo[1] = UI.firstToolkit.addSprite (num2+".png",0,0,16);
+			cdNumerosTurbo[1] = UI.firstToolkit.addSprite (unidadesCD+".png",0,0,16);
 			if(plataforma == Pantalla.iPhone3g)cdNumerosTurbo[1].setSize(cdNumerosTurbo[1].width/2, cdNumerosTurbo[1].height/2);
 			cdNumerosTurbo[1].position = botonTurbo.position;
 			
@@ -1016,7 +1011,7 @@ public class GuiManager : MonoBehaviour{
 		PlanetasRadar();
 	}
 	public virtual void PlanetasRadar(){
-		for(ind=2; ind<game.planetas.Length; ind++){
+		for(ind=descontarTierraSol; ind<game.planetas.Length; ind++){
 			
 			auxPosicion = (Vector2) (game.player.transform.position - game.planetas[ind].transform.position);
 			auxDistancia = auxPosicion.magnitude;
@@ -1041,9 +1036,8 @@ public class GuiManager : MonoBehaviour{
 				planetasRadar[ind-descontarTierraSol].position = posicionOriginalTierra+ auxPosicion*factorPorcentaje;
 				}
 				else planetasRadar[ind-descontarTierraSol].position = posicionOriginalTierra +auxPosicion*(auxDistancia*factorPorcentaje/1920);
-				int z2 = 1;
 				Vector3 pos = planetasRadar[ind-descontarTierraSol].position;
-				pos.z = z2;
+				pos.z = 1;
 				planetasRadar[ind-descontarTierraSol].position = pos;
 			}
 			else if(planetasRadar[ind-descontarTierraSol] != null){ 
@@ -1322,9 +1316,8 @@ public class GuiManager : MonoBehaviour{
 				mensajeMonitor1.position = pos;
 			}
 			mensajeMonitor1Tutorial= toolkitTutorial.addSprite("tutorial_texto.png", 1,0,0);
-			int x = 0;
 			Color color = mensajeMonitor1Tutorial.color;
-			color.a = x;
+			color.a = 0;
 			mensajeMonitor1Tutorial.color = color;
 			// The title blinks between alpha 1 and 0.2 through a chain of onComplete calls. The
 			// chain stops by itself once zonaTutorial is no longer 1.
@@ -1438,10 +1431,9 @@ public class GuiManager : MonoBehaviour{
 		aux.y = aux.y-145;
 		aux.x = aux.x + 135;
 		mensajeMonitor1Tutorial.position = aux;
-		int z = 90;
-		Vector3 aux3 = mensajeMonitor1Tutorial.eulerAngles;
-		aux3.z = z;
-		mensajeMonitor1Tutorial.eulerAngles = aux3;
+		Vector3 angulos = mensajeMonitor1Tutorial.eulerAngles;
+		angulos.z = 90;
+		mensajeMonitor1Tutorial.eulerAngles = angulos;
 		
 
 		mensajeMonitor1Tutorial.alphaFromTo(1, 0, 1, Easing.Linear.easeIn);
@@ -1858,9 +1850,9 @@ public class GuiManager : MonoBehaviour{
 		if(TiendaConfig.GetInstance().itemsComprados[0] >0)itemRevivir.onTouchDown += OnButtonItemRevivir;
 		else{
 			float alpha =0.85f;
-			Color color2 = itemRevivir.color;
-			color2.a = alpha;
-			itemRevivir.color = color2;
+			Color color = itemRevivir.color;
+			color.a = alpha;
+			itemRevivir.color = color;
 			itemRevivir.onTouchDown += OnButtonItemRevivirShop;
 		}
         // The countdown shows 3, 2, 1 at 0.9 s steps, ending at 2.7 s. That matches the 2 + 0.7 s
