@@ -222,10 +222,10 @@ public class AlgoritmosGeneracion : MonoBehaviour {
     /// (60%).
     /// </summary>
     public virtual int TipoItemItem() {
-        int num= UnityEngine.Random.Range(0, 10);
-        if (num == 0)
+        int tirada= UnityEngine.Random.Range(0, 10);
+        if (tirada == 0)
             return 0;
-        if (num > 0 && num < 4)
+        if (tirada > 0 && tirada < 4)
             return 1;
         else
             return 2;
@@ -257,9 +257,9 @@ public class AlgoritmosGeneracion : MonoBehaviour {
                 // Adds the player's z rotation to the prefab's own z, so the boss is oriented
                 // relative to the ship.
                 float nZ = ultimoBoss.transform.localEulerAngles.z + game.player.transform.localEulerAngles.z;
-                Vector3 vector = ultimoBoss.transform.localEulerAngles;
-                vector.z = nZ;
-                ultimoBoss.transform.localEulerAngles = vector;
+                Vector3 angulos = ultimoBoss.transform.localEulerAngles;
+                angulos.z = nZ;
+                ultimoBoss.transform.localEulerAngles = angulos;
 
                 // Counted only after spawning, so one boss at most per frame.
                 numBoss++;
@@ -458,11 +458,11 @@ public class AlgoritmosGeneracion : MonoBehaviour {
         int key = factoriaInstanciados.Add(ultimaLluviaInstanciada);
         // This z angle is overwritten by the correction block below.
         float nZ = Vector3.Angle(zonaSpawn.transform.position, zonaDireccion.transform.position);
-        Vector3 vector;
+        Vector3 angulos;
         Quaternion rot = ultimaLluviaInstanciada.transform.rotation;
-        vector = rot.eulerAngles;
-        vector.z = nZ;
-        rot.eulerAngles = vector;
+        angulos = rot.eulerAngles;
+        angulos.z = nZ;
+        rot.eulerAngles = angulos;
         ultimaLluviaInstanciada.transform.rotation = rot;
 
         // A single rain carries LluviaSolar on its root. A compound rain carries it on each direct
@@ -485,9 +485,9 @@ public class AlgoritmosGeneracion : MonoBehaviour {
         // Adds 90 degrees to that z angle so the sprite lines up with its direction of travel.
         float nZCorrecion = ultimaLluviaInstanciada.transform.rotation.eulerAngles.z + 90;
         rot = ultimaLluviaInstanciada.transform.rotation;
-        vector = rot.eulerAngles;
-        vector.z = nZCorrecion;
-        rot.eulerAngles = vector;
+        angulos = rot.eulerAngles;
+        angulos.z = nZCorrecion;
+        rot.eulerAngles = angulos;
         ultimaLluviaInstanciada.transform.rotation = rot;
        
         ((ObjetoBasico)ultimaLluviaInstanciada.GetComponent(typeof(ObjetoBasico))).LanzarLluvia((zonaSpawn.transform.forward)*RangoFuerzaLluvia());
@@ -1028,7 +1028,7 @@ public class AlgoritmosGeneracion : MonoBehaviour {
                 // rain or a compound rain, and nothing else may be stored.
                 if (obj.tag == "Meteorito")
                     ((Meteorito)obj.GetComponent(typeof(Meteorito))).SumarTiemoPause(game.tiempoPause);
-                else if (((LluviaSolar)obj.GetComponent(typeof(LluviaSolar))) != null) // Si es una lluvia
+                else if (obj.GetComponent(typeof(LluviaSolar)) != null) // Si es una lluvia
                     ((LluviaSolar)obj.GetComponent(typeof(LluviaSolar))).SumarTiemoPause(game.tiempoPause);
                 else { // Si es una lluvia multiple
                     // Compound rain: every child must carry LluviaSolar.

@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using System.Collections;
 using UnityEngine;
@@ -152,13 +151,11 @@ public class GuiMenuTerminarPartida : MonoBehaviour
         fondoDifuminado = UI.firstToolkit.addSprite("score_fondo.png", 0, 0, 0);
         // The background is scaled to the screen size in steps of 100 pixels plus one. For a
         // 960x640 screen the scale is 10 by 7.
-        int width = Screen.width / 100 + 1;
         Vector3 scale = fondoDifuminado.localScale;
-        scale.x = width;
+        scale.x = Screen.width / 100 + 1;
         fondoDifuminado.localScale = scale;
-        int height = Screen.height / 100 + 1;
         scale = fondoDifuminado.localScale;
-        scale.y = height;
+        scale.y = Screen.height / 100 + 1;
         fondoDifuminado.localScale = scale;
         fondoDifuminado.position = new Vector2(-3f, 3f);
         Vector3 position = fondoDifuminado.position;
@@ -269,7 +266,7 @@ public class GuiMenuTerminarPartida : MonoBehaviour
             margenesBarra.x = margenesBarra.x / 2f;
             margenesBarra.y = margenesBarra.y / 2f;
         }
-        distance.position = new Vector3(margenesBarra.x + barra1.position.x, (0f - margenesBarra.y) + barra1.position.y - distance.height / 2, -2);
+        distance.position = new Vector3(margenesBarra.x + barra1.position.x, -margenesBarra.y + barra1.position.y - distance.height / 2, -2);
         distance.centerize();
         distance.scaleFromTo(0.25f, new Vector3(1.6f, 1.6f, 1.6f), new Vector3(1f, 1f, 1f), Easing.Linear.easeIn);
         if (!skipFast)
@@ -305,7 +302,7 @@ public class GuiMenuTerminarPartida : MonoBehaviour
         {
             if (i == 0)
             {
-                numerosDistancia[i] = UI.firstToolkit.addSprite(RuntimeServices.op_Addition(digitos[i], "c.png"), 0, 0, -2);
+                numerosDistancia[i] = UI.firstToolkit.addSprite(digitos[i] + "c.png", 0, 0, -2);
                 if (plataforma == Pantalla.iPhone3g)
                 {
                     numerosDistancia[i].setSize(numerosDistancia[i].width / 2, numerosDistancia[i].height / 2);
@@ -337,7 +334,7 @@ public class GuiMenuTerminarPartida : MonoBehaviour
                 position.y -= numerosDistancia[i - 1].height - anchoPunto;
                 puntoDistancia.position = position;
             }
-            numerosDistancia[i] = UI.firstToolkit.addSprite(RuntimeServices.op_Addition(digitos[i], "c.png"), 0, 0, -2);
+            numerosDistancia[i] = UI.firstToolkit.addSprite(digitos[i] + "c.png", 0, 0, -2);
             if (plataforma == Pantalla.iPhone3g)
             {
                 numerosDistancia[i].setSize(numerosDistancia[i].width / 2, numerosDistancia[i].height / 2);
@@ -429,7 +426,7 @@ public class GuiMenuTerminarPartida : MonoBehaviour
             collected.setSize(collected.width / 2, collected.height / 2);
             margenesBarra.x = margenesBarra.x + 4f;
         }
-        collected.position = new Vector3(margenesBarra.x + barra1.position.x, (0f - margenesBarra.y) + barra2.position.y - collected.height / 2, -2);
+        collected.position = new Vector3(margenesBarra.x + barra1.position.x, -margenesBarra.y + barra2.position.y - collected.height / 2, -2);
         collected.centerize();
         collected.scaleFromTo(0.25f, new Vector3(1.6f, 1.6f, 1.6f), new Vector3(1f, 1f, 1f), Easing.Linear.easeIn);
         if (!skipFast)
@@ -452,7 +449,7 @@ public class GuiMenuTerminarPartida : MonoBehaviour
         {
             if (i == 0)
             {
-                numerosCollected[i] = UI.firstToolkit.addSprite(RuntimeServices.op_Addition(digitos[i], "c.png"), 0, 0, -2);
+                numerosCollected[i] = UI.firstToolkit.addSprite(digitos[i] + "c.png", 0, 0, -2);
                 if (plataforma == Pantalla.iPhone3g)
                 {
                     numerosCollected[i].setSize(numerosCollected[i].width / 2, numerosCollected[i].height / 2);
@@ -482,7 +479,7 @@ public class GuiMenuTerminarPartida : MonoBehaviour
                 position.y -= numerosCollected[i - 1].height - anchoPunto;
                 puntoCollected.position = position;
             }
-            numerosCollected[i] = UI.firstToolkit.addSprite(RuntimeServices.op_Addition(digitos[i], "c.png"), 0, 0, -2);
+            numerosCollected[i] = UI.firstToolkit.addSprite(digitos[i] + "c.png", 0, 0, -2);
             if (plataforma == Pantalla.iPhone3g)
             {
                 numerosCollected[i].setSize(numerosCollected[i].width / 2, numerosCollected[i].height / 2);
@@ -510,20 +507,20 @@ public class GuiMenuTerminarPartida : MonoBehaviour
         int anchoMisiones = (int)(missionsCollected.width + 48);
         missionsCollected.position = collected.position;
         position = missionsCollected.position;
-        position.x -= (float)anchoMisiones / 1.8f;
+        position.x -= anchoMisiones / 1.8f;
         missionsCollected.position = position;
         position = missionsCollected.position;
         position.y -= missionsCollected.height * 4.3f;
         missionsCollected.position = position;
         missionsCollected.centerize();
         missionsCollected.scaleFromTo(0.25f, new Vector3(1.6f, 1.6f, 1.6f), new Vector3(1f, 1f, 1f), Easing.Linear.easeIn);
-        misionesCollected = Herramientas.PrintNumerosFacil(RuntimeServices.op_Addition(MisionesConfig.GetInstance().GetCantidadDiamantesMisionesInGame(), string.Empty), (int)(missionsCollected.position.x + missionsCollected.width / 1.3f), (int)(missionsCollected.position.y + missionsCollected.height / 1.7f), 12, 12, -1, string.Empty, UI.firstToolkit);
+        misionesCollected = Herramientas.PrintNumerosFacil(MisionesConfig.GetInstance().GetCantidadDiamantesMisionesInGame().ToString(), (int)(missionsCollected.position.x + missionsCollected.width / 1.3f), (int)(missionsCollected.position.y + missionsCollected.height / 1.7f), 12, 12, -1, string.Empty, UI.firstToolkit);
         int indice = 0;
         // The returned array can be longer than the number of digits drawn. The loop stops at the
         // first empty slot.
         while (indice < misionesCollected.Length)
         {
-            if (RuntimeServices.EqualityOperator(misionesCollected[indice], null))
+            if (misionesCollected[indice] == null)
             {
                 break;
             }
@@ -660,7 +657,7 @@ public class GuiMenuTerminarPartida : MonoBehaviour
             totalCollected.setSize(totalCollected.width / 2, totalCollected.height / 2);
             margenesBarra.x = margenesBarra.x + 19f;
         }
-        totalCollected.position = new Vector3(margenesBarra.x + barra1.position.x, (0f - margenesBarra.y) + barra3.position.y - totalCollected.height / 2, -2);
+        totalCollected.position = new Vector3(margenesBarra.x + barra1.position.x, -margenesBarra.y + barra3.position.y - totalCollected.height / 2, -2);
         totalCollected.centerize();
         totalCollected.scaleFromTo(0.25f, new Vector3(1.6f, 1.6f, 1.6f), new Vector3(1f, 1f, 1f), Easing.Linear.easeIn);
         if (!skipFast)
@@ -694,7 +691,7 @@ public class GuiMenuTerminarPartida : MonoBehaviour
         {
             if (i == 0)
             {
-                numerosTotalCollected[i] = UI.firstToolkit.addSprite(RuntimeServices.op_Addition(digitos[i], "c.png"), 0, 0, -2);
+                numerosTotalCollected[i] = UI.firstToolkit.addSprite(digitos[i] + "c.png", 0, 0, -2);
                 if (plataforma == Pantalla.iPhone3g)
                 {
                     numerosTotalCollected[i].setSize(numerosTotalCollected[i].width / 2, numerosTotalCollected[i].height / 2);
@@ -724,7 +721,7 @@ public class GuiMenuTerminarPartida : MonoBehaviour
                 position.y -= numerosTotalCollected[i - 1].height - anchoPunto;
                 puntoTotalCollected.position = position;
             }
-            numerosTotalCollected[i] = UI.firstToolkit.addSprite(RuntimeServices.op_Addition(digitos[i], "c.png"), 0, 0, -2);
+            numerosTotalCollected[i] = UI.firstToolkit.addSprite(digitos[i] + "c.png", 0, 0, -2);
             if (plataforma == Pantalla.iPhone3g)
             {
                 numerosTotalCollected[i].setSize(numerosTotalCollected[i].width / 2, numerosTotalCollected[i].height / 2);
@@ -795,7 +792,7 @@ public class GuiMenuTerminarPartida : MonoBehaviour
         position = botonTwitter.position;
         // The share buttons are placed side by side, with twitter one and a third button heights
         // to the left of facebook.
-        position.x -= (float)botonTwitter.height * 1.35f;
+        position.x -= botonTwitter.height * 1.35f;
         botonTwitter.position = position;
         botonTwitter.onTouchDown += OnBotonTwitterEnter;
         botonHangar = UIButton.create("boton_hangar.png", "boton_hangar.png", 0, 0);
@@ -988,8 +985,8 @@ public class GuiMenuTerminarPartida : MonoBehaviour
     {
         if (!botonTwitterPulsado)
         {
-            string mensaje = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Playing Infinity Space! : Distance ", dist), " | Diamonds "), diam);
-            string url = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("http://twitter.com/intent/tweet?text=", WWW.EscapeURL(mensaje)), "&hashtags="), WWW.EscapeURL(tagsTwitter)), "&url="), WWW.EscapeURL("http://www.zaltanix.com"));
+            string mensaje = "Playing Infinity Space! : Distance " + dist + " | Diamonds " + diam;
+            string url = "http://twitter.com/intent/tweet?text=" + WWW.EscapeURL(mensaje) + "&hashtags=" + WWW.EscapeURL(tagsTwitter) + "&url=" + WWW.EscapeURL("http://www.zaltanix.com");
             botonTwitterPulsado = true;
             Application.OpenURL(url);
         }
@@ -1003,15 +1000,15 @@ public class GuiMenuTerminarPartida : MonoBehaviour
     {
         if (!botonFacebookPulsado)
         {
-            string mensaje = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Playing Infinity Space! : Distance ", dist), " | Diamonds "), diam);
+            string mensaje = "Playing Infinity Space! : Distance " + dist + " | Diamonds " + diam;
             string url = "http://www.facebook.com/dialog/feed?";
-            url = RuntimeServices.op_Addition(url, "app_id=YOUR_FACEBOOK_APP_ID&");
-            url = RuntimeServices.op_Addition(url, RuntimeServices.op_Addition(RuntimeServices.op_Addition("link=", WWW.EscapeURL("https://itunes.apple.com/us/app/infinity-space/idYOUR_APP_STORE_ID")), "&"));
-            url = RuntimeServices.op_Addition(url, RuntimeServices.op_Addition(RuntimeServices.op_Addition("picture=", WWW.EscapeURL("http://zaltanix.com/wp-content/uploads/2013/02/INFINITY_SPACE_MENU.png")), "&"));
-            url = RuntimeServices.op_Addition(url, RuntimeServices.op_Addition(RuntimeServices.op_Addition("name=", WWW.EscapeURL("Playing Infinity Space")), "&"));
-            url = RuntimeServices.op_Addition(url, RuntimeServices.op_Addition(RuntimeServices.op_Addition("caption=", WWW.EscapeURL("Infinity Space")), "&"));
-            url = RuntimeServices.op_Addition(url, RuntimeServices.op_Addition(RuntimeServices.op_Addition("description=", WWW.EscapeURL(mensaje)), "&"));
-            url = RuntimeServices.op_Addition(url, RuntimeServices.op_Addition("redirect_uri=", WWW.EscapeURL("https://www.facebook.com/Infinityspacegame")));
+            url += "app_id=YOUR_FACEBOOK_APP_ID&";
+            url += "link=" + WWW.EscapeURL("https://itunes.apple.com/us/app/infinity-space/idYOUR_APP_STORE_ID") + "&";
+            url += "picture=" + WWW.EscapeURL("http://zaltanix.com/wp-content/uploads/2013/02/INFINITY_SPACE_MENU.png") + "&";
+            url += "name=" + WWW.EscapeURL("Playing Infinity Space") + "&";
+            url += "caption=" + WWW.EscapeURL("Infinity Space") + "&";
+            url += "description=" + WWW.EscapeURL(mensaje) + "&";
+            url += "redirect_uri=" + WWW.EscapeURL("https://www.facebook.com/Infinityspacegame");
             botonFacebookPulsado = true;
             Application.OpenURL(url);
         }
