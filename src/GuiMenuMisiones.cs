@@ -70,7 +70,7 @@ public class GuiMenuMisiones : MonoBehaviour{
 	public UIButton botonPlay;
 	private bool botonPlayPulsado; 
 	
-	private int num;
+	private int filasCobradas;
 	
 	
 public virtual void  Awake (){
@@ -87,7 +87,7 @@ public virtual void  Awake (){
 }
 
 public virtual void  Start (){
-	StartCoroutine(Admob.BannerSmart(8, AdMobAdPlacement.AMAP_BOTTOM_RIGHT));
+	StartCoroutine(Admob.BannerSmart(8, AdMobAdPlacement.BottomRight));
 	// Players who have not bought the app get an interstitial ad as the screen opens.
 	if (!PlayerConfig.GetInstance().GetAppComprada()) {ChartBoostAndroid.showInterstitial(null);}
 	tipoPantalla = Herramientas.DetectarPantalla();
@@ -174,9 +174,9 @@ public virtual void  PintarMisionPlaneta (){
 	if(MisionesConfig.GetInstance().GetMisionPlaneta()){colorBarra="verde";
 					diamantesAcumulado+=MisionesConfig.GetInstance().GetMisionPlanetasRecompensa();}
 	
-	// The value 8 is the last mission in a track. The same condition picks the "completed" text
-	// below, and in that branch the reward and counter sprites are not created.
-	if(MisionesConfig.GetInstance().GetNumMisionPlanetasActual()==8 && MisionesConfig.GetInstance().GetMisionPlanetaCobrada()){colorTextoBarra="completo";
+	// maxMisionesPlanetas (8) is the last mission in a track. The same condition picks the
+	// "completed" text below, and in that branch the reward and counter sprites are not created.
+	if(MisionesConfig.GetInstance().GetNumMisionPlanetasActual()==MisionesConfig.maxMisionesPlanetas && MisionesConfig.GetInstance().GetMisionPlanetaCobrada()){colorTextoBarra="completo";
 					diamantesAcumulado-=MisionesConfig.GetInstance().GetMisionPlanetasRecompensa();}
 	
 	
@@ -209,7 +209,7 @@ public virtual void  PintarMisionPlaneta (){
 	
 	//texto
 	
-	if(MisionesConfig.GetInstance().GetNumMisionPlanetasActual()==8 && MisionesConfig.GetInstance().GetMisionPlanetaCobrada()){
+	if(MisionesConfig.GetInstance().GetNumMisionPlanetasActual()==MisionesConfig.maxMisionesPlanetas && MisionesConfig.GetInstance().GetMisionPlanetaCobrada()){
 	textMisionPlaneta = UI.firstToolkit.addSprite("misiones_completas.png", 0, 0, 0);
 	// The completed state draws no reward or counter, so the ones a repaint destroyed above are
 	// let go; the same holds in the other two rows.
@@ -283,7 +283,7 @@ public virtual void  PintarMisionDistancia (){
 	if(MisionesConfig.GetInstance().GetMisionDistancia()){colorBarra="verde";
 					diamantesAcumulado+=MisionesConfig.GetInstance().GetMisionDistanciaRecompensa();}
 		
-	if(MisionesConfig.GetInstance().GetNumMisionDistanciaActual()==8 && MisionesConfig.GetInstance().GetMisionDistanciaCobrada()){colorTextoBarra="completo";
+	if(MisionesConfig.GetInstance().GetNumMisionDistanciaActual()==MisionesConfig.maxMisionesPlanetas && MisionesConfig.GetInstance().GetMisionDistanciaCobrada()){colorTextoBarra="completo";
 					diamantesAcumulado-=MisionesConfig.GetInstance().GetMisionDistanciaRecompensa();}
 	
 	
@@ -302,7 +302,7 @@ public virtual void  PintarMisionDistancia (){
 	if(tipoPantalla==Pantalla.iPhone3g)bloqueDistancia.setSize(bloqueDistancia.width/2,bloqueDistancia.height/2);
 	//texto
 	
-	if(MisionesConfig.GetInstance().GetNumMisionDistanciaActual()==8 && MisionesConfig.GetInstance().GetMisionDistanciaCobrada()){
+	if(MisionesConfig.GetInstance().GetNumMisionDistanciaActual()==MisionesConfig.maxMisionesPlanetas && MisionesConfig.GetInstance().GetMisionDistanciaCobrada()){
 	textMisionDistancia = UI.firstToolkit.addSprite("misiones_completas.png", 0, 0, 0);
 	textMisionDistanciaRecompensa=null;textMisionDistanciaContador=null;
 	if(tipoPantalla==Pantalla.iPhone3g)textMisionDistancia.setSize(textMisionDistancia.width/2,textMisionDistancia.height/2);
@@ -371,7 +371,7 @@ public virtual void  PintarMisionDiamantes (){
 	if(MisionesConfig.GetInstance().GetMisionDiamantes()){colorBarra="verde";
 					diamantesAcumulado+=MisionesConfig.GetInstance().GetMisionDiamantesRecompensa();}
 	
-	if(MisionesConfig.GetInstance().GetNumMisionDiamantesActual()==8 && MisionesConfig.GetInstance().GetMisionDiamantesCobrada()){colorTextoBarra="completo";
+	if(MisionesConfig.GetInstance().GetNumMisionDiamantesActual()==MisionesConfig.maxMisionesPlanetas && MisionesConfig.GetInstance().GetMisionDiamantesCobrada()){colorTextoBarra="completo";
 					diamantesAcumulado-=MisionesConfig.GetInstance().GetMisionDiamantesRecompensa();}
 	
 	
@@ -392,7 +392,7 @@ public virtual void  PintarMisionDiamantes (){
 	
 	//texto
 	
-	if(MisionesConfig.GetInstance().GetNumMisionDiamantesActual()==8 && MisionesConfig.GetInstance().GetMisionDiamantesCobrada()){
+	if(MisionesConfig.GetInstance().GetNumMisionDiamantesActual()==MisionesConfig.maxMisionesPlanetas && MisionesConfig.GetInstance().GetMisionDiamantesCobrada()){
 	textMisionDiamantes = UI.firstToolkit.addSprite("misiones_completas.png", 0, 0, 0);
 	textMisionDiamantesRecompensa=null;textMisionDiamantesContador=null;
 	if(tipoPantalla==Pantalla.iPhone3g)textMisionDiamantes.setSize(textMisionDiamantes.width/2,textMisionDiamantes.height/2);
@@ -550,7 +550,7 @@ public virtual void  CrearRecordTotalDistancia (){
 public virtual IEnumerator  AnimacionCobrar (){
 	// With nothing pending, no state is changed and the coroutine only releases the button.
 	if(diamantesAcumulado!=0){
-	num=0;
+	filasCobradas=0;
 	
 	//quitamos sprites
 	
@@ -567,9 +567,9 @@ public virtual IEnumerator  AnimacionCobrar (){
 										XMLManager.EscribirCobradoMisiones(1,MisionesConfig.GetInstance().GetNumMisionPlanetasActual(),1);
 										MisionesConfig.GetInstance().SetMisionPlanetaCobrada(true);
 										MisionesConfig.GetInstance().AumetarIndicePlanetas();
-										// num starts from 0 on each collect; distance and diamonds
-										// add onto it.
-										num=5;
+										// filasCobradas starts from 0 on each collect; distance and
+										// diamonds add onto it.
+										filasCobradas=5;
 										
 									   }
 		
@@ -585,7 +585,7 @@ public virtual IEnumerator  AnimacionCobrar (){
 																XMLManager.EscribirCobradoMisiones(2,MisionesConfig.GetInstance().GetNumMisionDistanciaActual(),1);
 																MisionesConfig.GetInstance().SetMisionDistanciaCobrada(true);
 																MisionesConfig.GetInstance().AumetarIndiceDistancia();
-																num+=3;}
+																filasCobradas+=3;}
 		if(MisionesConfig.GetInstance().GetMisionDiamantes() && !MisionesConfig.GetInstance().GetMisionDiamantesCobrada()){
 																bloqueDiamantes.alphaTo(tiempoPintarSprite,0,Easing.Linear.easeIn);
 																iconoDiamantes.alphaTo(tiempoPintarSprite,0,Easing.Linear.easeIn);
@@ -597,7 +597,7 @@ public virtual IEnumerator  AnimacionCobrar (){
 																XMLManager.EscribirCobradoMisiones(3,MisionesConfig.GetInstance().GetNumMisionDiamantesActual(),1);
 																MisionesConfig.GetInstance().SetMisionDiamantesCobrada(true);
 																MisionesConfig.GetInstance().AumetarIndiceDiamantes();
-																num++;}
+																filasCobradas++;}
 		
 		// The balance is updated and saved before the sounds and repaints, so it is already stored
 		// if the scene changes during the waits.
@@ -617,16 +617,16 @@ public virtual IEnumerator  AnimacionCobrar (){
 		//ponemos el total de la cuenta a 0
 		diamantesAcumulado=0;
 		
-		// Decodes num, which was built with the weights planets=5, distance=3 and diamonds=1. Each
-		// weight is subtracted and put back if the result goes negative. For example, planets plus
-		// diamonds gives num=6: 6-5=1 repaints planets, 1-3=-2 restores 1 with no distance
-		// repaint, and 1-1=0 repaints diamonds.
-		num-=5;
-		if(num>=0){PintarMisionPlaneta();}else{num+=5;}
-		num-=3;
-		if(num>=0){PintarMisionDistancia();}else{num+=3;}
-		num-=1;
-		if(num>=0){PintarMisionDiamantes();}
+		// Decodes filasCobradas, which was built with the weights planets=5, distance=3 and
+		// diamonds=1. Each weight is subtracted and put back if the result goes negative. For
+		// example, planets plus diamonds gives filasCobradas=6: 6-5=1 repaints planets, 1-3=-2
+		// restores 1 with no distance repaint, and 1-1=0 repaints diamonds.
+		filasCobradas-=5;
+		if(filasCobradas>=0){PintarMisionPlaneta();}else{filasCobradas+=5;}
+		filasCobradas-=3;
+		if(filasCobradas>=0){PintarMisionDistancia();}else{filasCobradas+=3;}
+		filasCobradas-=1;
+		if(filasCobradas>=0){PintarMisionDiamantes();}
 		CrearTotalCobrar();
 		
 		

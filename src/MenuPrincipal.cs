@@ -78,8 +78,7 @@ public class MenuPrincipal : MonoBehaviour
 		if (Screen.width != 960 && Screen.width != 480)
 		{
 			Camera.main.orthographicSize = Screen.height/2;
-			float tmp = Camera.main.transform.position.y + 1;
-			Camera.main.transform.position = new Vector3(Camera.main.transform.position.x, tmp, Camera.main.transform.position.z);
+			Camera.main.transform.position += new Vector3(0, 1, 0);
 		}
 
 		plataforma = Herramientas.DetectarPantalla();
@@ -137,12 +136,12 @@ public class MenuPrincipal : MonoBehaviour
 				// AnimacionPlay checks this flag after each wait and stops, so the countdown does
 				// not run on over the loading screen.
 				forzandoCargado = true;
-				StartCoroutine(PantallaLoading(4));
+				StartCoroutine(PantallaLoading(PlayerConfig.GetInstance().escenaPlay));
 			}
 			if(hangarPulsado && Input.GetMouseButtonDown(0))
 			{
 				forzandoCargado = true;
-				StartCoroutine(PantallaLoading(2));
+				StartCoroutine(PantallaLoading(PlayerConfig.GetInstance().escenaHangar));
 			}
 		}
 	}
@@ -202,8 +201,7 @@ public class MenuPrincipal : MonoBehaviour
 			alas.setSize(alas.width/2, alas.height/2);
 		alas.centerize();
 		alas.position = aro.position;
-		var yy = alas.position.y + ((alas.height/4));	var xx1 = alas.position;
-		xx1.y = yy;	alas.position = xx1;
+		var posAlas = alas.position;	posAlas.y += alas.height/4;	alas.position = posAlas;
 		alas.alphaFromTo(0.4f ,0, 1, Easing.Linear.easeIn);
 
 		yield return new WaitForSeconds(0.4f);
@@ -228,8 +226,7 @@ public class MenuPrincipal : MonoBehaviour
 		if(plataforma == Pantalla.iPhone3g)
 			flechaPlay.setSize(flechaPlay.width/2, flechaPlay.height/2);
 		flechaPlay.positionCenter();
-		var yy1 = flechaPlay.position.y - flechaPlay.height;	var xx2 = flechaPlay.position;
-		xx2.y = yy1;	flechaPlay.position = xx2;
+		var posFlechaPlay = flechaPlay.position;	posFlechaPlay.y -= flechaPlay.height;	flechaPlay.position = posFlechaPlay;
 		ori[2] = flechaPlay.position;
 		desti[2] = new Vector2(flechaPlay.position.x, flechaPlay.position.y - 15);
 		flechaPlay.onTouchDown += OnButtonPlayEnter;
@@ -239,22 +236,18 @@ public class MenuPrincipal : MonoBehaviour
 			hangar.setSize(hangar.width/2, hangar.height/2);
 		hangar.position = flechaHangar.position;
 		// The label sits one of its own heights above the arrow.
-		var yy2 = hangar.position.y + hangar.height;	var xx3 = hangar.position;
-		xx3.y = yy2;	hangar.position = xx3;
+		var posHangar = hangar.position;	posHangar.y += hangar.height;	hangar.position = posHangar;
 		// Centers the label over its arrow by moving it left by half its width minus half the
 		// arrow width. For example, a 200 wide label over a 40 wide arrow moves 80 units left.
-		var xx4 = hangar.position.x - ((hangar.width/2) - flechaPlay.width/2);	var xx5 = hangar.position;
-		xx5.x = xx4;	hangar.position = xx5;
+		posHangar = hangar.position;	posHangar.x -= (hangar.width/2) - flechaPlay.width/2;	hangar.position = posHangar;
 		hangar.onTouchDown += OnButtonHangarEnter;
 
 		play = UIButton.create("en_play.png", "en_play.png", 0, 1);
 		if(plataforma == Pantalla.iPhone3g)
 			play.setSize(play.width/2, play.height/2);
 		play.position = flechaPlay.position;
-		var yy3 = play.position.y + play.height;	var xx6 = play.position;
-		xx6.y = yy3;	play.position = xx6;
-		var xx7 = play.position.x - ((play.width/2) - flechaPlay.width/2);	var xx8 = play.position;
-		xx8.x = xx7;	play.position = xx8;
+		var posPlay = play.position;	posPlay.y += play.height;	play.position = posPlay;
+		posPlay = play.position;	posPlay.x -= (play.width/2) - flechaPlay.width/2;	play.position = posPlay;
 		play.onTouchDown += OnButtonPlayEnter;
 
 		mission = UIButton.create("en_missions.png", "en_missions.png", 0, 0);
@@ -262,10 +255,8 @@ public class MenuPrincipal : MonoBehaviour
 			mission.setSize(mission.width/2, mission.height/2);
 		mission.onTouchDown += OnButtonMisionesEnter;
 		mission.position = flechaMission.position;
-		var yy4 = mission.position.y + mission.height;	var xx9 = mission.position;
-		xx9.y = yy4;	mission.position = xx9;
-		var xx10 = mission.position.x - ((mission.width/2) - flechaPlay.width/2);	var xx11 = mission.position;
-		xx11.x = xx10;	mission.position = xx11;
+		var posMission = mission.position;	posMission.y += mission.height;	mission.position = posMission;
+		posMission = mission.position;	posMission.x -= (mission.width/2) - flechaPlay.width/2;	mission.position = posMission;
 
 		facebook = UIButton.create("facebook.png", "facebook.png", 0, 1);
 		if(plataforma == Pantalla.iPhone3g)
@@ -277,8 +268,7 @@ public class MenuPrincipal : MonoBehaviour
 		if(plataforma == Pantalla.iPhone3g)
 			twitter.setSize(twitter.width/2, twitter.height/2);
 		twitter.position = facebook.position;
-		var xx12 = twitter.position.x + (facebook.width + (twitter.width/2));	var xx13 = twitter.position;
-		xx13.x = xx12;	twitter.position = xx13;
+		var posTwitter = twitter.position;	posTwitter.x += facebook.width + (twitter.width/2);	twitter.position = posTwitter;
 		twitter.onTouchDown += sender => OnBotonTwitterEnter();
 		
 		// The follow banner and the arrows only appear while an offer is unclaimed. Each arrow is
@@ -289,10 +279,8 @@ public class MenuPrincipal : MonoBehaviour
 			if(plataforma == Pantalla.iPhone3g)
 				oferta.setSize(oferta.width/2, oferta.height/2);
 			oferta.position = twitter.position;
-			var xx14 = oferta.position.x - (oferta.width / 1.65f);	var xx15 = oferta.position;
-			xx15.x = xx14;	oferta.position = xx15;
-			var xx16 = oferta.position.y - (oferta.height * 1.8f);	var xx17 = oferta.position;
-			xx17.y = xx16;	oferta.position = xx17;
+			var posOferta = oferta.position;	posOferta.x -= oferta.width / 1.65f;	oferta.position = posOferta;
+			posOferta = oferta.position;	posOferta.y -= oferta.height * 1.8f;	oferta.position = posOferta;
 			
 			if (PlayerConfig.GetInstance().GetOfertas()[0] == 0)
 			{
@@ -301,10 +289,8 @@ public class MenuPrincipal : MonoBehaviour
 					ofertaFlecha1.setSize(ofertaFlecha1.width/2, ofertaFlecha1.height/2);
 				ofertaFlecha1.centerize();
 				ofertaFlecha1.position = facebook.position;
-				var xx18 = ofertaFlecha1.position.x + (facebook.width / 2);	var xx19 = ofertaFlecha1.position;
-				xx19.x = xx18;	ofertaFlecha1.position = xx19;
-				var xx20 = ofertaFlecha1.position.y - (facebook.height + (ofertaFlecha1.height / 1.55f));	var xx21 = ofertaFlecha1.position;
-				xx21.y = xx20;	ofertaFlecha1.position = xx21;
+				var posFlecha1 = ofertaFlecha1.position;	posFlecha1.x += facebook.width / 2;	ofertaFlecha1.position = posFlecha1;
+				posFlecha1 = ofertaFlecha1.position;	posFlecha1.y -= facebook.height + (ofertaFlecha1.height / 1.55f);	ofertaFlecha1.position = posFlecha1;
 				ori[3] = ofertaFlecha1.position;
 				desti[3] = new Vector2(ofertaFlecha1.position.x, ofertaFlecha1.position.y + 5);
 				animFlecha4 = ofertaFlecha1.positionTo(0.5f, desti[3], Easing.Linear.easeIn);	animFlecha4.autoreverse = true;	animFlecha4.onComplete = FlechaLoop4;
@@ -317,10 +303,8 @@ public class MenuPrincipal : MonoBehaviour
 					ofertaFlecha2.setSize(ofertaFlecha2.width/2, ofertaFlecha2.height/2);
 				ofertaFlecha2.centerize();
 				ofertaFlecha2.position = twitter.position;
-				var xx22 = ofertaFlecha2.position.x + (twitter.width / 2);	var xx23 = ofertaFlecha2.position;
-				xx23.x = xx22;	ofertaFlecha2.position = xx23;
-				var xx24 = ofertaFlecha2.position.y - (twitter.height + (ofertaFlecha2.height / 1.55f));	var xx25 = ofertaFlecha2.position;
-				xx25.y = xx24;	ofertaFlecha2.position = xx25;
+				var posFlecha2 = ofertaFlecha2.position;	posFlecha2.x += twitter.width / 2;	ofertaFlecha2.position = posFlecha2;
+				posFlecha2 = ofertaFlecha2.position;	posFlecha2.y -= twitter.height + (ofertaFlecha2.height / 1.55f);	ofertaFlecha2.position = posFlecha2;
 				ori[4] = ofertaFlecha2.position;
 				desti[4] = new Vector2(ofertaFlecha2.position.x, ofertaFlecha2.position.y + 5);
 				animFlecha5 = ofertaFlecha2.positionTo(0.5f, desti[4], Easing.Linear.easeIn);	animFlecha5.autoreverse = true;	animFlecha5.onComplete = FlechaLoop5;
@@ -373,10 +357,8 @@ public class MenuPrincipal : MonoBehaviour
 		// screen.
 		pixelNegro.localScale = new Vector3(24, 24, 1);
 		pixelNegro.alphaFromTo(0.5f, 0, 1, Easing.Linear.easeIn);
-		var xx26 = pixelNegro.position.x - 20;	var xx27 = pixelNegro.position;
-		xx27.x = xx26;	pixelNegro.position = xx27;
-		var yy5 = pixelNegro.position.y + 20;	var xx28 = pixelNegro.position;
-		xx28.y = yy5;	pixelNegro.position = xx28;
+		var posNegro = pixelNegro.position;	posNegro.x -= 20;	pixelNegro.position = posNegro;
+		posNegro = pixelNegro.position;	posNegro.y += 20;	pixelNegro.position = posNegro;
 
 		yield return new WaitForSeconds(0.2f);
 		UISprite loading = UI.firstToolkit.addSprite("en_loading.png", 0, 0, -3);
@@ -386,11 +368,10 @@ public class MenuPrincipal : MonoBehaviour
 		loading.positionCenter();
 		yield return new WaitForSeconds(0.15f);
 
-		AsyncOperation estado = null;
 		// The real target is stored before the bridge scene loads. The bridge scene is loaded
 		// first and the target after it, so the value must be set before LoadLevelAsync.
 		PlayerConfig.GetInstance().escenaDestinoPuente = level;
-		estado = Application.LoadLevelAsync(PlayerConfig.GetInstance().escenaPuente);
+		AsyncOperation estado = Application.LoadLevelAsync(PlayerConfig.GetInstance().escenaPuente);
 	}
 
 	public virtual void OnButtonGameCenter(UIButton sender)
@@ -469,7 +450,7 @@ public class MenuPrincipal : MonoBehaviour
 
 			// Missions has no intro animation. It just waits half a second, letting the menu fade,
 			// and then loads scene 3 through the bridge scene.
-			PlayerConfig.GetInstance().escenaDestinoPuente = 3;
+			PlayerConfig.GetInstance().escenaDestinoPuente = PlayerConfig.GetInstance().escenaMisiones;
 			StartCoroutine(Next(PlayerConfig.GetInstance().escenaDestinoPuente, 0.5f));	
 		}
 	}
@@ -520,14 +501,11 @@ public class MenuPrincipal : MonoBehaviour
 		{
 			// Mathf.Lerp clamps its parameter to 0..1, so a timer above 1 just gives the end value
 			// until the reset below.
-			float alpha = Mathf.Lerp(min, max, timer);
-			var c = luzHangar.renderer.material.color;	c.a = alpha;	luzHangar.renderer.material.color = c;
+			var c = luzHangar.renderer.material.color;	c.a = Mathf.Lerp(min, max, timer);	luzHangar.renderer.material.color = c;
 		}
 
-		float alpha1 = Mathf.Lerp(min, max, timer);
-		var c1 = luzLanzadera1.renderer.material.color;	c1.a = alpha1;	luzLanzadera1.renderer.material.color = c1;
-		float alpha2 = Mathf.Lerp(min, max, timer);
-		var c2 = luzLanzadera2.renderer.material.color;	c2.a = alpha2;	luzLanzadera2.renderer.material.color = c2;
+		var c1 = luzLanzadera1.renderer.material.color;	c1.a = Mathf.Lerp(min, max, timer);	luzLanzadera1.renderer.material.color = c1;
+		var c2 = luzLanzadera2.renderer.material.color;	c2.a = Mathf.Lerp(min, max, timer);	luzLanzadera2.renderer.material.color = c2;
 
 		// The timer is a 0..1 fraction of one light cycle. With tiempoCicloLuz at 0.5 and 60
 		// frames per second, each frame adds about 0.033, so a fade takes half a second.
@@ -566,8 +544,7 @@ public class MenuPrincipal : MonoBehaviour
 		if(plataforma == Pantalla.iPhone3g)
 			numCuentaAtras.setSize(numCuentaAtras.width/2, numCuentaAtras.height/2);
 		numCuentaAtras.positionCenter();
-		var yy6 = numCuentaAtras.position.y + numCuentaAtras.height;	var xx29 = numCuentaAtras.position;
-		xx29.y = yy6;	numCuentaAtras.position = xx29;
+		var posCuenta = numCuentaAtras.position;	posCuenta.y += numCuentaAtras.height;	numCuentaAtras.position = posCuenta;
 		animCuentaAtras = numCuentaAtras.scaleFromTo(0.5f, new Vector3(1.5f, 1.5f, 1.5f), new Vector3(1, 1, 1), Easing.Linear.easeIn);
 
 		yield return new WaitForSeconds(0.7f);
@@ -580,8 +557,7 @@ public class MenuPrincipal : MonoBehaviour
 		if(plataforma == Pantalla.iPhone3g)
 			numCuentaAtras.setSize(numCuentaAtras.width/2, numCuentaAtras.height/2);
 		numCuentaAtras.positionCenter();
-		var yy7 = numCuentaAtras.position.y + numCuentaAtras.height;	var xx30 = numCuentaAtras.position;
-		xx30.y = yy7;	numCuentaAtras.position = xx30;
+		posCuenta = numCuentaAtras.position;	posCuenta.y += numCuentaAtras.height;	numCuentaAtras.position = posCuenta;
 		animCuentaAtras = numCuentaAtras.scaleFromTo(0.5f, new Vector3(1.5f, 1.5f, 1.5f), new Vector3(1, 1, 1), Easing.Linear.easeIn);
 		if(forzandoCargado)
 			yield break;
@@ -598,8 +574,7 @@ public class MenuPrincipal : MonoBehaviour
 		if(plataforma == Pantalla.iPhone3g)
 			numCuentaAtras.setSize(numCuentaAtras.width/2, numCuentaAtras.height/2);
 		numCuentaAtras.positionCenter();
-		var yy8 = numCuentaAtras.position.y + numCuentaAtras.height;	var xx31 = numCuentaAtras.position;
-		xx31.y = yy8;	numCuentaAtras.position = xx31;
+		posCuenta = numCuentaAtras.position;	posCuenta.y += numCuentaAtras.height;	numCuentaAtras.position = posCuenta;
 		animCuentaAtras = numCuentaAtras.scaleFromTo(0.5f, new Vector3(1.5f, 1.5f, 1.5f), new Vector3(1, 1, 1), Easing.Linear.easeIn);
 
 		yield return new WaitForSeconds(0.7f);
@@ -634,7 +609,7 @@ public class MenuPrincipal : MonoBehaviour
 		bigotes.GetComponent<SpriteMaterialAnimaciones>().CambioAnimacion(4);
 		bigotes.GetComponent<SpriteMaterialAnimaciones>().desactivarTrasCiclo = true;
 
-		PlayerConfig.GetInstance().escenaDestinoPuente = 4;
+		PlayerConfig.GetInstance().escenaDestinoPuente = PlayerConfig.GetInstance().escenaPlay;
 		StartCoroutine(Next(PlayerConfig.GetInstance().escenaDestinoPuente));	
 	}
 
@@ -673,7 +648,7 @@ public class MenuPrincipal : MonoBehaviour
 			yield break;
 		puertaHangar.animation.Play();
 
-		PlayerConfig.GetInstance().escenaDestinoPuente = 2;
+		PlayerConfig.GetInstance().escenaDestinoPuente = PlayerConfig.GetInstance().escenaHangar;
 		StartCoroutine(Next(PlayerConfig.GetInstance().escenaDestinoPuente));
 	}
 
@@ -713,10 +688,8 @@ public class MenuPrincipal : MonoBehaviour
 		{
 			pixelNegro = UI.firstToolkit.addSprite("pixel_negro.jpg", 0, 0, -2);
 			pixelNegro.localScale = new Vector3(25, 25, 1);
-			var xx32 = pixelNegro.position.x - 20;	var xx33 = pixelNegro.position;
-			xx33.x = xx32;	pixelNegro.position = xx33;
-			var yy9 = pixelNegro.position.y + 20;	var xx34 = pixelNegro.position;
-			xx34.y = yy9;	pixelNegro.position = xx34;
+			var posNegro = pixelNegro.position;	posNegro.x -= 20;	pixelNegro.position = posNegro;
+			posNegro = pixelNegro.position;	posNegro.y += 20;	pixelNegro.position = posNegro;
 		}
 		pixelNegro.alphaFromTo(timeNegro, 0, nivelAlphaNegro, Easing.Linear.easeIn);
 
@@ -727,11 +700,9 @@ public class MenuPrincipal : MonoBehaviour
 		loading.alphaFromTo(timeLoading, 0, 1, Easing.Linear.easeIn);
 		loading.positionCenter();
 		// One unit nearer the camera than the black sprite, so the label draws in front of it.
-		var zz1 = pixelNegro.position.z - 1;	var xx35 = loading.position;
-		xx35.z = zz1;	loading.position = xx35;
+		var posLoading = loading.position;	posLoading.z = pixelNegro.position.z - 1;	loading.position = posLoading;
 
-		var xx36 = loading.position.x - (loading.width / 3);	var xx37 = loading.position;
-		xx37.x = xx36;	loading.position = xx37;
+		posLoading = loading.position;	posLoading.x -= loading.width / 3;	loading.position = posLoading;
 
 
 		loadingCirculo = UI.firstToolkit.addSprite("icon_conectando.png", 0, 0, -2);
@@ -741,13 +712,11 @@ public class MenuPrincipal : MonoBehaviour
 		// One turn takes 5 seconds. LoopRueda restarts it until loadingCirculo is set to null.
 		animCircu = loadingCirculo.eulerAnglesFromTo(5, new Vector3(0, 0, 360), new Vector3(0, 0, 0), Easing.Linear.easeIn); animCircu.onComplete = LoopRueda;
 		loadingCirculo.positionCenter();
-		var zz2 = pixelNegro.position.z - 1;	var xx38 = loadingCirculo.position;
-		xx38.z = zz2;	loadingCirculo.position = xx38;
+		var posCirculo = loadingCirculo.position;	posCirculo.z = pixelNegro.position.z - 1;	loadingCirculo.position = posCirculo;
 
 		// The spinner is placed just right of the label, half its own width past the label's right
 		// edge.
-		var xx39 = loading.position.x + loading.width + (loadingCirculo.width / 2);	var xx40 = loadingCirculo.position;
-		xx40.x = xx39;	loadingCirculo.position = xx40;
+		posCirculo = loadingCirculo.position;	posCirculo.x = loading.position.x + loading.width + (loadingCirculo.width / 2);	loadingCirculo.position = posCirculo;
 		loadingCirculo.centerize();
 	}
 

@@ -4,7 +4,7 @@
 using System;
 
 public enum AdMobAndroidAd { phone320x50, smartBanner }
-public enum AdMobAdPlacement { BottomCenter, AMAP_BOTTOM_RIGHT }
+public enum AdMobAdPlacement { BottomCenter, BottomRight }
 public enum FlurryAdPlacement { FullScreen }
 
 public static class AdMobAndroid
