@@ -80,18 +80,10 @@ public class Player : MonoBehaviour
 		velo = Vector3.zero;
 	}
 
-	static Player()
-	{
-	}
-
 	public virtual void Awake()
 	{
 		// Builds the resource path from the skin number, so skin 1 loads "Skin/skin_1".
-		renderer.material.mainTexture = (Texture)Resources.Load(string.Concat(new object[]
-		{
-			"Skin/skin_",
-			PlayerConfig.GetInstance().GetSkin()
-		}));
+		renderer.material.mainTexture = (Texture)Resources.Load("Skin/skin_" + PlayerConfig.GetInstance().GetSkin());
 	}
 
 	public virtual void Start()
@@ -130,20 +122,19 @@ public class Player : MonoBehaviour
 			if (itemBonusEstrella)
 			{
 				// The star bonus adds 300 to the steering force, so a base of 1200 becomes 1500.
-				constantForce.force = game.guiManager.direccionJostick * (float)(velocidadMovimiento + extraVelocidadEstrella);
+				constantForce.force = game.guiManager.direccionJostick * (velocidadMovimiento + extraVelocidadEstrella);
 				constantForce.enabled = true;
 			}
 			else
 			{
-				constantForce.force = game.guiManager.direccionJostick * (float)velocidadMovimiento;
+				constantForce.force = game.guiManager.direccionJostick * velocidadMovimiento;
 				constantForce.enabled = true;
 			}
 			// LerpAngle turns the short way round 360 degrees. With a rate of 3 and a 0.02 s
 			// physics step, each step covers 6% of the remaining angle.
-			float num = Mathf.LerpAngle(transform.eulerAngles.z, game.guiManager.anguloJostick, (float)velRotacionNave * Time.deltaTime);
+			float anguloZ = Mathf.LerpAngle(transform.eulerAngles.z, game.guiManager.anguloJostick, velRotacionNave * Time.deltaTime);
 			Vector3 eulerAngles = transform.eulerAngles;
-			float z;
-			eulerAngles.z = (z = num);
+			eulerAngles.z = anguloZ;
 			transform.eulerAngles = eulerAngles;
 		}
 		else
@@ -153,7 +144,7 @@ public class Player : MonoBehaviour
 			constantForce.enabled = false;
 			angle = 0f;
 		}
-		if (escudoActivo && Time.time - tiempoInicioEscudoActivo > (float)PlayerConfig.GetInstance().GetDuracionEscudo())
+		if (escudoActivo && Time.time - tiempoInicioEscudoActivo > PlayerConfig.GetInstance().GetDuracionEscudo())
 		{
 			DesactivarEscudo();
 		}
@@ -161,16 +152,16 @@ public class Player : MonoBehaviour
 		// out until fast start ends.
 		if (bonusFastStart)
 		{
-			constantForce.relativeForce = new Vector3(0f, (float)extraVelocidadFastStart, 0f);
+			constantForce.relativeForce = new Vector3(0f, extraVelocidadFastStart, 0f);
 		}
 		else
 		{
 			constantForce.relativeForce = new Vector3(0f, 0f, 0f);
 			if (turboActivo)
 			{
-				if (Time.time - tiempoInicioTurboActivo < (float)PlayerConfig.GetInstance().GetDuracionTurbo())
+				if (Time.time - tiempoInicioTurboActivo < PlayerConfig.GetInstance().GetDuracionTurbo())
 				{
-					constantForce.relativeForce = new Vector3(0f, (float)velocidadTurbo, 0f);
+					constantForce.relativeForce = new Vector3(0f, velocidadTurbo, 0f);
 					constantForce.enabled = true;
 				}
 				else
@@ -182,7 +173,7 @@ public class Player : MonoBehaviour
 		}
 		// The background moves one texture width per 10000 units. For example, at x = 8000 the x
 		// offset is (8000 + 2000) / -10000 = -1.
-		fondo1.renderer.material.mainTextureOffset = new Vector2(((float)transform.position.x + 2000f) / -10000f, ((float)transform.position.y - 150f) / -10000f);
+		fondo1.renderer.material.mainTextureOffset = new Vector2((transform.position.x + 2000f) / -10000f, (transform.position.y - 150f) / -10000f);
 		// Distance to the surface of planetas[0], treating its x scale as a diameter. With centres
 		// 600 apart and a scale of 200 it is 500, truncated to int.
 		distanciaTierra = (int)((transform.position - game.planetas[0].transform.position).magnitude - game.planetas[0].transform.localScale.x / 2f);
@@ -247,7 +238,7 @@ public class Player : MonoBehaviour
 		extra.collider.enabled = true;
 		// Trigger events need a rigidbody on one of the two colliders. A kinematic body is added
 		// when missing, and DesactivarBonusIman removes it again.
-		if (extra.rigidbody == (UnityEngine.Object)null)
+		if (extra.rigidbody == null)
 		{
 			extra.AddComponent(typeof(Rigidbody));
 		}
@@ -270,10 +261,8 @@ public class Player : MonoBehaviour
 		itemBonusInmaterial = true;
 		tiempoItemBonusInmaterial = tiempo;
 		// 40% alpha, with both colliders off so nothing can hit the ship.
-		float num = 0.4f;
 		Color color = renderer.material.color;
-		float a;
-		color.a = (a = num);
+		color.a = 0.4f;
 		renderer.material.color = color;
 		collider.enabled = false;
 		colisionExtra.collider.enabled = false;
@@ -336,10 +325,8 @@ public class Player : MonoBehaviour
 		tiempoInicioEscudoActivo = Time.time;
 		extra.renderer.enabled = true;
 		extra.renderer.material.mainTexture = extraImagenes[0];
-		int num = 0;
 		Color color = extra.renderer.material.color;
-		float a;
-		color.a = (a = num);
+		color.a = 0f;
 		extra.renderer.material.color = color;
 	}
 
@@ -385,7 +372,7 @@ public class Player : MonoBehaviour
 		}
 		// The shield only counts inside its duration window, even if the flag is still set. It
 		// absorbs one hit, and its timestamp is left as it was.
-		if (escudoActivo && Time.time - tiempoInicioEscudoActivo < (float)PlayerConfig.GetInstance().GetDuracionEscudo())
+		if (escudoActivo && Time.time - tiempoInicioEscudoActivo < PlayerConfig.GetInstance().GetDuracionEscudo())
 		{
 			escudoActivo = false;
 		}
@@ -408,9 +395,9 @@ public class Player : MonoBehaviour
 	public virtual void ReiniciarVida()
 	{
 		explosion = (GameObject)UnityEngine.Object.Instantiate(regenerarExplosion, regenerarExplosion.transform.position, regenerarExplosion.transform.rotation);
-		((GameObject)explosion).transform.parent = gameObject.transform;
-		((GameObject)explosion).transform.localPosition = regenerarExplosion.transform.position;
-		((GameObject)explosion).transform.localRotation = regenerarExplosion.transform.rotation;
+		explosion.transform.parent = gameObject.transform;
+		explosion.transform.localPosition = regenerarExplosion.transform.position;
+		explosion.transform.localRotation = regenerarExplosion.transform.rotation;
 		gameObject.rigidbody.isKinematic = false;
 		gameObject.collider.enabled = true;
 		colisionExtra.collider.enabled = true;
@@ -429,10 +416,8 @@ public class Player : MonoBehaviour
 		DesactivarBonusEstrella();
 		itemBonusInmaterial = true;
 		tiempoItemBonusInmaterial = tiempo;
-		float num = 0.4f;
 		Color color = renderer.material.color;
-		float a;
-		color.a = (a = num);
+		color.a = 0.4f;
 		renderer.material.color = color;
 		collider.enabled = false;
 		colisionExtra.collider.enabled = false;
@@ -450,10 +435,8 @@ public class Player : MonoBehaviour
 		bonusFastStart = true;
 		itemBonusInmaterial = true;
 		tiempoItemBonusInmaterial = tiempo;
-		float num = 0.4f;
 		Color color = renderer.material.color;
-		float a;
-		color.a = (a = num);
+		color.a = 0.4f;
 		renderer.material.color = color;
 		collider.enabled = false;
 		colisionExtra.collider.enabled = false;
@@ -520,10 +503,8 @@ public class Player : MonoBehaviour
 	public virtual void DesactivarBonusInmaterial()
 	{
 		itemBonusInmaterial = false;
-		int num = 1;
 		Color color = renderer.material.color;
-		float a;
-		color.a = (a = num);
+		color.a = 1f;
 		renderer.material.color = color;
 		collider.enabled = true;
 		colisionExtra.collider.enabled = true;
@@ -539,18 +520,16 @@ public class Player : MonoBehaviour
 			{
 				// Alpha is the elapsed time plus 0.5, clamped. It starts at 0.5 and is full after
 				// 0.5 s; the fade-out below mirrors this.
-				float num = Mathf.Lerp(0f, 1f, Time.time - tiempoInicioEscudoActivo + 0.5f);
+				float alpha = Mathf.Lerp(0f, 1f, Time.time - tiempoInicioEscudoActivo + 0.5f);
 				Color color = extra.renderer.material.color;
-				float a;
-				color.a = (a = num);
+				color.a = alpha;
 				extra.renderer.material.color = color;
 			}
 			else
 			{
-				float num = Mathf.Lerp(1f, 0f, Time.time - tiempoInicioEscudoActivo + 0.5f);
+				float alpha = Mathf.Lerp(1f, 0f, Time.time - tiempoInicioEscudoActivo + 0.5f);
 				Color color = extra.renderer.material.color;
-				float a;
-				color.a = (a = num);
+				color.a = alpha;
 				extra.renderer.material.color = color;
 				if (extra.renderer.material.color.a == 0f)
 				{
