@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,61 +30,61 @@ public class AtraccionGravitatoria : MonoBehaviour
 
     public virtual void Start()
     {
-        SphereCollider collider = (SphereCollider) ((Component) this).collider;
+        SphereCollider collider = (SphereCollider) this.collider;
         // Radius of full pull, from the parent's x scale: scale*(2*radius - 1)/2. For scale 100
         // and collider radius 1.5 it is (300 - 100)/2 = 100.
-        this.maxMagnitud = ((((float) ((Component) ((Component) this).transform.parent).gameObject.transform.localScale.x) * 2f) * collider.radius - ((float) ((Component) ((Component) this).transform.parent).gameObject.transform.localScale.x)) / 2f;
+        this.maxMagnitud = ((this.transform.parent.gameObject.transform.localScale.x * 2f) * collider.radius - this.transform.parent.gameObject.transform.localScale.x) / 2f;
         this.minMagnitud = 0f;
     }
 
     public virtual void FixedUpdate()
     {
         // Pulls only while the player is inside the trigger and its collider is enabled.
-        if (((bool) this.campoActivo) && (((UnityEngine.Object) this.player != (UnityEngine.Object) null) && this.player.collider.enabled))
+        if (this.campoActivo && (this.player != null && this.player.collider.enabled))
         {
             this.CalculosAtraccionRepulsion();
             // The discovery check runs only within 500 units of the parent's centre. A new check
             // starts every physics step while that holds.
-            if (!(((double) ((Vector2) this.vectorMagnitud).magnitude) > 500.0))
+            if (!(this.vectorMagnitud.magnitude > 500f))
             {
-                base.StartCoroutine_Auto(this.ComprobarDescubrimientoPlaneta());
+                this.StartCoroutine(this.ComprobarDescubrimientoPlaneta());
             }
         }
     }
 
     private void CalculosAtraccionRepulsion()
     {
-        this.vectorMagnitud = (Vector2) (((Vector2) ((Component) ((Component) this).transform.parent).gameObject.transform.position) - ((Vector2) this.player.transform.position));
+        this.vectorMagnitud = ((Vector2) this.transform.parent.gameObject.transform.position) - ((Vector2) this.player.transform.position);
         // Falloff factor: p = (dist - max)*100/max, capped at 100, then factor = (100 - p)/100.
         // With max 100: dist 150 gives 0.5, dist 100 gives 1, dist 50 gives 1.5, dist 0 gives 2.
         // At 200 or more it is 0. The lower side has no clamp, so close in the force exceeds
         // intensidad.
-        this.porcentajeIntensidad = (((float) ((Vector2) this.vectorMagnitud).magnitude) - this.maxMagnitud) * 100f / this.maxMagnitud;
-        if (((double) this.porcentajeIntensidad) > 100.0)
+        this.porcentajeIntensidad = (this.vectorMagnitud.magnitude - this.maxMagnitud) * 100f / this.maxMagnitud;
+        if (this.porcentajeIntensidad > 100f)
         {
             this.porcentajeIntensidad = 100f;
         }
         this.porcentajeIntensidad = (100f - this.porcentajeIntensidad) / 100f;
-        this.direccion = (Vector2) ((Vector2) this.vectorMagnitud).normalized;
-        this.player.rigidbody.AddForce((Vector3) (((Vector2) ((Vector2) (((Vector2) this.direccion) * ((float) this.intensidad))) * this.porcentajeIntensidad)), ForceMode.Force);
+        this.direccion = this.vectorMagnitud.normalized;
+        this.player.rigidbody.AddForce((Vector3) (this.direccion * this.intensidad * this.porcentajeIntensidad), ForceMode.Force);
     }
 
     public virtual void OnTriggerEnter(Collider c)
     {
-        if ((((Component) c).gameObject.tag == "Player") && ((bool) ((Component) c).gameObject.collider.enabled))
+        if ((c.gameObject.tag == "Player") && c.gameObject.collider.enabled)
         {
             this.campoActivo = true;
             // Keeps the first player that entered. Later entries only reactivate the field.
-            if (((UnityEngine.Object) this.player == (UnityEngine.Object) null))
+            if (this.player == null)
             {
-                this.player = ((Component) c).gameObject;
+                this.player = c.gameObject;
             }
         }
     }
 
     public virtual void OnTriggerExit(Collider c)
     {
-        if (((Component) c).gameObject.tag == "Player")
+        if (c.gameObject.tag == "Player")
         {
             this.campoActivo = false;
         }
@@ -96,10 +95,10 @@ public class AtraccionGravitatoria : MonoBehaviour
         yield return typeof(WaitForEndOfFrame);
         // Pays out only when the planet is undiscovered, the mission accepts this identifier, and
         // the player is closer than 400 + parent scale/3 to this trigger.
-        if ((!this.descubierto && MisionesConfig.GetInstance().ComprobarMisionConseguidaPlaneta(this.identificadorPlaneta)) && !((this.player.transform.position - ((Component) this).transform.position).magnitude >= (400f + (((Component) this).transform.parent.localScale.x / 3f))))
+        if ((!this.descubierto && MisionesConfig.GetInstance().ComprobarMisionConseguidaPlaneta(this.identificadorPlaneta)) && !((this.player.transform.position - this.transform.position).magnitude >= (400f + (this.transform.parent.localScale.x / 3f))))
         {
             PlayerConfig.GetInstance().SetPlanetaDescubierto(this.identificadorPlaneta);
-            this.StartCoroutine_Auto(this.gameManager.guiManager.EliminarPlanetaRadar(this.identificadorPlaneta));
+            this.StartCoroutine(this.gameManager.guiManager.EliminarPlanetaRadar(this.identificadorPlaneta));
             MisionesConfig.GetInstance().MisionConseguidaPlanetas();
             XMLManager.EscribirMisiones(1, MisionesConfig.GetInstance().GetNumMisionPlanetasActual(), 1);
             // Set before the first yield so other checks queued in the same frame see it and skip.
@@ -115,9 +114,9 @@ public class AtraccionGravitatoria : MonoBehaviour
             yield break;
         }
         // Also reached when the mission rejects this planet, but only for identifiers above 1.
-        if ((!this.descubierto && (this.identificadorPlaneta > 1)) && !((this.player.transform.position - ((Component) this).transform.position).magnitude >= (400f + (((Component) this).transform.parent.localScale.x / 3f))))
+        if ((!this.descubierto && (this.identificadorPlaneta > 1)) && !((this.player.transform.position - this.transform.position).magnitude >= (400f + (this.transform.parent.localScale.x / 3f))))
         {
-            this.StartCoroutine_Auto(this.gameManager.guiManager.MostrarMissionPlanetaMal());
+            this.StartCoroutine(this.gameManager.guiManager.MostrarMissionPlanetaMal());
         }
     }
 

@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using UnityEngine;
 
@@ -15,23 +14,23 @@ public class AtraccionGravitatoriaBlackHole : MonoBehaviour
     public AtraccionGravitatoriaBlackHole()
     {
         // 1200 until Start replaces it with a distance-based value.
-        this.fuerzaAtraccion = 0x4b0;
+        this.fuerzaAtraccion = 1200;
         this.porcentajeIntensidad = 1f;
     }
 
     public virtual void Start()
     {
-        SphereCollider collider = (SphereCollider) ((Component) this).collider;
+        SphereCollider collider = (SphereCollider) this.collider;
         // Falloff radius is the parent's x scale times the collider radius. For scale 200 and
         // radius 0.5 it is 100.
-        this.maxMagnitud = ((float) ((Component) ((Component) this).transform.parent).gameObject.transform.localScale.x) * collider.radius;
+        this.maxMagnitud = this.transform.parent.gameObject.transform.localScale.x * collider.radius;
         this.minMagnitud = 0f;
         this.fuerzaAtraccion = this.CalculoFuerza();
     }
 
     public virtual void Update()
     {
-        ((Component) this).transform.parent.Rotate(0f, 0f, (20 * Time.deltaTime));
+        this.transform.parent.Rotate(0f, 0f, 20 * Time.deltaTime);
     }
 
     /// <summary>
@@ -49,36 +48,36 @@ public class AtraccionGravitatoriaBlackHole : MonoBehaviour
         // Meteors and solar showers with a rigidbody get their velocity set straight at the centre
         // at fuerzaAtraccion/5, so 1500 gives 300. Solar showers without a rigidbody are turned
         // and launched through ObjetoBasico at fuerzaAtraccion/7.
-        if (((Component) c).gameObject.CompareTag("Meteorito") || ((Component) c).gameObject.CompareTag("LluviaSolar"))
+        if (c.gameObject.CompareTag("Meteorito") || c.gameObject.CompareTag("LluviaSolar"))
         {
-            if (((UnityEngine.Object) ((Component) c).gameObject.rigidbody != (UnityEngine.Object) null))
+            if (c.gameObject.rigidbody != null)
             {
-                this.vectorDireccion = (Vector3) (((Vector3) ((Component) this).transform.position) - ((Vector3) ((Component) c).gameObject.transform.position));
-                ((Component) c).gameObject.rigidbody.velocity = (Vector3) ((((Vector3) ((Vector3) this.vectorDireccion).normalized) * ((float) this.fuerzaAtraccion)) / 5f);
+                this.vectorDireccion = this.transform.position - c.gameObject.transform.position;
+                c.gameObject.rigidbody.velocity = (this.vectorDireccion.normalized * ((float) this.fuerzaAtraccion)) / 5f;
             }
-            else if (((Component) c).gameObject.CompareTag("LluviaSolar"))
+            else if (c.gameObject.CompareTag("LluviaSolar"))
             {
                 // Keeps only the z part of the look rotation so the object stays in the play
                 // plane.
-                this.newRotation = Quaternion.LookRotation(((Vector3) ((Component) c).gameObject.transform.position) - ((Vector3) ((Component) this).transform.position), Vector3.forward);
+                this.newRotation = Quaternion.LookRotation(c.gameObject.transform.position - this.transform.position, Vector3.forward);
                 this.newRotation.x = 0f;
                 this.newRotation.y = 0f;
-                ((Component) c).gameObject.transform.rotation = this.newRotation;
+                c.gameObject.transform.rotation = this.newRotation;
                 // Adds 90 degrees to the z angle after facing away from the hole.
-                float rotacionZ = ((Component) c).gameObject.transform.rotation.eulerAngles.z + 90f;
-                Quaternion rotacion = ((Component) c).gameObject.transform.rotation;
+                float rotacionZ = c.gameObject.transform.rotation.eulerAngles.z + 90f;
+                Quaternion rotacion = c.gameObject.transform.rotation;
                 Vector3 angulos = rotacion.eulerAngles;
                 angulos.z = rotacionZ;
                 rotacion.eulerAngles = angulos;
-                ((Component) c).gameObject.transform.rotation = rotacion;
+                c.gameObject.transform.rotation = rotacion;
                 // Falls back to the parent's ObjetoBasico when the object has none.
-                if (((UnityEngine.Object) ((ObjetoBasico) ((Component) c).gameObject.GetComponent(typeof(ObjetoBasico)))) != (UnityEngine.Object) null)
+                if (((ObjetoBasico) c.gameObject.GetComponent(typeof(ObjetoBasico))) != null)
                 {
-                    ((ObjetoBasico) ((Component) c).gameObject.GetComponent(typeof(ObjetoBasico))).LanzarLluvia(((Vector3) ((Vector3) (((Vector3) ((Component) ((Component) this).gameObject.transform.parent).transform.position) - ((Vector3) ((Component) c).gameObject.transform.position)).normalized) * ((float) this.fuerzaAtraccion)) / 7f);
+                    ((ObjetoBasico) c.gameObject.GetComponent(typeof(ObjetoBasico))).LanzarLluvia(((this.gameObject.transform.parent.transform.position - c.gameObject.transform.position).normalized * ((float) this.fuerzaAtraccion)) / 7f);
                 }
                 else
                 {
-                    ((ObjetoBasico) ((Component) ((Component) c).gameObject.transform.parent).GetComponent(typeof(ObjetoBasico))).LanzarLluvia(((Vector3) ((Vector3) (((Vector3) ((Component) ((Component) this).gameObject.transform.parent).transform.position) - ((Vector3) ((Component) c).gameObject.transform.parent.position)).normalized) * ((float) this.fuerzaAtraccion)) / 7f);
+                    ((ObjetoBasico) c.gameObject.transform.parent.GetComponent(typeof(ObjetoBasico))).LanzarLluvia(((this.gameObject.transform.parent.transform.position - c.gameObject.transform.parent.position).normalized * ((float) this.fuerzaAtraccion)) / 7f);
                 }
             }
         }
@@ -86,26 +85,26 @@ public class AtraccionGravitatoriaBlackHole : MonoBehaviour
 
     public virtual void OnTriggerStay(Collider c)
     {
-        if ((((bool) ((Component) c).gameObject.CompareTag("Player")) && ((bool) ((Component) c).gameObject.collider.enabled)))
+        if (c.gameObject.CompareTag("Player") && c.gameObject.collider.enabled)
         {
             // The star bonus makes the player immune to the pull.
-            if (((bool) ((Player) ((Component) c).gameObject.GetComponent(typeof(Player))).itemBonusEstrella))
+            if (((Player) c.gameObject.GetComponent(typeof(Player))).itemBonusEstrella)
             {
                 return;
             }
-            this.CalculosAtraccionRepulsion(((Component) c).gameObject, false);
+            this.CalculosAtraccionRepulsion(c.gameObject, false);
         }
     }
 
     private void CalculosAtraccionRepulsion(GameObject g, bool maximo)
     {
-        this.vectorDireccion = (Vector3) (((Vector3) ((Component) this).transform.position) - ((Vector3) g.transform.position));
+        this.vectorDireccion = this.transform.position - g.transform.position;
         // maximo true skips the falloff and applies the full force. Only false is passed here.
         this.porcentajeIntensidad = 1f;
         if (!maximo)
         {
-            this.porcentajeIntensidad = (((float) ((Vector3) this.vectorDireccion).magnitude) - this.maxMagnitud) * 100f / this.maxMagnitud;
-            if (((double) this.porcentajeIntensidad) > 100.0)
+            this.porcentajeIntensidad = (this.vectorDireccion.magnitude - this.maxMagnitud) * 100f / this.maxMagnitud;
+            if (this.porcentajeIntensidad > 100f)
             {
                 this.porcentajeIntensidad = 100f;
             }
@@ -114,12 +113,12 @@ public class AtraccionGravitatoriaBlackHole : MonoBehaviour
             // With max 100: dist 50 gives 1.5 - 0.896 = 0.604, dist 100 gives 0.104, dist 0 gives
             // 1.104.
             this.porcentajeIntensidad -= 0.896f;
-            if (((double) this.porcentajeIntensidad) < 0.0)
+            if (this.porcentajeIntensidad < 0f)
             {
                 this.porcentajeIntensidad = 0f;
             }
         }
-        g.rigidbody.AddForce((Vector3) (((Vector3) ((Vector3) (((Vector3) ((Vector3) this.vectorDireccion).normalized) * ((float) this.fuerzaAtraccion)))) * this.porcentajeIntensidad), ForceMode.Force);
+        g.rigidbody.AddForce(this.vectorDireccion.normalized * ((float) this.fuerzaAtraccion) * this.porcentajeIntensidad, ForceMode.Force);
     }
 
     public virtual void Main()

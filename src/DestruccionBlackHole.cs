@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using UnityEngine;
 
@@ -11,19 +10,19 @@ public class DestruccionBlackHole : MonoBehaviour
     /// </summary>
     public virtual void OnCollisionEnter(Collision c)
     {
-        if (((bool) c.gameObject.CompareTag("Player")))
+        if (c.gameObject.CompareTag("Player"))
         {
             ((Player) c.gameObject.GetComponent(typeof(Player))).ColisionBlackHole();
         }
         else
         {
-            if (((bool) c.gameObject.CompareTag("Meteorito")))
+            if (c.gameObject.CompareTag("Meteorito"))
             {
                 UnityEngine.Object.Destroy(c.gameObject);
             }
             else
             {
-                if (((bool) c.gameObject.CompareTag("LluviaSolar")))
+                if (c.gameObject.CompareTag("LluviaSolar"))
                 {
                     UnityEngine.Object.Destroy(c.gameObject);
                 }

@@ -14,11 +14,11 @@ public class FlechaMisiones : MonoBehaviour
     private float timeInicioOcultar;
     public Quaternion newRotation;
     public Vector2 resta;
-    private Vector3 posicionRaton;
-    private Vector2 posicionRaton2D;
+    private Vector3 posicionObjetivo;
+    private Vector2 posicionObjetivo2D;
     private Vector2 posicionFlecha2D;
-    private Vector2 vectorHaciaRaton;
-    private Vector2 vectorUnitarioHaciaRaton;
+    private Vector2 vectorHaciaObjetivo;
+    private Vector2 vectorUnitarioHaciaObjetivo;
 
     public FlechaMisiones()
     {
@@ -37,27 +37,27 @@ public class FlechaMisiones : MonoBehaviour
     public virtual void Iniciar(GameObject t)
     {
         this.target = t;
-        ((Component) this).gameObject.active = true;
+        this.gameObject.active = true;
         this.CalculoDirecc();
-        Color color = ((Component) this).renderer.material.color;
+        Color color = this.renderer.material.color;
         color.a = 0f;
-        ((Component) this).renderer.material.color = color;
-        this.StartCoroutine_Auto(this.Mostrar());
+        this.renderer.material.color = color;
+        this.StartCoroutine(this.Mostrar());
     }
 
     public virtual void CalculoDirecc()
     {
-        this.posicionRaton = this.target.transform.position;
-        this.posicionRaton2D = (Vector2) new Vector2(((Vector3) this.posicionRaton).x, ((Vector3) this.posicionRaton).y);
-        this.posicionFlecha2D = (Vector2) new Vector2(((Vector3) ((Component) this).transform.position).x, ((Vector3) ((Component) this).transform.position).y);
-        this.vectorHaciaRaton = (Vector2) (((Vector2) this.posicionRaton2D) - ((Vector2) this.posicionFlecha2D));
-        this.vectorUnitarioHaciaRaton = (Vector2) new Vector2((((Vector2) ((Vector2) ((Vector2) this.vectorHaciaRaton).normalized)).x * ((float) ((Vector2) ((Vector2) this.vectorHaciaRaton).normalized).x)), (((Vector2) ((Vector2) ((Vector2) this.vectorHaciaRaton).normalized)).y * ((float) ((Vector2) ((Vector2) this.vectorHaciaRaton).normalized).y)));
-        ((Component) this).transform.position = this.player.transform.position + (Vector3) (this.vectorHaciaRaton.normalized * 160f);
+        this.posicionObjetivo = this.target.transform.position;
+        this.posicionObjetivo2D = new Vector2(this.posicionObjetivo.x, this.posicionObjetivo.y);
+        this.posicionFlecha2D = new Vector2(this.transform.position.x, this.transform.position.y);
+        this.vectorHaciaObjetivo = this.posicionObjetivo2D - this.posicionFlecha2D;
+        this.vectorUnitarioHaciaObjetivo = new Vector2(this.vectorHaciaObjetivo.normalized.x * this.vectorHaciaObjetivo.normalized.x, this.vectorHaciaObjetivo.normalized.y * this.vectorHaciaObjetivo.normalized.y);
+        this.transform.position = this.player.transform.position + (Vector3) (this.vectorHaciaObjetivo.normalized * 160f);
         // Faces the arrow along the target line with -forward as up, keeping only the z rotation.
-        this.newRotation = Quaternion.LookRotation(((Vector3) ((Component) this).transform.position) - ((Vector3) this.target.transform.position), -Vector3.forward);
+        this.newRotation = Quaternion.LookRotation(this.transform.position - this.target.transform.position, -Vector3.forward);
         this.newRotation.x = 0f;
         this.newRotation.y = 0f;
-        ((Component) this).transform.rotation = this.newRotation;
+        this.transform.rotation = this.newRotation;
     }
 
     /// <summary>
@@ -66,18 +66,18 @@ public class FlechaMisiones : MonoBehaviour
     /// </summary>
     public virtual IEnumerator Mostrar()
     {
-        while (((Component) this).renderer.material.color.a < 1f)
+        while (this.renderer.material.color.a < 1f)
         {
-            float alfa = ((Component) this).renderer.material.color.a + (Time.deltaTime * ((float) this.vel));
-            Color color = ((Component) this).renderer.material.color;
+            float alfa = this.renderer.material.color.a + (Time.deltaTime * ((float) this.vel));
+            Color color = this.renderer.material.color;
             color.a = alfa;
-            ((Component) this).renderer.material.color = color;
+            this.renderer.material.color = color;
             yield return null;
         }
-        Color colorFinal = ((Component) this).renderer.material.color;
+        Color colorFinal = this.renderer.material.color;
         colorFinal.a = 1f;
-        ((Component) this).renderer.material.color = colorFinal;
-        this.StartCoroutine_Auto(this.Ocultar());
+        this.renderer.material.color = colorFinal;
+        this.StartCoroutine(this.Ocultar());
     }
 
     public virtual IEnumerator Ocultar()
@@ -85,19 +85,19 @@ public class FlechaMisiones : MonoBehaviour
         // Holds full alpha for 3 seconds, then fades over 3 seconds and deactivates the arrow.
         yield return new WaitForSeconds(3f);
         this.timeInicioOcultar = Time.time;
-        while (((float) ((Component) this).renderer.material.color.a) > 0f)
+        while (this.renderer.material.color.a > 0f)
         {
             // Lerp clamps t at 1, so alpha reaches 0 and the loop ends after 3 seconds.
-            float num = Mathf.Lerp(1f, 0f, ((Time.time - this.timeInicioOcultar) / 3f));
-            Color color = (Color) ((Component) this).renderer.material.color;
-            color.a = num;
-            ((Component) this).renderer.material.color = color;
+            float alfa = Mathf.Lerp(1f, 0f, ((Time.time - this.timeInicioOcultar) / 3f));
+            Color color = this.renderer.material.color;
+            color.a = alfa;
+            this.renderer.material.color = color;
             yield return null;
         }
-        Color colorFinal = ((Component) this).renderer.material.color;
+        Color colorFinal = this.renderer.material.color;
         colorFinal.a = 0f;
-        ((Component) this).renderer.material.color = colorFinal;
-        ((Component) this).gameObject.active = false;
+        this.renderer.material.color = colorFinal;
+        this.gameObject.active = false;
     }
 
     public virtual void Main()
