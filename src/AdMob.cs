@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using System;
 using System.Collections;
 using UnityEngine;

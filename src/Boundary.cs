@@ -10,7 +10,7 @@ public class Boundary
 	public Vector2 min;
 	public Vector2 max;
 
-	public Boundary() : base()
+	public Boundary()
 	{
 		min = Vector2.zero;
 		max = Vector2.zero;

@@ -7,7 +7,7 @@ public class Chartboost : MonoBehaviour
 {
     public virtual void Start()
     {
-        StartCoroutine_Auto(this.LanzarAnuncioArrancar());
+        StartCoroutine(this.LanzarAnuncioArrancar());
     }
 
     /// <summary>

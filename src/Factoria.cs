@@ -13,8 +13,7 @@ public class Factoria {
 		tamFactoria = 70;
 		objetos = new UnityEngine.GameObject[tamFactoria];
 		celdas = new bool[tamFactoria];
-		int i = 0;
-		for (i = 0; i < tamFactoria; i++) {
+		for (int i = 0; i < tamFactoria; i++) {
 			celdas[i] = true;
 		}
 	}
@@ -36,7 +35,7 @@ public class Factoria {
 					break;
 				}
 			}
-			return encontrada == true ? i : -1;
+			return encontrada ? i : -1;
 		}
 		else {
 			objetos[indice] = go;
@@ -54,7 +53,7 @@ public class Factoria {
 	}
 	
 	public virtual UnityEngine.GameObject Get ( int ind ) {
-		return celdas[ind] == true ? null : objetos[ind];
+		return celdas[ind] ? null : objetos[ind];
 	}
 	
 	public virtual int GetSizeFactoria (  ) {

@@ -7,10 +7,6 @@ public class Flurry : MonoBehaviour
     [NonSerialized]
     public static bool mostradoUnaVez;
 
-    static Flurry()
-    {
-    }
-
     public Flurry()
     {
     }

@@ -8,7 +8,7 @@ public class FollowTransform : MonoBehaviour
 	public bool faceForward;
 	private Transform thisTransform;
 
-	public FollowTransform() : base()
+	public FollowTransform()
 	{
 	}
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Boo.Lang;
 
 [System.Serializable]
 public class GuiMenuPausarPartida : GuiMenu
@@ -50,18 +49,15 @@ public class GuiMenuPausarPartida : GuiMenu
 		fondoDifuminado = UI.firstToolkit.addSprite ("score_fondo.png",0,0,0);
 		// Integer division, so the background scales in steps of 100 pixels plus one; on a 960
 		// wide screen it is 9 + 1 = 10, enough to overfill the screen.
-		var maxWidthFondoDifuminado = Screen.width / 100 + 1;
 		Vector3 escalaFondo = fondoDifuminado.localScale;
-		escalaFondo.x = maxWidthFondoDifuminado;
+		escalaFondo.x = Screen.width / 100 + 1;
 		fondoDifuminado.localScale = escalaFondo;
-		var maxHeightFondoDifuminado = Screen.height / 100 + 1;
 		escalaFondo = fondoDifuminado.localScale;
-		escalaFondo.y = maxHeightFondoDifuminado;
+		escalaFondo.y = Screen.height / 100 + 1;
 		fondoDifuminado.localScale = escalaFondo;
 		fondoDifuminado.position = new Vector2(-3, 3);
-		var zPosDifuminado = -1;
 		Vector3 posicionFondo = fondoDifuminado.position;
-		posicionFondo.z = zPosDifuminado;
+		posicionFondo.z = -1;
 		fondoDifuminado.position = posicionFondo;
 		
 		pause = UI.firstToolkit.addSprite ("pause.png",0,0,-2);
@@ -80,9 +76,8 @@ public class GuiMenuPausarPartida : GuiMenu
 		pause.positionFromTopLeft(margenArriba, 0.5f);	
 		// Shifts the title left by half its width after anchoring at the horizontal centre point,
 		// before centerize changes the pivot for the scale tween.
-		var xpos = pause.position.x - (pause.width / 2);
 		Vector3 posicionPause = pause.position;
-		posicionPause.x = xpos;
+		posicionPause.x = pause.position.x - (pause.width / 2);
 		pause.position = posicionPause;
 		pause.alphaFromTo(0.5f, 0f, 1f, Easing.Linear.easeIn);
 		pause.centerize();
@@ -98,9 +93,8 @@ public class GuiMenuPausarPartida : GuiMenu
 		
 		frase.positionCenter();	
 		// Places the caption two caption heights below the title's y position.
-		var ypos = pause.position.y - frase.height * 2;
 		Vector3 posicionFrase = frase.position;
-		posicionFrase.y = ypos;
+		posicionFrase.y = pause.position.y - frase.height * 2;
 		frase.position = posicionFrase;
 		frase.centerize();
 		frase.scaleFromTo(0.15f, new Vector3(1.5f,1.5f,1.5f), new Vector3(1f, 1f, 1f), Easing.Linear.easeIn);
@@ -112,16 +106,14 @@ public class GuiMenuPausarPartida : GuiMenu
 			botonHome.setSize(botonHome.width / 2, botonHome.height / 2);
 		}
 		
-		int z = -5;
 		Vector3 posicionHome = botonHome.position;
-		posicionHome.z = z;
+		posicionHome.z = -5;
 		botonHome.position = posicionHome;
 		botonHome.positionCenter();
 		// The two buttons sit symmetrically, each offset by width / 1.5 from the centre, home to
 		// the left and continue to the right.
-		var posicionXHome = botonHome.position.x - botonHome.width/1.5f;
 		posicionHome = botonHome.position;
-		posicionHome.x = posicionXHome;
+		posicionHome.x = botonHome.position.x - botonHome.width/1.5f;
 		botonHome.position = posicionHome;
 		botonHome.centerize();
 		botonHome.alphaFromTo(0.5f, 0.2f, 1f, Easing.Linear.easeIn);
@@ -135,30 +127,28 @@ public class GuiMenuPausarPartida : GuiMenu
 			botonContinue.setSize(botonContinue.width / 2, botonContinue.height / 2);
 		}
 		
-		int zz = -5;
 		Vector3 posicionContinue = botonContinue.position;
-		posicionContinue.z = zz;
+		posicionContinue.z = -5;
 		botonContinue.position = posicionContinue;
 		botonContinue.positionCenter();	
-		var posicionXContinue = botonContinue.position.x + botonContinue.width/1.5f;
 		posicionContinue = botonContinue.position;
-		posicionContinue.x = posicionXContinue;
+		posicionContinue.x = botonContinue.position.x + botonContinue.width/1.5f;
 		botonContinue.position = posicionContinue;
 		botonContinue.centerize();
 		UIAnimation aninpause = botonContinue.alphaFromTo(0.5f, 0.2f, 1f, Easing.Linear.easeIn);
 		botonContinue.scaleFromTo(0.15f, new Vector3(1.5f,1.5f,1.5f), new Vector3(1f, 1f, 1f), Easing.Linear.easeIn);
 		
-		botonContinue.onTouchDown += OnButtonRestartEnter;
+		botonContinue.onTouchDown += OnButtonContinueEnter;
 		
 		// The continue button's alpha tween is the longest of the intro animations, so its
 		// completion is what clears menuCargando and allows EliminarTodo to proceed.
 		aninpause.onComplete = DesbloquearPause;
 	}
 	
-	void OnButtonRestartEnter (UIButton sender)
+	void OnButtonContinueEnter (UIButton sender)
 	{		
 		// The button stops answering, so a second tap before the teardown starts no other one.
-		botonContinue.onTouchDown -= OnButtonRestartEnter;
+		botonContinue.onTouchDown -= OnButtonContinueEnter;
 		Camera.main.audio.PlayOneShot(audios[0], 1);
 		guiManager.GetGameManager().Despausar();
 

@@ -170,7 +170,7 @@ public class InputManager : UnityEngine.MonoBehaviour {
 	/// True after the first press and never false again.
 	/// </summary>
 	public virtual bool isUsed (  ) {
-		return numeroTouch == 0 ? false : true;
+		return numeroTouch != 0;
 	}
 	
 	public virtual bool isPulsado (  ) {
@@ -216,7 +216,7 @@ public class InputManager : UnityEngine.MonoBehaviour {
 	
 	public virtual float GetTimeActualPulsado (  ) {
 		// -1 when nothing is pressed.
-		return isPulsado() == false ? -1 : (UnityEngine.Time.time - tiempoInicioPulsado);
+		return !isPulsado() ? -1 : (UnityEngine.Time.time - tiempoInicioPulsado);
 	}
 	
 	public virtual int GetNum (  ) {

@@ -14,7 +14,7 @@ public class InputObjetoPulsado : UnityEngine.MonoBehaviour {
 	/// doesn't stop coroutines.
 	/// </summary>
 	public virtual void Awake (  ) {
-		StartCoroutine_Auto(Empieza());
+		StartCoroutine(Empieza());
 		this.enabled = false;
 	}
 	

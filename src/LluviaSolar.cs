@@ -89,10 +89,10 @@ public class LluviaSolar : MonoBehaviour {
 						invisible=false;
 		}
 	 // guarda el objeto algoritmos generacion
-	virtual public void SetAG(AlgoritmosGeneracion a,int ash)
+	virtual public void SetAG(AlgoritmosGeneracion a,int ind)
 	{
 		ag=a;
-		indice=ash;
+		indice=ind;
 	}
 	virtual public void OnDestroy()
 	{

@@ -11,10 +11,9 @@ public class LoadEscenaVacia : UnityEngine.MonoBehaviour {
 		// using integer division (768 gives 384), and the camera raised by 1.
 		if (UnityEngine.Screen.width != 960 && UnityEngine.Screen.width != 480) {
 			UnityEngine.Camera.main.orthographicSize = UnityEngine.Screen.height / 2;
-			float old_3 = UnityEngine.Camera.main.transform.position.y + 1;
-			UnityEngine.Vector3 tmp_3 = UnityEngine.Camera.main.transform.position;
-			tmp_3.y = old_3;
-			UnityEngine.Camera.main.transform.position = tmp_3;
+			UnityEngine.Vector3 posicionCamara = UnityEngine.Camera.main.transform.position;
+			posicionCamara.y += 1;
+			UnityEngine.Camera.main.transform.position = posicionCamara;
 		}
 	}
 	

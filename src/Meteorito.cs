@@ -94,10 +94,10 @@ public class Meteorito : MonoBehaviour {
 
 		}
 	// recibe el algoritmo
-	virtual public void SetAG(AlgoritmosGeneracion a,int ash)
+	virtual public void SetAG(AlgoritmosGeneracion a,int ind)
 	{
 		ag=a;
-		indice=ash;
+		indice=ind;
 	}
 	// Si ag la destruccion llama al ag en este caso siempre lo recibe
 	virtual public void OnDestroy()

@@ -18,7 +18,7 @@ public class RollABall : MonoBehaviour
     public virtual void Start()
     {
         // Circumference from the x extent as radius. An extent of 0.5 gives about 3.14.
-        circ = (6.28318548f * GetComponent<Collider>().bounds.extents.x);
+        circ = (2f * Mathf.PI * GetComponent<Collider>().bounds.extents.x);
         previousPosition = transform.position;
     }
 

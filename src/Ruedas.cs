@@ -29,11 +29,9 @@ public class Ruedas : MonoBehaviour
             // Lerp clamps its fraction to 0..1, so the elapsed seconds act as progress: after 0.5
             // s the assembly sits 0.09 below its start.
             transform.localPosition = Vector3.Lerp(posOri, posTo, timeAux);
-            float zNew = posOri.z;
-            Vector3 posTemp;
-            posTemp = transform.localPosition;
+            Vector3 posTemp = transform.localPosition;
             // z is pinned back to its starting value.
-            posTemp.z = zNew;
+            posTemp.z = posOri.z;
             transform.localPosition = posTemp;
             // After one second the wheels are destroyed and Update stops running, so any spin ends
             // too.

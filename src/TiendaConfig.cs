@@ -94,6 +94,6 @@ public class TiendaConfig {
 	}
 	
 	public virtual void Log (  ) {
-		UnityEngine.Debug.Log(((((((((((((((((((("Tienda : Motor " + nivelMotorActual) + " / ") + nivelMotor) + " -- Rota ") + nivelRotacionActual) + " / ") + nivelRotacion) + " -- Turbo ") + nivelTurboActual) + " / ") + nivelTurbo) + " -- Escudo ") + nivelEscudoActual) + " / ") + nivelEscudo) + " -- Radar ") + nivelRadarActual) + " / ") + nivelRadar));
+		UnityEngine.Debug.Log("Tienda : Motor " + nivelMotorActual + " / " + nivelMotor + " -- Rota " + nivelRotacionActual + " / " + nivelRotacion + " -- Turbo " + nivelTurboActual + " / " + nivelTurbo + " -- Escudo " + nivelEscudoActual + " / " + nivelEscudo + " -- Radar " + nivelRadarActual + " / " + nivelRadar);
 	}
 }

@@ -7,7 +7,7 @@ using UnityEngine;
 [Serializable]
 public class _pruebas : MonoBehaviour
 {
-	public _pruebas() : base()
+	public _pruebas()
 	{
 	}
 }
